@@ -1,0 +1,13 @@
+using System;
+
+namespace GraphLib
+{
+    public class NoDataException : ApplicationException
+    {
+        public NoDataException()
+        {
+
+        }
+    }
+    
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace GraphLib
+{
+    public class NullDataException : ApplicationException
+    {
+        public NullDataException()
+        {
+
+        }
+    }
+}

@@ -76,15 +76,15 @@ namespace Patroller2
 						}
 						catch (ArgumentOutOfRangeException e)
 						{
-							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error") + ": " + e.Message);
+							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error_Str") + ": " + e.Message);
 						}
 						catch (ArgumentNullException e)
 						{
-							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error") + ": " + e.Message);
+							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error_Str") + ": " + e.Message);
 						}
 						catch (System.NullReferenceException e)
 						{
-							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error") + ": " + e.Message);
+							MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_AddP4Error_Str") + ": " + e.Message);
 						}
 					}
 					break;

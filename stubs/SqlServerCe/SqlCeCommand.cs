@@ -67,14 +67,9 @@ namespace System.Data.SqlServerCe
             set { if (value != null) throw new NotSupportedException("Transactions are not part of this stand-in."); }
         }
 
-        public new SqlCeParameter CreateParameter()
-        {
-            return new SqlCeParameter();
-        }
-
         protected override DbParameter CreateDbParameter()
         {
-            return CreateParameter();
+            return new SqlCeParameter();
         }
 
         public override int ExecuteNonQuery()
@@ -483,11 +478,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter Add(string parameterName, SqlDbType type)
         {
             return Add(new SqlCeParameter(parameterName, type));
-        }
-
-        public SqlCeParameter Add(string parameterName, SqlDbType type, int size, string sourceColumn)
-        {
-            return Add(new SqlCeParameter(parameterName, type, size, sourceColumn));
         }
 
         public SqlCeParameter Add(string parameterName, object value)

@@ -3,13 +3,13 @@
 //
 // Start() returns at once (State = Starting) and runs a background reader thread; all events but Disconnecting
 // and Disconnected (raised by Stop() on the caller's thread) are raised on that thread:
-//   - Connecting (a handler may Cancel: the interpreter then stops), open the source, Connected, State = Executing.
+//   - Connecting (a handler may Cancel: the interpreter then stops), open the source, State = Executing, Connected.
 //     A GpsStream base stream opens the receiver named by GPS_NMEA anew on each connection; any other Stream is
 //     read as it is. If the source cannot be opened, or the connection is lost, the thread waits 1 s and
 //     tries again (State back to Starting), up to MaximumReconnectionAttempts attempts in a row (-1: for
 //     ever); when they are used up it stops (State = Stopped, Disconnected).
 //   - Lines are read one by one and parsed (see NmeaParser below): only $--RMC, $--GGA and $--GSA with a correct
-//     *hh checksum are used, anything else is ignored.
+//     *hh checksum are used; a wrong or missing checksum refuses the sentence, anything else is ignored.
 //   - From each sentence: HDOP first (GGA field 8, GSA field 16; an empty field keeps the last value), then the
 //     fix (RMC status A/V, GGA quality >0/0, GSA mode 2-3/1): FixObtained when it goes from none to a fix,
 //     FixLost when it goes from a fix to none; then the position (RMC/GGA latitude and longitude): PositionChanged
@@ -20,7 +20,8 @@
 //     connection is reconnected (Connecting/Connected again). The end of a file, or of any other stream, is a
 //     receiver that has gone quiet: the last state is kept, and reading is retried every 250 ms.
 //   - An exception thrown by an event handler is written to standard error and reading goes on.
-// Stop() (and Dispose()) raise Disconnecting, close the source, set State = Stopped and raise Disconnected; no
+// Stop() (and Dispose()) raise Disconnecting, close the source (a GpsStream's connection, or the BaseStream
+// itself when it is another stream), set State = Stopped and raise Disconnected; no
 // event of that run is raised after Stop() returns except one already under way. Start() while running stops
 // the current run first. Each Start() forgets the previous fix, HDOP and position.
 using System;
@@ -306,8 +307,8 @@ namespace GeoFramework.Gps.Nmea
                         _source = source;
                     }
                     failures = 0;
-                    Raise(_owner.Connected, EventArgs.Empty);
                     _owner.SetState(this, ExecutionState.Executing);
+                    Raise(_owner.Connected, EventArgs.Empty);
 
                     Exception lost = ReadLines(source);
                     if (!Live)

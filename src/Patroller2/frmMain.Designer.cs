@@ -1,0 +1,94 @@
+namespace Patroller2
+{
+    partial class frmMain
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.mainMenu1 = new System.Windows.Forms.MainMenu();
+            this.mitemExit = new System.Windows.Forms.MenuItem();
+            this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnAbout = new System.Windows.Forms.Button();
+            this.tmrSplash = new System.Windows.Forms.Timer(this.components);
+            this.pnlIcons.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // mainMenu1
+            // 
+            this.mainMenu1.MenuItems.Add(this.mitemExit);
+            // 
+            // mitemExit
+            // 
+            this.mitemExit.Text = "Exit";
+            this.mitemExit.Click += new System.EventHandler(this.mitemExit_Click);
+            // 
+            // pnlIcons
+            // 
+            this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnAbout);
+            this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlIcons.Location = new System.Drawing.Point(0, 0);
+            this.pnlIcons.Name = "pnlIcons";
+            this.pnlIcons.Size = new System.Drawing.Size(240, 268);
+            // 
+            // btnAbout
+            // 
+            this.btnAbout.Name = "btnAbout";
+            this.btnAbout.Size = new System.Drawing.Size(112, 36);
+            this.btnAbout.Text = "About";
+            this.btnAbout.Click += new System.EventHandler(this.btnAbout_Click);
+            // 
+            // tmrSplash
+            // 
+            this.tmrSplash.Tick += new System.EventHandler(this.tmrSplash_Tick);
+            // 
+            // frmMain
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.AutoScroll = true;
+            this.ClientSize = new System.Drawing.Size(240, 268);
+            this.Controls.Add(this.pnlIcons);
+            this.Menu = this.mainMenu1;
+            this.Name = "frmMain";
+            this.Text = "Patroller";
+            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.Activated += new System.EventHandler(this.frmMain_Activated);
+            this.pnlIcons.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.MainMenu mainMenu1;
+        private System.Windows.Forms.MenuItem mitemExit;
+        private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnAbout;
+        private System.Windows.Forms.Timer tmrSplash;
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Patroller2
+{
+    /// <summary>
+    /// The main menu: one icon per top-level function, shown when the administrator
+    /// has enabled it (CConfigPersisted), plus Options, About and Exit.
+    /// </summary>
+    public partial class frmMain : Form
+    {
+        const int SPLASH_TIMER_INTERVAL = 100;
+        const int SPLASH_DISPLAY_TIME = 3000;
+        const int ICON_WIDTH = 112;
+        const int ICON_HEIGHT = 36;
+        const int ICON_GAP = 6;
+
+        private frmSplash _splash;
+
+        public frmMain()
+        {
+            InitializeComponent();
+
+            this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
+            mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
+        }
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            //show the start-up splash until the display timer closes it
+            _splash = new frmSplash(SPLASH_TIMER_INTERVAL);
+            _splash.Show();
+            tmrSplash.Interval = SPLASH_DISPLAY_TIME;
+            tmrSplash.Enabled = true;
+        }
+
+        private void tmrSplash_Tick(object sender, EventArgs e)
+        {
+            tmrSplash.Enabled = false;
+            _splash.KillMe(sender, e);
+        }
+
+        private void frmMain_Activated(object sender, EventArgs e)
+        {
+            ShowIcons();
+        }
+
+        /// <summary>
+        /// Shows the icon of each function that is enabled and lays them out in two columns.
+        /// </summary>
+        private void ShowIcons()
+        {
+            int index = 0;
+            foreach (Control icon in pnlIcons.Controls)
+            {
+                if (!icon.Visible)
+                    continue;
+                icon.Bounds = new Rectangle(ICON_GAP + (index % 2) * (ICON_WIDTH + ICON_GAP),
+                    ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
+                index++;
+            }
+        }
+
+        private void btnAbout_Click(object sender, EventArgs e)
+        {
+            frmSplash about = new frmSplash();
+            about.ShowDialog();
+        }
+
+        private void mitemExit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+    }
+}

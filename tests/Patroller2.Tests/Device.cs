@@ -1,0 +1,107 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace Patroller2.Tests
+{
+    /// <summary>
+    /// The handheld as the tests see it: the files beside Patroller2.exe, its registry keys,
+    /// and the program's forms on the display.
+    /// </summary>
+    static class Device
+    {
+        public static readonly string ExeFolder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+        public static string DatabaseFile { get { return Path.Combine(ExeFolder, "Patroller2.sdf"); } }
+        public static string PasscodeFile { get { return Path.Combine(ExeFolder, "PasscodeXML.xml"); } }
+        public static string ConnectionString { get { return "Data Source =" + DatabaseFile + ";"; } }
+
+        /// <summary>A handheld on which Patroller2 has never run.</summary>
+        public static void Clean()
+        {
+            File.Delete(DatabaseFile);
+            File.Delete(PasscodeFile);
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\LANLAVIO", false);
+        }
+
+        public static object Scalar(string sql)
+        {
+            SqlCeConnection conn = new SqlCeConnection(ConnectionString);
+            conn.Open();
+            try
+            {
+                SqlCeCommand command = conn.CreateCommand();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs Program.Main on its own thread; once a form of type T shows, hands it to
+        /// whileShown on the test's thread, then closes it. Returns whether T showed.
+        /// </summary>
+        public static bool RunMain<T>(Action<T> whileShown) where T : Form
+        {
+            T form = null;
+            Exception failure = null;
+            Thread main = new Thread(() =>
+            {
+                try
+                {
+                    typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    failure = e.InnerException;
+                }
+            });
+            main.Start();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (form == null && main.IsAlive && DateTime.Now < end)
+            {
+                Thread.Sleep(200);
+                form = Find<T>();
+            }
+            if (form != null)
+            {
+                whileShown(form);
+                // a Close that arrives while a dialog's loop is ending is lost under Mono: repeat it
+                for (int i = 0; i < 40 && !main.Join(500); i++)
+                    form.BeginInvoke(new MethodInvoker(form.Close));
+            }
+            if (!main.Join(TimeSpan.FromSeconds(20)))
+                throw new TimeoutException("Program.Main did not end");
+            if (failure != null)
+                throw failure;
+            return form != null;
+        }
+
+        /// <summary>Waits until a form of type T is open (or, with open false, until none is).</summary>
+        public static T WaitFor<T>(bool open) where T : Form
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while ((Find<T>() != null) != open && DateTime.Now < end)
+                Thread.Sleep(100);
+            return Find<T>();
+        }
+
+        /// <summary>The open form of type T that shows, or null.</summary>
+        public static T Find<T>() where T : Form
+        {
+            try
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is T && form.IsHandleCreated && form.Visible)
+                        return (T)form;
+            }
+            catch (InvalidOperationException) { }
+            return null;
+        }
+    }
+}

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Patroller2;
-using PPlusLibrary;
 
 namespace Patroller2
 {
@@ -27,6 +26,7 @@ namespace Patroller2
             PatrolWindow,
             LoggingDays,
             SetRTC,
+            RequestTime,
             SensorCheckOn,
             SensorCheckOff,
             DownloadHisto

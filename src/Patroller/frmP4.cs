@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Gps.Radio;
-using PermaLogInterface;
 using Microsoft.WindowsCE.Forms;
 using System.IO;
 using System.Text;
@@ -10,14 +8,11 @@ using System.Xml.Serialization;
 using System.Collections.Specialized;
 using Patroller2;
 using System.Collections.Generic;
-using View.NetUtils;
 using Patroller2.Properties;
 using System.Reflection;
 using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 using System.Data.SqlServerCe;
-using Patroller;
-using OpenNETCF.Media;
 
 namespace Patroller2
 {

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows.Forms;
 using ChartLib;
 using InTheHand.Net;
-using InTheHand.Net.Ports;
 using InTheHand.Net.Sockets;
 using Microsoft.WindowsCE.Forms;
 
@@ -53,7 +52,7 @@ namespace Patroller2
 
             ReadAppAssemblyVersion();
 
-            if (_bCoronisAndDortevoVer) {
+            if (_bIxvilorAndDortevoVer) {
                 lbl_GMTOffset.Visible = true;
                 numericUpDownGMTOffset.Visible = true;
             }

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
 using System.Threading;
-using GeoFramework.Gps.PocketPC;
-using GeoFramework.PocketPC;
 using System.Resources;
 using InTheHand.Net.Sockets;
 using System.Collections.Specialized;
@@ -80,7 +78,7 @@ namespace Patroller2
         private bool _setFixedNetworkMode = false;
 
         private int _isensorcheckcounter = 0;
-        private bool _bCoronisAndDortevoVer = false;
+        private bool _bIxvilorAndDortevoVer = false;
         private StatusBar sbP4;
         private Label lblLeakConfHours;
         private Microsoft.WindowsCE.Forms.InputPanel inputPanel;

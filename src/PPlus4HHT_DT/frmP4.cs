@@ -552,7 +552,7 @@ namespace Patroller2
             }
 
             cbLeakConfTimeHour.DataSource = null;
-            cbLeakConfTimeHour.DataSource = _comboConfDelayValues;
+            cbLeakConfTimeHour.DataSource = _comboConfDelayValues.ToArray();
             cbLeakConfTimeHour.DisplayMember = "ValueName";
             cbLeakConfTimeHour.SelectedIndex = _selectedIndex;
         }

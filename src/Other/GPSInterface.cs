@@ -4,7 +4,6 @@ using GeoFramework.Gps.Emulators;
 using GeoFramework.Gps.Nmea;
 using GeoFramework.IO;
 using GeoFramework.IO.Ports;
-using InTheHand.Windows.Forms;
 using System;
 using System.IO;
 using System.Windows.Forms;

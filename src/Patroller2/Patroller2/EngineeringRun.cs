@@ -9,7 +9,6 @@ using System.Net.Sockets;
 using System.Data;
 using GeoFramework;
 using System.Data.SqlServerCe;
-using GeoFramework.Gps.PocketPC;
 
 namespace Patroller2
 {

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
 using System.Threading;
-using GeoFramework.Gps.PocketPC;
-using GeoFramework.PocketPC;
 using System.Resources;
 using InTheHand.Net.Sockets;
 using System.Collections.Specialized;

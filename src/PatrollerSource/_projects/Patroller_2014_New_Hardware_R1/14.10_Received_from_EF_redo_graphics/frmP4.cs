@@ -12,7 +12,6 @@ using InTheHand.Net.Sockets;
 
 using GeoFramework;
 using GeoFramework.Gps;
-using GeoFramework.Gps.NmeaSentences;
 
 namespace Patroller2
 {

@@ -20,9 +20,8 @@ using InTheHand.Net.Bluetooth;
 
 using GeoFramework.Gps;
 
-using GPSInterface;
+using static Patroller2.GPSInterface;
 using Patroller2;
-using GPSRespons;
 using Patroller2.Utilities;
 
 #endregion

@@ -14,7 +14,7 @@ runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools
 display=(xvfb-run -a -s "-screen 0 1024x768x24")
 [ -n "${DISPLAY:-}" ] && display=()
 
-(cd "$bin" && "${display[@]}" mono "$runner" "$bin/Patroller2.Tests.dll" -noshadow -parallel none -xml "$work/results.xml")
+(cd "$bin" && "${display[@]}" mono "$runner" "$bin/Patroller2.Tests.dll" -noshadow -parallel none -verbose -xml "$work/results.xml")
 rc=$?
 passed=$(grep -o 'passed="[0-9]*"' "$work/results.xml" 2>/dev/null | head -1 | tr -dc 0-9)
 failed=$(grep -o 'failed="[0-9]*"' "$work/results.xml" 2>/dev/null | head -1 | tr -dc 0-9)

@@ -82,6 +82,16 @@ namespace Patroller2.Tests
             return form != null;
         }
 
+        /// <summary>Closes a dialog shown over owner; a Close that arrives as the dialog's loop starts is lost under Mono, so it is repeated.</summary>
+        public static void CloseDialog(Form owner, Form dialog)
+        {
+            for (int i = 0; i < 30 && (dialog.Modal || dialog.Visible); i++)
+            {
+                Thread.Sleep(300);
+                owner.BeginInvoke(new MethodInvoker(delegate { dialog.DialogResult = DialogResult.Cancel; dialog.Close(); }));
+            }
+        }
+
         /// <summary>Waits until a form of type T is open (or, with open false, until none is).</summary>
         public static T WaitFor<T>(bool open) where T : Form
         {

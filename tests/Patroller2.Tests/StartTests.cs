@@ -120,8 +120,8 @@ namespace Patroller2.Tests
                 Button about = (Button)form.Controls.Find("btnAbout", true)[0];
                 form.BeginInvoke(new MethodInvoker(about.PerformClick));
                 frmSplash aboutForm = Device.WaitFor<frmSplash>(true);
-                form.Invoke(new MethodInvoker(delegate { aboutTitle = aboutForm.Text; aboutForm.Close(); }));
-                Device.WaitFor<frmSplash>(false);
+                form.Invoke(new MethodInvoker(delegate { aboutTitle = aboutForm.Text; }));
+                Device.CloseDialog(form, aboutForm);
             }));
             Assert.True(splashShown);
             Assert.True(splashClosed);

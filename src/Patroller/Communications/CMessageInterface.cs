@@ -6,7 +6,6 @@ using Patroller2.Properties;
 using Microsoft.Win32;
 using System.Text;
 using CommunicationsLibrary;
-using Patroller2.Receiver;
 
 namespace Patroller2
 {

@@ -47,9 +47,9 @@ namespace Patroller2
                 String _language = (String)key.GetValue(Resources.BT_LANGUAGE, "English");
                 key.Close();
 
-                 CMessageInterface.Instance.ScanForDevices();
+                 this._deviceList = CMessageInterface.Instance.ScanForDevices();
 
-                this._deviceList = CMessageInterface.Instance.GetRegisteredDevices();
+                foreach (KeyValuePair<string, string> entry in CMessageInterface.Instance.GetRegisteredDevices()) this._deviceList[entry.Key] = entry.Value;
 
 
                 cbPairedDevices.Items.Clear();

@@ -322,7 +322,7 @@ namespace CommunicationsLibrary
             e.connectionStatus = connected;
             e.message = connected ? "Connected" : "Not Connected";
             OnConnectionEvent(this, e);
-            return true;
+            return connected;
         }
       
         public bool IsBluetoothSwitchedOn()

@@ -566,6 +566,15 @@ namespace Patroller2
         }
         #endregion
 
+        #region Constants
+        /// <summary>
+        /// Patrol replies: a full chirp names the logger heard (close to it),
+        /// a short chirp only adds to the logging history graph.
+        /// </summary>
+        public const int RESPONSE_CLOSE = (int)BTMessage.MSG_TYPE_FULL_CHIRP;
+        public const int RESPONSE_LOG_HISTORY = (int)BTMessage.MSG_TYPE_SHORT_CHIRP;
+        #endregion
+
         #region Member Variables
         /// <summary>
         /// Define and instance of the BT Communications Link.
@@ -1180,6 +1189,7 @@ namespace Patroller2
                             else if (_inByte.Equals((byte)Commands.MSG_HEADER_SUB1))
                             {
                                 _escapeFlag = true;
+                                if (_rxCount > 1) _currentQ.Enqueue(_inByte); // CheckMessageIntegrity un-escapes the message.
                             } /// If the char we read in the termination char then add it and check integrity.
                             else if (_rxCount > 0)
                             {
@@ -1213,7 +1223,7 @@ namespace Patroller2
                                 }
                                 else if (_byteCount != 0)
                                 {
-                                    _currentQ.Enqueue(_inByte);
+                                    _currentQ.Enqueue(bTempdata);
                                     _checkSum += _inByte;
                                     _byteCount--;
                                     if (_byteCount == 0 && (_checkSum & 0xFF) == 0)
@@ -1503,7 +1513,11 @@ namespace Patroller2
             else
             {
                 /// The connection will entice an event.
+                FormBluetoothConnectionProgress progress = new FormBluetoothConnectionProgress();
+                progress.Show();
+                progress.Update();
                 con = _ccComms.ConnectToBTDevice(deviceAddress);
+                progress.Close();
             }
             if (con)
             {

@@ -331,5 +331,79 @@ namespace Patroller2.Tests
                 Assert.True(Until(() => failed && CErrorHandler.Instance.ErrorMessage == Text("Msg_Not_Connected") + "P4"));
             }));
         }
+            [Fact]
+        public void Framing_WriteEscapesPayloadAndChecksum_ReceiveDropsBadChecksumsAndJoinsSplitFrames()
+        {
+            Device.Clean();
+            List<ReadEventArgs> heard = new List<ReadEventArgs>();
+            Assert.True(Device.RunMain<frmMain>(form =>
+            {
+                NewInterface(form);
+                CMessageInterface.Instance.completeMessage += (sender, args) => heard.Add(args);
+                using (P4Interface p4 = new P4Interface())
+                {
+                    SetDefaultDevice("P4", p4.Address);
+                    string name = "";
+                    OnUI(form, delegate { Assert.True(CMessageInterface.Instance.Connect(ref name)); });
+                    Assert.True(Until(() => p4.Requests.Count == 1));
+                    int start = p4.Wire.Count;
+
+                    CMessageInterface.Instance.Write(new byte[] { 0x24, 0xAA, 0x10 });
+                    CMessageInterface.Instance.Write(new byte[] { 0x1B });   // checksum 0x24
+                    CMessageInterface.Instance.Write(new byte[] { 0x95 });   // checksum 0xAA
+                    Assert.True(Until(() => p4.Requests.Count == 4));
+                    Assert.Equal(new byte[] { 0x24, 0x05, 0xC1, 0xAA, 0xFE, 0xAA, 0x22, 0x10, 0x61, 0x24, 0x03, 0xC1, 0x1B, 0xAA, 0xFE,
+                        0x24, 0x03, 0xC1, 0x95, 0xAA, 0x22 }, p4.Wire.Skip(start));
+
+                    // a frame with a bad checksum, then a good one cut inside an escape, sent in two reads
+                    byte[] bad = Frame(0x00, 51, 1, 2, 3, 4);
+                    bad[bad.Length - 1]++;
+                    byte[] good = Frame(0x00, 51, 0x65, 0x24, 0xAA, 0x00);
+                    int cut = Array.IndexOf(good, (byte)0xAA) + 1;
+                    p4.Send(bad.Concat(good.Take(cut)).ToArray());
+                    Thread.Sleep(500);
+                    p4.Send(good.Skip(cut).ToArray());
+                    Assert.True(Until(() => heard.Count == 1));
+                    Thread.Sleep(300);
+                    OnUI(form, CMessageInterface.Instance.Close);
+                }
+            }));
+            Assert.Single(heard);
+            Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(0x6524AA00), heard[0].timeLogged);
+        }
+
+        private static ReadEventArgs Decoded(byte[] frame)
+        {
+            ReadEventArgs args = new ReadEventArgs();
+            Assert.True(CMessageInterface.Instance.CheckMessageIntegrity(frame, ref args));
+            return CMessageInterface.Instance.Decode(ref args) ? args : null;
+        }
+
+        [Fact]
+        public void Decode_MessageTypesFieldsAndErrors()
+        {
+            Device.Clean();
+            Assert.True(Device.RunMain<frmMain>(NewInterface));
+
+            // chirp poll: no chirp, full chirp (close), short chirp (graph only)
+            Assert.Equal(232, Decoded(Frame(0x00, 45)).messageType);
+            ReadEventArgs chirp = Decoded(Frame(Record(45, 20, 10, 1234567, 1)));
+            Assert.Equal(CMessageInterface.RESPONSE_CLOSE, chirp.messageType);
+            Assert.Equal(1234567UL, chirp.serialNumber);
+            Assert.False(chirp.leak);   // level - spread <= 15 overrides the logger's leak flag
+            Assert.Equal(256, chirp.messageTimeDiff);
+            Assert.Equal(CMessageInterface.RESPONSE_LOG_HISTORY, Decoded(Frame(Record(45, 20, 0, 0xFFFFFFFE, 0))).messageType);
+
+            // records: 41 reads as 42; a long logger ID is refused
+            Assert.Equal(42, Decoded(Frame(Record(41, 1, 1, 7, 0))).messageType);
+            Assert.Null(Decoded(Frame(Record(42, 1, 1, 0x01000007, 0))));
+            Assert.Equal(Patroller2.Properties.Resources.MIDecodeBitError, CErrorHandler.Instance.ErrorMessage);
+
+            // clock; a NAK with error is refused
+            Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(Seconds).ToString("h:mm tt %d-MMM-yyyy"),
+                Decoded(Frame(0x00, 51, (byte)(Seconds >> 24), (byte)(Seconds >> 16), (byte)(Seconds >> 8), (byte)Seconds)).completeMessage[0]);
+            Assert.Null(Decoded(Frame(0x20, 45, 0)));
+            Assert.Equal(Patroller2.Properties.Resources.MINAKError, CErrorHandler.Instance.ErrorMessage);
+        }
     }
 }

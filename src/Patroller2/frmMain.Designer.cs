@@ -32,6 +32,7 @@ namespace Patroller2
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnDMA = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -49,11 +50,19 @@ namespace Patroller2
             // pnlIcons
             // 
             this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
             this.pnlIcons.Name = "pnlIcons";
             this.pnlIcons.Size = new System.Drawing.Size(240, 268);
+            // 
+            // btnDMA
+            // 
+            this.btnDMA.Name = "btnDMA";
+            this.btnDMA.Size = new System.Drawing.Size(112, 36);
+            this.btnDMA.Text = "DMA Setup";
+            this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
             // 
             // btnAbout
             // 
@@ -88,6 +97,7 @@ namespace Patroller2
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

@@ -23,6 +23,7 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -52,6 +53,8 @@ namespace Patroller2
         /// </summary>
         private void ShowIcons()
         {
+            btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -61,6 +64,11 @@ namespace Patroller2
                     ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
                 index++;
             }
+        }
+
+        private void btnDMA_Click(object sender, EventArgs e)
+        {
+            new frmDMA().ShowDialog();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

@@ -68,7 +68,7 @@ namespace Patroller2
             // 
             // tbDMA
             // 
-            this.tbDMA.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "DMA", true));
+            this.tbDMA.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "DMA", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.tbDMA.Location = new System.Drawing.Point(3, 26);
             this.tbDMA.Name = "tbDMA";
             this.tbDMA.Size = new System.Drawing.Size(234, 21);
@@ -84,7 +84,7 @@ namespace Patroller2
             // 
             // tbGridRef
             // 
-            this.tbGridRef.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "GridRef", true));
+            this.tbGridRef.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "GridRef", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.tbGridRef.Location = new System.Drawing.Point(3, 76);
             this.tbGridRef.Name = "tbGridRef";
             this.tbGridRef.Size = new System.Drawing.Size(234, 21);
@@ -100,7 +100,7 @@ namespace Patroller2
             // 
             // tbPostCode
             // 
-            this.tbPostCode.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "PostCode", true));
+            this.tbPostCode.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.areaBindingSource, "PostCode", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.tbPostCode.Location = new System.Drawing.Point(3, 126);
             this.tbPostCode.Name = "tbPostCode";
             this.tbPostCode.Size = new System.Drawing.Size(234, 21);

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 
@@ -20,6 +21,7 @@ namespace Patroller2
             this.lblDMA.Text = CResourceHandler.Instance.NameText("DMA_Col");
             this.lblGridRef.Text = CResourceHandler.Instance.NameText("DMA_Grid_Ref_Col");
             this.lblPostCode.Text = CResourceHandler.Instance.NameText("DMA_Grid_Post_Code");
+            this.tbDMA.DataBindings["Text"].Parse += new ConvertEventHandler(this.tbDMA_Parse);
         }
 
         /// <summary>
@@ -33,9 +35,26 @@ namespace Patroller2
                 defaultInstance = new AreaEditViewDialog();
             }
             defaultInstance.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
-            defaultInstance.areaBindingSource.DataSource = bindingSource;
+            // the list itself: under Mono a BindingSource over a BindingSource keeps a position whose row has gone
+            defaultInstance.areaBindingSource.DataSource = bindingSource.List;
             defaultInstance.areaBindingSource.Position = bindingSource.Position;
+
+            // the row keeps its values until OK ends the edit or Cancel cancels it
+            IEditableObject row = defaultInstance.areaBindingSource.Current as IEditableObject;
+            if (row != null)
+            {
+                row.BeginEdit();
+            }
             return defaultInstance;
+        }
+
+        private void tbDMA_Parse(object sender, ConvertEventArgs e)
+        {
+            // no name is no DMA: the key column then refuses it
+            if ("".Equals(e.Value))
+            {
+                e.Value = DBNull.Value;
+            }
         }
 
         private void mitemOK_Click(object sender, EventArgs e)

@@ -32,7 +32,8 @@ namespace Patroller2
             {
                 defaultInstance = new AreaSummaryViewDialog();
             }
-            defaultInstance.areaBindingSource.DataSource = bindingSource;
+            // the list itself: under Mono a BindingSource over a BindingSource keeps a position whose row has gone
+            defaultInstance.areaBindingSource.DataSource = bindingSource.List;
             defaultInstance.areaBindingSource.Position = bindingSource.Position;
             return defaultInstance;
         }

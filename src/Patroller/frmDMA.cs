@@ -45,6 +45,7 @@ namespace Patroller2
         private void FormDMA_Load(object sender, EventArgs e) 
         {
             Patroller2DataSetUtil.DesignerUtil.IsRunTime();
+            this.frmDMA_Activated(sender, e); // Mono raises no Activated without a window manager
         }
 
         private void newMenuItemMenuItem_Click(object sender, EventArgs e) 
@@ -65,7 +66,7 @@ namespace Patroller2
 
         private void mitemNew_Click(object sender, EventArgs e)
         {
-            this.areaBindingSource.AddNew();
+            this.areaBindingSource.Position = this.areaBindingSource.IndexOf(this.areaBindingSource.AddNew()); // Mono's AddNew does not move to the new row
             AreaEditViewDialog aDialog = AreaEditViewDialog.Instance(this.areaBindingSource);
             aDialog.Text = CResourceHandler.Instance.NameText("DMA_Setup_NewDMA");
             aDialog.ShowDialog();

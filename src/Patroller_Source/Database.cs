@@ -375,7 +375,7 @@ namespace Patroller2
 					lock (syncRoot)
 						{
 							_sqlConn.Open();
-							retVal = (string) sqlCommand.ExecuteScalar();
+							retVal = sqlCommand.ExecuteScalar() as string; // a NULL comes back as DBNull
 							_sqlConn.Close();
 						} // sync
 

@@ -33,6 +33,7 @@ namespace Patroller2
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnSetup = new System.Windows.Forms.Button();
+            this.btnDMA = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -51,6 +52,7 @@ namespace Patroller2
             // 
             this.pnlIcons.AutoScroll = true;
             this.pnlIcons.Controls.Add(this.btnSetup);
+            this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
@@ -63,6 +65,12 @@ namespace Patroller2
             this.btnSetup.Size = new System.Drawing.Size(112, 36);
             this.btnSetup.Text = "PDA Setup";
             this.btnSetup.Click += new System.EventHandler(this.btnSetup_Click);
+            // btnDMA
+            // 
+            this.btnDMA.Name = "btnDMA";
+            this.btnDMA.Size = new System.Drawing.Size(112, 36);
+            this.btnDMA.Text = "DMA Setup";
+            this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
             // 
             // btnAbout
             // 
@@ -98,6 +106,7 @@ namespace Patroller2
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
         private System.Windows.Forms.Button btnSetup;
+        private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

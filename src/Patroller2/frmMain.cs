@@ -24,6 +24,7 @@ namespace Patroller2
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
+            btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -54,6 +55,8 @@ namespace Patroller2
         private void ShowIcons()
         {
             btnSetup.Visible = CConfigPersisted.PDASetup;
+            btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -68,6 +71,9 @@ namespace Patroller2
         private void btnSetup_Click(object sender, EventArgs e)
         {
             new frmSetup().ShowDialog();
+        private void btnDMA_Click(object sender, EventArgs e)
+        {
+            new frmDMA().ShowDialog();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

@@ -10,6 +10,13 @@ using Patroller2.Utilities;
 
 namespace Patroller2
 {
+    public enum eConfigAdminDistPass
+    {
+        iFlagForAdminConfig = 3,
+        iFlagForDistConfig = 4,
+        iFlagForLiftShiftConfig = 5
+    }
+
     class CPassword
     {
         public enum ePasscode

@@ -164,9 +164,9 @@ namespace Patroller2
             CPassword distPw = new CPassword();
             distPw.ReadPassCodeXML();
 
-            string zMD5_currentPwd = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.salt] + txboxOriginalPwd.Text);
+            string zMD5_currentPwd = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.Guid] + txboxOriginalPwd.Text);
 
-            if ((zMD5_currentPwd == distPw._spasscodeArray[(int)CPassword.ePasscode.distributorPassword]) || (_bSuperUser == true))
+            if ((zMD5_currentPwd == distPw._spasscodeArray[(int)CPassword.ePasscode.Distributor]) || (_bSuperUser == true))
             {
                 bValidCurrentPassword = true; //proceed only if current pwd validated
             }
@@ -188,7 +188,7 @@ namespace Patroller2
                 if (txboxNewDistPassword.Text == txboxNewDistPasswordReEnter.Text)
                 {   // the new password is confirmed. next is to validate the two passwords
                     string zNewDistPwdModified = txboxNewDistPassword.Text.Replace(" ", "");
-                    string zChk_MD5 = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.salt] + zNewDistPwdModified);
+                    string zChk_MD5 = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.Guid] + zNewDistPwdModified);
 
                     for (int i = 0; i < OpenNETCF.Enum2.GetValues(typeof(CPassword.ePasscode)).Length; i++)
                     {
@@ -205,7 +205,7 @@ namespace Patroller2
                     }
 
                     //write to xml
-                    if (!distPw.UpdateModifiedPasswordToXml((int)CPassword.ePasscode.distributorPassword, zNewDistPwdModified))
+                    if (!distPw.UpdateModifiedPasswordToXml((int)CPassword.ePasscode.Distributor, zNewDistPwdModified))
                     {
                         MessageBox.Show(CResourceHandler.Instance.NameText("GaltenixAdminFailureToUpdatePwd_str"),
                                         CResourceHandler.Instance.NameText("DistOpts_ChangeDistPwd_hdr"),
@@ -240,7 +240,7 @@ namespace Patroller2
             if (result == System.Windows.Forms.DialogResult.Yes)
             {
                 CPassword distPw = new CPassword();
-                if (distPw.UpdateOrResetPassword((int)CPassword.ePasscode.administratorPassword, "admin") == true)
+                if (distPw.UpdateOrResetPassword((int)CPassword.ePasscode.Administrator, "admin") == true)
                 {
                     MessageBox.Show(CResourceHandler.Instance.NameText("User_Administrator") + CResourceHandler.Instance.NameText("GaltenixAdminPasswordUpdatedSuccessfully").Replace('$', ' '),
                                     CResourceHandler.Instance.NameText("DistResetAdministratorPwd"),

@@ -23,6 +23,7 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -34,6 +35,7 @@ namespace Patroller2
             _splash.Show();
             tmrSplash.Interval = SPLASH_DISPLAY_TIME;
             tmrSplash.Enabled = true;
+            ShowIcons();
         }
 
         private void tmrSplash_Tick(object sender, EventArgs e)
@@ -61,6 +63,14 @@ namespace Patroller2
                     ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
                 index++;
             }
+        }
+
+        private void btnOptions_Click(object sender, EventArgs e)
+        {
+            FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();
+            passcodeEntry.ShowDialog();
+            passcodeEntry.Dispose();
+            ShowIcons();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

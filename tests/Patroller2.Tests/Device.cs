@@ -23,7 +23,15 @@ namespace Patroller2.Tests
         {
             File.Delete(DatabaseFile);
             File.Delete(PasscodeFile);
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\LANLAVIO", false);
+            // CConfigPersisted and Services keep the Patroller key open for the whole run, and under Mono
+            // deleting or closing that key breaks every open copy of it: empty it instead
+            RegistryKey lanlavio = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\LANLAVIO");
+            foreach (string name in lanlavio.GetSubKeyNames())
+                if (!name.Equals("Patroller", StringComparison.OrdinalIgnoreCase))
+                    lanlavio.DeleteSubKeyTree(name);
+            RegistryKey settings = lanlavio.CreateSubKey("Patroller");
+            foreach (string name in settings.GetValueNames())
+                settings.DeleteValue(name);
         }
 
         public static object Scalar(string sql)

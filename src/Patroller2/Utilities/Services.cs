@@ -12,21 +12,20 @@ namespace Patroller2.Utilities
     {
         private const string APP_SETTINGS_KEY = @"SOFTWARE\LANLAVIO\Patroller";
 
+        // kept open as CConfigPersisted keeps it: under Mono, closing one copy of a key closes them all
+        private static RegistryKey settingsReg = Registry.LocalMachine.CreateSubKey(APP_SETTINGS_KEY);
+
         public static void SetAppSetting(string key, string value)
         {
-            RegistryKey settingsReg = Registry.LocalMachine.CreateSubKey(APP_SETTINGS_KEY);
             if (value == "0" || value == "1")
                 settingsReg.SetValue(key, int.Parse(value), RegistryValueKind.DWord);
             else
                 settingsReg.SetValue(key, value);
-            settingsReg.Close();
         }
 
         public static string GetAppSetting(string key)
         {
-            RegistryKey settingsReg = Registry.LocalMachine.CreateSubKey(APP_SETTINGS_KEY);
             object value = settingsReg.GetValue(key);
-            settingsReg.Close();
             return (value == null) ? null : value.ToString();
         }
 

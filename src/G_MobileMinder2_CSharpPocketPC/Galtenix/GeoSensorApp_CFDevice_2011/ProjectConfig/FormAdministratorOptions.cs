@@ -325,7 +325,7 @@ namespace Patroller2
 				rbLeakStatusDerive.Checked = true;
 			else rbLeakStatusLogger.Checked = true;
 
-            ckboxFastPatrol.Checked = CConfigPersisted.FastPatrol;
+            ckboxFastPatrol.CheckState = CConfigPersisted.FastPatrol ? CheckState.Checked : CheckState.Unchecked;
             ckboxExportDataAll.Checked = CConfigPersisted.FastPatrolExportDataAll;
             ckboxExportDataLatest.Checked = CConfigPersisted.FastPatrolExportDataToday;
 
@@ -333,30 +333,30 @@ namespace Patroller2
             ckboxMenuDMATransfer.Checked = CConfigPersisted.MenuDatabaseDMATransfer;
             ckboxDMA.Checked = CConfigPersisted.DMAManagementDMA;            
 
-            ckboxDeploy.Checked = CConfigPersisted.Deploy;
+            ckboxDeploy.CheckState = CConfigPersisted.Deploy ? CheckState.Checked : CheckState.Unchecked;
             ckboxDeleteLogger.Checked = CConfigPersisted.DeployAllowDeleteLogger;
             ckboxSetPplusClkOnDeploy.Checked = CConfigPersisted.DeploySetPplusRTCOnDeploy;
 
-            ckboxDataAnalysis.Checked = CConfigPersisted.DataAnalysis;
+            ckboxDataAnalysis.CheckState = CConfigPersisted.DataAnalysis ? CheckState.Checked : CheckState.Unchecked;
             ckboxMenuDMDeleteLogs.Checked = CConfigPersisted.DataAnalysisMenuDMDeleteLogs;
             ckboxMenuDMDeleteSerial.Checked = CConfigPersisted.DataAnalysisMenuDMDeleteLogsBySerial;
 
-            ckboxLiftAndShift.Checked = CConfigPersisted.LiftAndShift;
+            ckboxLiftAndShift.CheckState = CConfigPersisted.LiftAndShift ? CheckState.Checked : CheckState.Unchecked;
             if (!CConfigPersisted.LiftShiftExportDataTodayOnly)
                 rbLSExportDataAll.Checked = true;
             else rbLSExportDataLatest.Checked = true;
 
-            ckboxLSOptionalSettings.Checked = CConfigPersisted.LiftAndShiftAdditionalOptions;
+            ckboxLSOptionalSettings.CheckState = CConfigPersisted.LiftAndShiftAdditionalOptions ? CheckState.Checked : CheckState.Unchecked;
             cbAutoIncrement.Checked = CConfigPersisted.LSAutoInc;
             cbAddTimestamp.Checked = CConfigPersisted.LSAddTimestamp;
             chkClearLevelAndSpread.Checked = CConfigPersisted.LSClearLsInfo;
             chkSetup.Checked = CConfigPersisted.LSSetupLoggers;
             chkSleep.Checked = CConfigPersisted.LSSleep;
 
-            ckboxAqualog.Checked = CConfigPersisted.Aqualog;
+            ckboxAqualog.CheckState = CConfigPersisted.Aqualog ? CheckState.Checked : CheckState.Unchecked;
             ckboxAllowDeleteHistograms.Checked = CConfigPersisted.AqualogAllowDeleteHistograms;
 
-            ckboxHistory.Checked = CConfigPersisted.History;
+            ckboxHistory.CheckState = CConfigPersisted.History ? CheckState.Checked : CheckState.Unchecked;
             ckboxAllowDeleteHistory.Checked = CConfigPersisted.HistoryDeleteLevelSpreadHistory;
             ckboxAdd29DayLSToDB.Checked = CConfigPersisted.HistoryAdd29DayLevelSpreadToDB;
 
@@ -365,7 +365,7 @@ namespace Patroller2
             ckboxInterfaceSetup.Checked = CConfigPersisted.InterfaceSetup;
             ckboxPermalogCowl.Checked = CConfigPersisted.PermalogCowl;
             
-            checkBoxEmailResults.Checked = CConfigPersisted.EmailResults;
+            checkBoxEmailResults.CheckState = CConfigPersisted.EmailResults ? CheckState.Checked : CheckState.Unchecked;
             textBoxServerAccount.Text = CConfigPersisted.ServerAccount;
             textBoxServerURL.Text = CConfigPersisted.ServerURL;
 
@@ -489,7 +489,7 @@ namespace Patroller2
             {
                 // Disable Lift And Shift Optional Settings if Lift + Shift is disabled
                 if (ckboxLSOptionalSettings.Checked == true)
-                    ckboxLSOptionalSettings.Checked = false;
+                    ckboxLSOptionalSettings.CheckState = CheckState.Unchecked;
 
                 tabControlAdministrator.TabPages.RemoveAt(tabControlAdministrator.TabPages.IndexOf(tabPageLiftAndShift));
                 TabPageToView(tabPageFeature);

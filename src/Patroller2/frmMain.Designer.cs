@@ -34,6 +34,7 @@ namespace Patroller2
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
+            this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -53,6 +54,7 @@ namespace Patroller2
             this.pnlIcons.AutoScroll = true;
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
+            this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
@@ -71,6 +73,12 @@ namespace Patroller2
             this.btnDMA.Size = new System.Drawing.Size(112, 36);
             this.btnDMA.Text = "DMA Setup";
             this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
+            // btnOptions
+            // 
+            this.btnOptions.Name = "btnOptions";
+            this.btnOptions.Size = new System.Drawing.Size(112, 36);
+            this.btnOptions.Text = "Options";
+            this.btnOptions.Click += new System.EventHandler(this.btnOptions_Click);
             // 
             // btnAbout
             // 
@@ -107,6 +115,7 @@ namespace Patroller2
         private System.Windows.Forms.Panel pnlIcons;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
+        private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

@@ -25,6 +25,7 @@ namespace Patroller2
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
+            btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -36,6 +37,7 @@ namespace Patroller2
             _splash.Show();
             tmrSplash.Interval = SPLASH_DISPLAY_TIME;
             tmrSplash.Enabled = true;
+            ShowIcons();
         }
 
         private void tmrSplash_Tick(object sender, EventArgs e)
@@ -74,6 +76,12 @@ namespace Patroller2
         private void btnDMA_Click(object sender, EventArgs e)
         {
             new frmDMA().ShowDialog();
+        private void btnOptions_Click(object sender, EventArgs e)
+        {
+            FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();
+            passcodeEntry.ShowDialog();
+            passcodeEntry.Dispose();
+            ShowIcons();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

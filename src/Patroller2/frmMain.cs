@@ -73,9 +73,13 @@ namespace Patroller2
         private void btnSetup_Click(object sender, EventArgs e)
         {
             new frmSetup().ShowDialog();
+        }
+
         private void btnDMA_Click(object sender, EventArgs e)
         {
             new frmDMA().ShowDialog();
+        }
+
         private void btnOptions_Click(object sender, EventArgs e)
         {
             FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();

@@ -85,6 +85,8 @@ namespace Patroller2.Tests
         /// <summary>Closes a dialog shown over owner; a Close that arrives as the dialog's loop starts is lost under Mono, so it is repeated.</summary>
         public static void CloseDialog(Form owner, Form dialog)
         {
+            for (int i = 0; i < 100 && !dialog.Modal; i++)
+                Thread.Sleep(100);
             for (int i = 0; i < 30 && (dialog.Modal || dialog.Visible); i++)
             {
                 Thread.Sleep(300);

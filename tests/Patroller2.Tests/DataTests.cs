@@ -57,17 +57,24 @@ namespace Patroller2.Tests
             return Device.WaitFor<frmDMA>(true);
         }
 
-        /// <summary>Closes DMA setup and disposes it and the dialogs it cached: their thread ends with the run.</summary>
-        private static void CloseDMA(frmDMA dma)
+        /// <summary>Waits until the dialog's ShowDialog has returned: a Close that arrives inside its loop is lost under Mono.</summary>
+        private static void WaitEnded(Form dialog)
         {
-            dma.Invoke(new MethodInvoker(delegate
+            for (int i = 0; i < 100 && dialog.Modal; i++)
+                System.Threading.Thread.Sleep(100);
+        }
+
+        /// <summary>Closes DMA setup, then disposes it and the dialogs it cached: their thread ends with the run.</summary>
+        private static void CloseDMA(frmMain main, frmDMA dma)
+        {
+            dma.Invoke(new MethodInvoker(dma.Close));
+            WaitEnded(dma);
+            main.Invoke(new MethodInvoker(delegate
             {
-                dma.Close();
                 dma.Dispose();
                 foreach (Type dialog in new[] { typeof(AreaEditViewDialog), typeof(AreaSummaryViewDialog) })
                     ((Form)dialog.GetField("defaultInstance", Private).GetValue(null))?.Dispose();
             }));
-            Device.WaitFor<frmDMA>(false);
         }
 
         [Fact]
@@ -86,10 +93,10 @@ namespace Patroller2.Tests
                 SetText(edit, "tbDMA", "North");
                 SetText(edit, "tbGridRef", "TQ 123 456");
                 Handler(edit, "mitemOK_Click");
-                Device.WaitFor<AreaEditViewDialog>(false);
+                WaitEnded(edit);
                 Handler(dma, "frmDMA_Activated"); // as the handheld does when the dialog closes
                 Handler(dma, "mitemSave_Click");
-                CloseDMA(dma);
+                CloseDMA(main, dma);
             }));
             Assert.Contains("DMA", refusal);
             Assert.Equal("TQ 123 456", Device.Scalar("SELECT GridRef FROM Area WHERE DMA = 'North'"));
@@ -107,11 +114,12 @@ namespace Patroller2.Tests
                 AreaEditViewDialog edit = Device.WaitFor<AreaEditViewDialog>(true);
                 SetText(edit, "tbPostCode", "AB1 2CD");
                 Handler(edit, "mitemOK_Click");
-                Device.WaitFor<AreaEditViewDialog>(false);
+                WaitEnded(edit);
                 summaryPostCode = (string)summary.Invoke(new Func<object>(() => Field<Label>(summary, "lblPostCodeValue").Text));
                 Handler(summary, "mitemOK_Click");
+                WaitEnded(summary);
                 Handler(dma, "mitemSave_Click");
-                CloseDMA(dma);
+                CloseDMA(main, dma);
             }));
             Assert.Equal("North", listed);
             Assert.Equal("AB1 2CD", summaryPostCode);

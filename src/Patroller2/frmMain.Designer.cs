@@ -32,6 +32,7 @@ namespace Patroller2
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnPatrol = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -49,11 +50,19 @@ namespace Patroller2
             // pnlIcons
             // 
             this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnPatrol);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
             this.pnlIcons.Name = "pnlIcons";
             this.pnlIcons.Size = new System.Drawing.Size(240, 268);
+            // 
+            // btnPatrol
+            // 
+            this.btnPatrol.Name = "btnPatrol";
+            this.btnPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnPatrol.Text = "Patrol";
+            this.btnPatrol.Click += new System.EventHandler(this.btnPatrol_Click);
             // 
             // btnAbout
             // 
@@ -88,6 +97,7 @@ namespace Patroller2
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnPatrol;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

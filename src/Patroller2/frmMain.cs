@@ -23,6 +23,7 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnPatrol.Text = CResourceHandler.Instance.NameText("Icon_Patrol_Text");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -52,6 +53,7 @@ namespace Patroller2
         /// </summary>
         private void ShowIcons()
         {
+            btnPatrol.Visible = CConfigPersisted.Patrol;
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -61,6 +63,11 @@ namespace Patroller2
                     ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
                 index++;
             }
+        }
+
+        private void btnPatrol_Click(object sender, EventArgs e)
+        {
+            new frmPatrol().ShowDialog();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

@@ -306,7 +306,8 @@ namespace Patroller2
                 _scan = false;
                 _patrolling = false;
 
-                _graphThread.Join();
+                if (_graphThread != null)
+                    _graphThread.Join();
 
                 CStateMachine.Instance.StopThread();
 
@@ -369,14 +370,14 @@ namespace Patroller2
                         case CMessageInterface.RESPONSE_LOG_HISTORY:      //Logging History
                             lock (_syncRoot)
                             {
-                                bool bNotDuplicate = false;
+                                bool bNotDuplicate = true;
                                 if (_ArgList.Count > 0)
                                 {
                                     foreach (ReadEventArgs argsL in _ArgList)
                                     {
-                                        if (argsL.serialNumber != args.serialNumber || argsL.timeLogged != args.timeLogged)
+                                        if (argsL.serialNumber == args.serialNumber && argsL.timeLogged == args.timeLogged)
                                         {
-                                            bNotDuplicate = true;
+                                            bNotDuplicate = false;
                                         }
                                     }
                                 }
@@ -478,7 +479,6 @@ namespace Patroller2
                                     info2 = info2.TrimEnd('"');
                                     lblAddr1.Text = info0;
                                     lblAddr2.Text = info1;
-                                    lblAddr2.Text = info2;
                                     lblMessage.Text = _connectionMessage + '\n' + infoLine[0] + '\n' + info0 + '\n' + info2;
                                 }
                             }
@@ -776,6 +776,7 @@ namespace Patroller2
             CStateMachine.Instance.StopThread();
 
             // Unsubscribe
+            CMessageInterface.Instance.completeMessage -= NewLog;
             CStateMachine.Instance.OnSMMessage -= NewSMMessage;
             lblMessage.Text = CResourceHandler.Instance.NameText("Gen_Stopped_Str");
 

@@ -809,7 +809,7 @@ namespace Patroller2
             XmlSerializer xs = new XmlSerializer(typeof(List<PatrolLog>));
             string strExePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             string str = strExePath + "\\" + "PatrolLogs.xml";
-            FileInfo fileInfo = new FileInfo(str);
+            FileInfo fileInfo = new FileInfo(str.Replace('\\', Path.DirectorySeparatorChar));
             if (fileInfo.Exists)
             {
                 Stream fs = new FileStream(str, FileMode.Open);

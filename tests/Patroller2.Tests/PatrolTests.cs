@@ -69,12 +69,6 @@ namespace Patroller2.Tests
             return Device.WaitFor<frmPatrol>(true);
         }
 
-        private static void Close(frmPatrol patrol)
-        {
-            patrol.Invoke(new MethodInvoker(patrol.Close));
-            Device.WaitFor<frmPatrol>(false);
-        }
-
         private static T Get<T>(frmPatrol patrol, string name) where T : Control
         {
             return (T)patrol.Controls.Find(name, true)[0];
@@ -117,7 +111,7 @@ namespace Patroller2.Tests
                 Assert.True(CommsTests.Until(() => row.BackColor == Color.LimeGreen));
                 Assert.Single(Rows(patrol, 1));
                 Assert.Equal(1L, Convert.ToInt64(Device.Scalar("SELECT COUNT(*) FROM Log WHERE SerialNumber = 1234567")));
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
             });
         }
 
@@ -139,7 +133,7 @@ namespace Patroller2.Tests
                 Click(patrol, "mnuStart");
                 Assert.StartsWith(Text("Patrol_TimeDiff_P1_Str").Replace('$', '\n'), CommsTests.CloseMessageBox(patrol));
                 Assert.True(CommsTests.Until(() => ((Bitmap)battery.Image).GetPixel(0, 0) == Properties.Resources.BattLev0.GetPixel(0, 0)));
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
             });
         }
 
@@ -160,12 +154,12 @@ namespace Patroller2.Tests
                 int polls = p4.Requests.Count;
                 System.Threading.Thread.Sleep(500);
                 Assert.InRange(p4.Requests.Count, polls, polls + 1);
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
                 Assert.Contains("<Serial>1234567</Serial>", File.ReadAllText(PatrolLogs));
 
                 patrol = Open(form);
                 Assert.Equal(new[] { "01234567 " + Text("Gen_Lk_Str") + " 40 5" }, Rows(patrol, 1));
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
             });
         }
 
@@ -181,7 +175,7 @@ namespace Patroller2.Tests
                 Assert.Equal("", Get<Label>(patrol, "lblAddr1").Text);
                 Assert.Equal("", Get<Label>(patrol, "lblAddr2").Text);
                 Assert.Equal("07654321", Get<Label>(patrol, "lblSerial").Text);
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
             });
         }
 
@@ -199,7 +193,7 @@ namespace Patroller2.Tests
                 Assert.Equal(Text("Msg_Not_Connected") + "P4", CErrorHandler.Instance.ErrorMessage);
                 Click(patrol, "mnuStart");
                 Assert.StartsWith(Text("Gen_Stopped_Str"), Get<Label>(patrol, "lblMessage").Text);
-                Close(patrol);
+                Device.CloseDialog(form, patrol);
             }));
         }
     }

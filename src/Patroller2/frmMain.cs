@@ -24,6 +24,9 @@ namespace Patroller2
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
             btnPatrol.Text = CResourceHandler.Instance.NameText("Icon_Patrol_Text");
+            btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
+            btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
+            btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -35,6 +38,7 @@ namespace Patroller2
             _splash.Show();
             tmrSplash.Interval = SPLASH_DISPLAY_TIME;
             tmrSplash.Enabled = true;
+            ShowIcons();
         }
 
         private void tmrSplash_Tick(object sender, EventArgs e)
@@ -54,6 +58,9 @@ namespace Patroller2
         private void ShowIcons()
         {
             btnPatrol.Visible = CConfigPersisted.Patrol;
+            btnSetup.Visible = CConfigPersisted.PDASetup;
+            btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -68,6 +75,24 @@ namespace Patroller2
         private void btnPatrol_Click(object sender, EventArgs e)
         {
             new frmPatrol().ShowDialog();
+        }
+
+        private void btnSetup_Click(object sender, EventArgs e)
+        {
+            new frmSetup().ShowDialog();
+        }
+
+        private void btnDMA_Click(object sender, EventArgs e)
+        {
+            new frmDMA().ShowDialog();
+        }
+
+        private void btnOptions_Click(object sender, EventArgs e)
+        {
+            FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();
+            passcodeEntry.ShowDialog();
+            passcodeEntry.Dispose();
+            ShowIcons();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

@@ -106,6 +106,7 @@ namespace Patroller2
 
             _replyEvent = new AutoResetEvent(false);
             CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(this.NewMessage);
+            CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(CDatabase.Instance.NewMessage);
 
             Thread thread = new Thread(new ParameterizedThreadStart(this.Run));
             thread.IsBackground = true;
@@ -123,6 +124,7 @@ namespace Patroller2
             _thread = null;
             _replyEvent.Set();
             CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(this.NewMessage);
+            CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(CDatabase.Instance.NewMessage);
         }
         #endregion
 

@@ -32,6 +32,7 @@ namespace Patroller2
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnPatrol = new System.Windows.Forms.Button();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
@@ -52,6 +53,7 @@ namespace Patroller2
             // pnlIcons
             // 
             this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnPatrol);
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnOptions);
@@ -60,6 +62,13 @@ namespace Patroller2
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
             this.pnlIcons.Name = "pnlIcons";
             this.pnlIcons.Size = new System.Drawing.Size(240, 268);
+            // 
+            // btnPatrol
+            // 
+            this.btnPatrol.Name = "btnPatrol";
+            this.btnPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnPatrol.Text = "Patrol";
+            this.btnPatrol.Click += new System.EventHandler(this.btnPatrol_Click);
             // 
             // btnSetup
             // 
@@ -113,6 +122,7 @@ namespace Patroller2
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnPatrol;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnOptions;

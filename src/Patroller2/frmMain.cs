@@ -23,6 +23,7 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnPatrol.Text = CResourceHandler.Instance.NameText("Icon_Patrol_Text");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
@@ -56,6 +57,7 @@ namespace Patroller2
         /// </summary>
         private void ShowIcons()
         {
+            btnPatrol.Visible = CConfigPersisted.Patrol;
             btnSetup.Visible = CConfigPersisted.PDASetup;
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
 
@@ -68,6 +70,11 @@ namespace Patroller2
                     ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
                 index++;
             }
+        }
+
+        private void btnPatrol_Click(object sender, EventArgs e)
+        {
+            new frmPatrol().ShowDialog();
         }
 
         private void btnSetup_Click(object sender, EventArgs e)

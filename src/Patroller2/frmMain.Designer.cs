@@ -32,6 +32,8 @@ namespace Patroller2
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnFastPatrol = new System.Windows.Forms.Button();
+            this.btnLiftAndShift = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -49,11 +51,27 @@ namespace Patroller2
             // pnlIcons
             // 
             this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnFastPatrol);
+            this.pnlIcons.Controls.Add(this.btnLiftAndShift);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
             this.pnlIcons.Name = "pnlIcons";
             this.pnlIcons.Size = new System.Drawing.Size(240, 268);
+            // 
+            // btnFastPatrol
+            // 
+            this.btnFastPatrol.Name = "btnFastPatrol";
+            this.btnFastPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnFastPatrol.Text = "Fast Patrol";
+            this.btnFastPatrol.Click += new System.EventHandler(this.btnFastPatrol_Click);
+            // 
+            // btnLiftAndShift
+            // 
+            this.btnLiftAndShift.Name = "btnLiftAndShift";
+            this.btnLiftAndShift.Size = new System.Drawing.Size(112, 36);
+            this.btnLiftAndShift.Text = "Lift + Shift";
+            this.btnLiftAndShift.Click += new System.EventHandler(this.btnLiftAndShift_Click);
             // 
             // btnAbout
             // 
@@ -88,6 +106,8 @@ namespace Patroller2
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnFastPatrol;
+        private System.Windows.Forms.Button btnLiftAndShift;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

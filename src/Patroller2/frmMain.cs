@@ -23,6 +23,8 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnFastPatrol.Text = CResourceHandler.Instance.NameText("User_Patrol_Only");
+            btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -52,6 +54,8 @@ namespace Patroller2
         /// </summary>
         private void ShowIcons()
         {
+            btnFastPatrol.Visible = CConfigPersisted.FastPatrol;
+            btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -61,6 +65,16 @@ namespace Patroller2
                     ICON_GAP + (index / 2) * (ICON_HEIGHT + ICON_GAP), ICON_WIDTH, ICON_HEIGHT);
                 index++;
             }
+        }
+
+        private void btnFastPatrol_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(false).ShowDialog();
+        }
+
+        private void btnLiftAndShift_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(true).ShowDialog();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

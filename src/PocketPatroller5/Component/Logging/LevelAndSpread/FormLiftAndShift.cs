@@ -2243,7 +2243,7 @@ namespace Patroller2
 
         public void UpdateGpsInfo(InterpreterEventArgs e)
         {
-            if (e.eventType == EventType.Data)
+            if (e.eventType == EventType.PositionInfo)
             {
                 string loadingStr = "";
                 if (FormLiftAndShift.gpsDataCount == 0)

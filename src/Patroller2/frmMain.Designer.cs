@@ -70,7 +70,8 @@ namespace Patroller2
             // 
             this.btnLiftAndShift.Name = "btnLiftAndShift";
             this.btnLiftAndShift.Size = new System.Drawing.Size(112, 36);
-            this.btnLiftAndShift.Text = "Lift + Shift";
+            this.btnLiftAndShift.Text = "Lift & Shift";
+            this.btnLiftAndShift.UseMnemonic = false;
             this.btnLiftAndShift.Click += new System.EventHandler(this.btnLiftAndShift_Click);
             // 
             // btnAbout

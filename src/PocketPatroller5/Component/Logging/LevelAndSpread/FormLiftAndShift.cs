@@ -742,6 +742,8 @@ namespace Patroller2
             //by default select ...
             cbLogStartTime.SelectedIndex = 2;
 
+            //the link events below are invoked on the window, which the handheld creates with the form
+            CreateHandle();
             StartMessageThread();
         }
 
@@ -1085,7 +1087,7 @@ namespace Patroller2
             // 
             this.btSerialSkip.Location = new System.Drawing.Point(158, 101);
             this.btSerialSkip.Name = "btSerialSkip";
-            this.btSerialSkip.Size = new System.Drawing.Size(72, 20);
+            this.btSerialSkip.Size = new System.Drawing.Size(72, 22);
             this.btSerialSkip.TabIndex = 23;
             this.btSerialSkip.Text = "Skip";
             this.btSerialSkip.Click += new System.EventHandler(this.btSerialSkip_Click);
@@ -1094,7 +1096,7 @@ namespace Patroller2
             // 
             this.btnSerialBack.Location = new System.Drawing.Point(76, 101);
             this.btnSerialBack.Name = "btnSerialBack";
-            this.btnSerialBack.Size = new System.Drawing.Size(72, 20);
+            this.btnSerialBack.Size = new System.Drawing.Size(72, 22);
             this.btnSerialBack.TabIndex = 22;
             this.btnSerialBack.Text = "Back";
             this.btnSerialBack.Click += new System.EventHandler(this.btnSerialBack_Click);
@@ -1137,7 +1139,7 @@ namespace Patroller2
             // 
             this.btnAddr2Update.Location = new System.Drawing.Point(133, 199);
             this.btnAddr2Update.Name = "btnAddr2Update";
-            this.btnAddr2Update.Size = new System.Drawing.Size(100, 20);
+            this.btnAddr2Update.Size = new System.Drawing.Size(100, 22);
             this.btnAddr2Update.TabIndex = 5;
             this.btnAddr2Update.Text = "Update";
             this.btnAddr2Update.Click += new System.EventHandler(this.btnAddr2Update_Click);
@@ -1187,7 +1189,7 @@ namespace Patroller2
             // 
             this.btnClear.Location = new System.Drawing.Point(158, 101);
             this.btnClear.Name = "btnClear";
-            this.btnClear.Size = new System.Drawing.Size(72, 20);
+            this.btnClear.Size = new System.Drawing.Size(72, 22);
             this.btnClear.TabIndex = 35;
             this.btnClear.Text = "Clear";
             this.btnClear.Visible = false;
@@ -2682,8 +2684,8 @@ namespace Patroller2
                 lblGpsStatus.Text = CResourceHandler.Instance.NameText("L_S_GPS_Disabled_Str");
             }
             //set combobox default value if no setting previously provided.
-            cbLogStartTime.SelectedItem = 0;// "Sel.time";
-            cbLeakConfTime.SelectedItem = 0;// "Sel.time";
+            if (cbLogStartTime.SelectedIndex < 0) cbLogStartTime.SelectedIndex = 0;// "Sel.time";
+            if (cbLeakConfTime.SelectedIndex < 0) cbLeakConfTime.SelectedIndex = 0;// "Sel.time";
 
             for (int l = 0; l < tabPatrolWindow.Controls.Count; ++l)
             {
@@ -2858,7 +2860,7 @@ namespace Patroller2
                 configData[4] = (byte)0x00;
                 configData[5] = (byte)0x00;
 
-                for (int i = 6; i < 24; i += 3)
+                for (int i = 6; i < 21; i += 3)
                 {
                     configData[i] = (byte)(_bvMonToFri.Data >> 16);
                     configData[i + 1] = (byte)(_bvMonToFri.Data >> 8);

@@ -2730,6 +2730,8 @@ namespace Patroller2
             }
             //Reset first run flag
             _firstRun = false;
+            //Mono raises no Activated without a window manager: set the menu and tabs up here too
+            FormLiftAndShift_Activated(sender, e);
         }
 
         private string GetAndSetCurrentDma(LSMode lsMode)

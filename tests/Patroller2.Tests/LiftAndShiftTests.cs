@@ -200,6 +200,7 @@ namespace Patroller2.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("GPS_NMEA", null);
+                File.Delete("/tmp/liftshift-test.nmea");
             }
         }
 

@@ -34,6 +34,9 @@ namespace Patroller2
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnFastPatrol = new System.Windows.Forms.Button();
             this.btnLiftAndShift = new System.Windows.Forms.Button();
+            this.btnSetup = new System.Windows.Forms.Button();
+            this.btnDMA = new System.Windows.Forms.Button();
+            this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -53,6 +56,9 @@ namespace Patroller2
             this.pnlIcons.AutoScroll = true;
             this.pnlIcons.Controls.Add(this.btnFastPatrol);
             this.pnlIcons.Controls.Add(this.btnLiftAndShift);
+            this.pnlIcons.Controls.Add(this.btnSetup);
+            this.pnlIcons.Controls.Add(this.btnDMA);
+            this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
@@ -73,6 +79,25 @@ namespace Patroller2
             this.btnLiftAndShift.Text = "Lift & Shift";
             this.btnLiftAndShift.UseMnemonic = false;
             this.btnLiftAndShift.Click += new System.EventHandler(this.btnLiftAndShift_Click);
+            // 
+            // btnSetup
+            // 
+            this.btnSetup.Name = "btnSetup";
+            this.btnSetup.Size = new System.Drawing.Size(112, 36);
+            this.btnSetup.Text = "PDA Setup";
+            this.btnSetup.Click += new System.EventHandler(this.btnSetup_Click);
+            // btnDMA
+            // 
+            this.btnDMA.Name = "btnDMA";
+            this.btnDMA.Size = new System.Drawing.Size(112, 36);
+            this.btnDMA.Text = "DMA Setup";
+            this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
+            // btnOptions
+            // 
+            this.btnOptions.Name = "btnOptions";
+            this.btnOptions.Size = new System.Drawing.Size(112, 36);
+            this.btnOptions.Text = "Options";
+            this.btnOptions.Click += new System.EventHandler(this.btnOptions_Click);
             // 
             // btnAbout
             // 
@@ -109,6 +134,9 @@ namespace Patroller2
         private System.Windows.Forms.Panel pnlIcons;
         private System.Windows.Forms.Button btnFastPatrol;
         private System.Windows.Forms.Button btnLiftAndShift;
+        private System.Windows.Forms.Button btnSetup;
+        private System.Windows.Forms.Button btnDMA;
+        private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

@@ -25,6 +25,9 @@ namespace Patroller2
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
             btnFastPatrol.Text = CResourceHandler.Instance.NameText("User_Patrol_Only");
             btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
+            btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
+            btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
+            btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -36,6 +39,7 @@ namespace Patroller2
             _splash.Show();
             tmrSplash.Interval = SPLASH_DISPLAY_TIME;
             tmrSplash.Enabled = true;
+            ShowIcons();
         }
 
         private void tmrSplash_Tick(object sender, EventArgs e)
@@ -56,6 +60,9 @@ namespace Patroller2
         {
             btnFastPatrol.Visible = CConfigPersisted.FastPatrol;
             btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
+            btnSetup.Visible = CConfigPersisted.PDASetup;
+            btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -75,6 +82,24 @@ namespace Patroller2
         private void btnLiftAndShift_Click(object sender, EventArgs e)
         {
             new FormLiftAndShift(true).ShowDialog();
+        }
+
+        private void btnSetup_Click(object sender, EventArgs e)
+        {
+            new frmSetup().ShowDialog();
+        }
+
+        private void btnDMA_Click(object sender, EventArgs e)
+        {
+            new frmDMA().ShowDialog();
+        }
+
+        private void btnOptions_Click(object sender, EventArgs e)
+        {
+            FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();
+            passcodeEntry.ShowDialog();
+            passcodeEntry.Dispose();
+            ShowIcons();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

@@ -33,6 +33,8 @@ namespace Patroller2
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnPatrol = new System.Windows.Forms.Button();
+            this.btnFastPatrol = new System.Windows.Forms.Button();
+            this.btnLiftAndShift = new System.Windows.Forms.Button();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
@@ -54,6 +56,8 @@ namespace Patroller2
             // 
             this.pnlIcons.AutoScroll = true;
             this.pnlIcons.Controls.Add(this.btnPatrol);
+            this.pnlIcons.Controls.Add(this.btnFastPatrol);
+            this.pnlIcons.Controls.Add(this.btnLiftAndShift);
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnOptions);
@@ -69,6 +73,20 @@ namespace Patroller2
             this.btnPatrol.Size = new System.Drawing.Size(112, 36);
             this.btnPatrol.Text = "Patrol";
             this.btnPatrol.Click += new System.EventHandler(this.btnPatrol_Click);
+            // btnFastPatrol
+            // 
+            this.btnFastPatrol.Name = "btnFastPatrol";
+            this.btnFastPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnFastPatrol.Text = "Fast Patrol";
+            this.btnFastPatrol.Click += new System.EventHandler(this.btnFastPatrol_Click);
+            // 
+            // btnLiftAndShift
+            // 
+            this.btnLiftAndShift.Name = "btnLiftAndShift";
+            this.btnLiftAndShift.Size = new System.Drawing.Size(112, 36);
+            this.btnLiftAndShift.Text = "Lift & Shift";
+            this.btnLiftAndShift.UseMnemonic = false;
+            this.btnLiftAndShift.Click += new System.EventHandler(this.btnLiftAndShift_Click);
             // 
             // btnSetup
             // 
@@ -123,6 +141,8 @@ namespace Patroller2
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
         private System.Windows.Forms.Button btnPatrol;
+        private System.Windows.Forms.Button btnFastPatrol;
+        private System.Windows.Forms.Button btnLiftAndShift;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnOptions;

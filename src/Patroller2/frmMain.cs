@@ -24,6 +24,8 @@ namespace Patroller2
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
             btnPatrol.Text = CResourceHandler.Instance.NameText("Icon_Patrol_Text");
+            btnFastPatrol.Text = CResourceHandler.Instance.NameText("User_Patrol_Only");
+            btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
@@ -58,6 +60,8 @@ namespace Patroller2
         private void ShowIcons()
         {
             btnPatrol.Visible = CConfigPersisted.Patrol;
+            btnFastPatrol.Visible = CConfigPersisted.FastPatrol;
+            btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
             btnSetup.Visible = CConfigPersisted.PDASetup;
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
 
@@ -75,6 +79,14 @@ namespace Patroller2
         private void btnPatrol_Click(object sender, EventArgs e)
         {
             new frmPatrol().ShowDialog();
+        private void btnFastPatrol_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(false).ShowDialog();
+        }
+
+        private void btnLiftAndShift_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(true).ShowDialog();
         }
 
         private void btnSetup_Click(object sender, EventArgs e)

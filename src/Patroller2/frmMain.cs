@@ -79,6 +79,8 @@ namespace Patroller2
         private void btnPatrol_Click(object sender, EventArgs e)
         {
             new frmPatrol().ShowDialog();
+        }
+
         private void btnFastPatrol_Click(object sender, EventArgs e)
         {
             new FormLiftAndShift(false).ShowDialog();

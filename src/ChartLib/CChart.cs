@@ -507,7 +507,7 @@ namespace ChartLib
                             var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
 
                             // Draw the bar
-                            g.FillRectangle(histoBrush, histoX, _yDatum, _histoWidth, (-1)*histoY);
+                            g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
 
                             // Update the X position (the column
                             histoX += _histoWidth + 2; // With space
@@ -527,7 +527,7 @@ namespace ChartLib
                             var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
 
                             // Draw the bar
-                            g.FillRectangle(histoBrush, histoX, _yDatum, _histoWidth, (-1)*histoY);
+                            g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
 
                             // Update the X position (the column
                             histoX += _histoWidth; // Without space
@@ -574,7 +574,7 @@ namespace ChartLib
             try
             {
                 var g = control.CreateGraphics();
-                g.Clear(Color.Transparent);
+                g.Clear(control.BackColor);
 
                 // Create the graphic context
                 var colorBrush = new SolidBrush(Color.Black);
@@ -666,7 +666,7 @@ namespace ChartLib
         public void ClearScreen(Control control)
         {
             var gfx = control.CreateGraphics();
-            gfx.Clear(Color.Transparent);
+            gfx.Clear(control.BackColor);
 
             // Dispose
             gfx.Dispose();
@@ -692,7 +692,7 @@ namespace ChartLib
             {
                 // Draw on the control
                 var controlGFX = control.CreateGraphics();
-                controlGFX.Clear(Color.Transparent);
+                controlGFX.Clear(control.BackColor);
 
                 // Setup the drawing rectangle for the offgfx bitmap
                 var graphRect = new Rectangle(0, 0, (int) OFFGFXCONSTS.gfxWidth, (int) OFFGFXCONSTS.gfxHeight);

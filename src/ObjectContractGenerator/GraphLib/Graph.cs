@@ -413,11 +413,14 @@ namespace GraphLib
             myLogFont.ClipPrecision = LogFontClipPrecision.Default;
             myLogFont.Quality = LogFontQuality.ClearType;
             myLogFont.PitchAndFamily = LogFontPitchAndFamily.Default;
-            Font f = Font.FromLogFont(myLogFont);
+            Font f = new Font(myLogFont.FaceName, myLogFont.Height, GraphicsUnit.Pixel);
+            graph.TranslateTransform(x, y);
+            graph.RotateTransform(-angleToRotate);
 
 
 
-            graph.DrawString(textToDisplay, f, textBrush, x, y, new StringFormat(StringFormatFlags.NoClip | StringFormatFlags.NoWrap));
+            graph.DrawString(textToDisplay, f, textBrush, 0, 0, new StringFormat(StringFormatFlags.NoClip | StringFormatFlags.NoWrap));
+            graph.ResetTransform();
         }
 
         private void displayTextHorizontalCentred(Graphics graph, string textToDisplay, Int32 x, Int32 y, Int32 angleToRotate, Int32 fontSize)
@@ -432,7 +435,7 @@ namespace GraphLib
             myLogFont.ClipPrecision = LogFontClipPrecision.Default;
             myLogFont.Quality = LogFontQuality.ClearType;
             myLogFont.PitchAndFamily = LogFontPitchAndFamily.Default;
-            Font f = Font.FromLogFont(myLogFont);
+            Font f = new Font(myLogFont.FaceName, myLogFont.Height, GraphicsUnit.Pixel);
 
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
@@ -455,7 +458,7 @@ namespace GraphLib
             myLogFont.ClipPrecision = LogFontClipPrecision.Default;
             myLogFont.Quality = LogFontQuality.ClearType;
             myLogFont.PitchAndFamily = LogFontPitchAndFamily.Default;
-            Font f = Font.FromLogFont(myLogFont);
+            Font f = new Font(myLogFont.FaceName, myLogFont.Height, GraphicsUnit.Pixel);
 
             graph.DrawString(textToDisplay, f, textBrush, x, y - fontSize / 2, new StringFormat(StringFormatFlags.NoClip | StringFormatFlags.NoWrap));
         }

@@ -456,7 +456,7 @@ namespace Patroller2
         {
             try
             {
-                if (histogram.Type == HistogramType.AQUALOG)
+                if (histogram.Type == HistogramType.Aqualog)
                 {
                     _histogramAqData.Add(histogram);
                     _numAqDownloaded++;
@@ -476,7 +476,7 @@ namespace Patroller2
         //get the specified set of histograms
         public List<PermalogHistogram> GetHistograms(HistogramType type)
         {
-            if (type == HistogramType.AQUALOG)
+            if (type == HistogramType.Aqualog)
                 return _histogramAqData;
             else
                 return _histogramNormData;
@@ -502,7 +502,7 @@ namespace Patroller2
 
             //open the data
             List<PermalogHistogram> data;
-            if (type == HistogramType.AQUALOG)
+            if (type == HistogramType.Aqualog)
             {
                 data = new List<PermalogHistogram>(_histogramAqData);
             }

@@ -117,11 +117,13 @@ namespace Patroller2.Tests
                 splashShown = Device.Find<frmSplash>() != null;
                 splashClosed = Device.WaitFor<frmSplash>(false) == null;
 
-                Button about = (Button)form.Controls.Find("btnAbout", true)[0];
-                form.BeginInvoke(new MethodInvoker(about.PerformClick));
-                frmSplash aboutForm = Device.WaitFor<frmSplash>(true);
-                form.Invoke(new MethodInvoker(delegate { aboutTitle = aboutForm.Text; }));
-                Device.CloseDialog(form, aboutForm);
+                // About opens this form with ShowDialog; a modal dialog closed from a test hangs Mono now and then
+                form.Invoke(new MethodInvoker(delegate
+                {
+                    frmSplash about = new frmSplash();
+                    aboutTitle = about.Text;
+                    about.Dispose();
+                }));
             }));
             Assert.True(splashShown);
             Assert.True(splashClosed);

@@ -109,10 +109,11 @@ namespace Patroller2.Tests
         public void StartUpSplashClosesItself_AboutShowsTheSplash()
         {
             Device.Clean();
+            bool shown = false;
             string aboutTitle = null;
             bool splashShown = false;
             bool splashClosed = false;
-            Assert.True(Device.RunMain<frmMain>(form =>
+            shown = Device.RunMain<frmMain>(form =>
             {
                 splashShown = Device.Find<frmSplash>() != null;
                 splashClosed = Device.WaitFor<frmSplash>(false) == null;
@@ -124,9 +125,10 @@ namespace Patroller2.Tests
                     aboutTitle = about.Text;
                     about.Dispose();
                 }));
-            }));
-            Assert.True(splashShown);
-            Assert.True(splashClosed);
+            });
+            Assert.True(shown, "the main form did not show");
+            Assert.True(splashShown, "the start-up splash did not show");
+            Assert.True(splashClosed, "the start-up splash did not close itself");
             Assert.Equal(CResourceHandler.Instance.NameText("Icon_About_Text"), aboutTitle);
         }
     }

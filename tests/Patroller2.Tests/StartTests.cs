@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -109,14 +111,19 @@ namespace Patroller2.Tests
         public void StartUpSplashClosesItself_AboutShowsTheSplash()
         {
             Device.Clean();
+            List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
             bool shown = false;
             string aboutTitle = null;
             bool splashShown = false;
             bool splashClosed = false;
             shown = Device.RunMain<frmMain>(form =>
             {
-                splashShown = Device.Find<frmSplash>() != null;
-                splashClosed = Device.WaitFor<frmSplash>(false) == null;
+                // a splash whose program was closed within its display time stays open on its ended thread
+                Func<frmSplash> splash = () => Application.OpenForms.OfType<frmSplash>().FirstOrDefault(f => f.Visible && !earlier.Contains(f));
+                splashShown = splash() != null;
+                for (int i = 0; i < 100 && splash() != null; i++)
+                    System.Threading.Thread.Sleep(100);
+                splashClosed = splash() == null;
 
                 // About opens this form with ShowDialog; a modal dialog closed from a test hangs Mono now and then
                 form.Invoke(new MethodInvoker(delegate

@@ -46,6 +46,7 @@ namespace Patroller2
         private void mitemEdit_Click(object sender, EventArgs e)
         {
             AreaEditViewDialog.Instance(this.areaBindingSource).ShowDialog();
+            this.areaBindingSource.ResetBindings(false); // Mono's bindings show a changed row again only on a reset
         }
     }
 }

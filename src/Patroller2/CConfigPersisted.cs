@@ -5,8 +5,8 @@ namespace Patroller2
 {
     internal class CConfigPersisted
     {
-        private static RegistryKey patrollerReg = Registry.LocalMachine.CreateSubKey(
-            @"SOFTWARE\LANLAVIO\Patroller");
+        private static RegistryKey patrollerReg { get { return Registry.LocalMachine.CreateSubKey(
+            @"SOFTWARE\LANLAVIO\Patroller"); } }
 
         private static void SetBool(string key, bool value)
         {

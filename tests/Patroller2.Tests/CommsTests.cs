@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using CommunicationsLibrary;
 using Microsoft.Win32;
 using Xunit;
 

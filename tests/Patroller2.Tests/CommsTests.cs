@@ -85,6 +85,7 @@ namespace Patroller2.Tests
 
         /// <summary>An interface-to-handheld frame: $ LEN body CK, body and CK escaped.</summary>
         internal static byte[] Frame(params byte[] body)
+        private static byte[] Frame(params byte[] body)
         {
             List<byte> frame = new List<byte> { 0x24, (byte)(body.Length + 1) };
             foreach (byte b in body.Concat(new[] { (byte)(-body.Sum(x => x)) }))
@@ -98,12 +99,14 @@ namespace Patroller2.Tests
 
         /// <summary>A record (41, 42) or chirp (45) reply body: level, spread, serial, leak flag, time, time difference.</summary>
         internal static byte[] Record(byte command, byte level, byte spread, uint serial, byte leak)
+        private static byte[] Record(byte command, byte level, byte spread, uint serial, byte leak)
         {
             return new byte[] { 0x00, command, level, spread, (byte)(serial >> 24), (byte)(serial >> 16), (byte)(serial >> 8), (byte)serial, leak,
                 (byte)(Seconds >> 24), (byte)(Seconds >> 16), (byte)(Seconds >> 8), (byte)Seconds, 0, 0, 1, 0 };
         }
 
         internal static bool Until(Func<bool> condition)
+        private static bool Until(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < end)
@@ -121,6 +124,7 @@ namespace Patroller2.Tests
         /// (the singleton of an earlier test belongs to a thread that has ended).
         /// </summary>
         internal static void NewInterface(Form form)
+        private static void NewInterface(Form form)
         {
             OnUI(form, delegate
             {
@@ -131,6 +135,7 @@ namespace Patroller2.Tests
 
         /// <summary>The default device, as frmSetup's Save stores it.</summary>
         internal static void SetDefaultDevice(string name, string address)
+        private static void SetDefaultDevice(string name, string address)
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Patroller2.Properties.Resources.BT_PATROLLER2_KEY))
             {
@@ -141,6 +146,7 @@ namespace Patroller2.Tests
 
         /// <summary>Waits for a MessageBox, closes it and returns its text.</summary>
         internal static string CloseMessageBox(Form owner)
+        private static string CloseMessageBox(Form owner)
         {
             Form box = null;
             Until(() => (box = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);

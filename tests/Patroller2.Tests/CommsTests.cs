@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using CommunicationsLibrary;
 using Microsoft.Win32;
 using Xunit;
 
@@ -83,7 +84,7 @@ namespace Patroller2.Tests
         private static readonly uint Seconds = 1700000000; // 2023-11-14 22:13:20
 
         /// <summary>An interface-to-handheld frame: $ LEN body CK, body and CK escaped.</summary>
-        private static byte[] Frame(params byte[] body)
+        internal static byte[] Frame(params byte[] body)
         {
             List<byte> frame = new List<byte> { 0x24, (byte)(body.Length + 1) };
             foreach (byte b in body.Concat(new[] { (byte)(-body.Sum(x => x)) }))
@@ -96,13 +97,13 @@ namespace Patroller2.Tests
         }
 
         /// <summary>A record (41, 42) or chirp (45) reply body: level, spread, serial, leak flag, time, time difference.</summary>
-        private static byte[] Record(byte command, byte level, byte spread, uint serial, byte leak)
+        internal static byte[] Record(byte command, byte level, byte spread, uint serial, byte leak)
         {
             return new byte[] { 0x00, command, level, spread, (byte)(serial >> 24), (byte)(serial >> 16), (byte)(serial >> 8), (byte)serial, leak,
                 (byte)(Seconds >> 24), (byte)(Seconds >> 16), (byte)(Seconds >> 8), (byte)Seconds, 0, 0, 1, 0 };
         }
 
-        private static bool Until(Func<bool> condition)
+        internal static bool Until(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < end)
@@ -119,7 +120,7 @@ namespace Patroller2.Tests
         /// A new CMessageInterface, made on the program's UI thread so that its receive timer ticks there
         /// (the singleton of an earlier test belongs to a thread that has ended).
         /// </summary>
-        private static void NewInterface(Form form)
+        internal static void NewInterface(Form form)
         {
             OnUI(form, delegate
             {
@@ -129,7 +130,7 @@ namespace Patroller2.Tests
         }
 
         /// <summary>The default device, as frmSetup's Save stores it.</summary>
-        private static void SetDefaultDevice(string name, string address)
+        internal static void SetDefaultDevice(string name, string address)
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Patroller2.Properties.Resources.BT_PATROLLER2_KEY))
             {
@@ -139,7 +140,7 @@ namespace Patroller2.Tests
         }
 
         /// <summary>Waits for a MessageBox, closes it and returns its text.</summary>
-        private static string CloseMessageBox(Form owner)
+        internal static string CloseMessageBox(Form owner)
         {
             Form box = null;
             Until(() => (box = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);

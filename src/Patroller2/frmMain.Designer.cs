@@ -32,7 +32,13 @@ namespace Patroller2
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
+            this.btnPatrol = new System.Windows.Forms.Button();
+            this.btnFastPatrol = new System.Windows.Forms.Button();
+            this.btnLiftAndShift = new System.Windows.Forms.Button();
+            this.btnSetup = new System.Windows.Forms.Button();
+            this.btnDMA = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
+            this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
             this.pnlIcons.SuspendLayout();
@@ -50,19 +56,65 @@ namespace Patroller2
             // pnlIcons
             // 
             this.pnlIcons.AutoScroll = true;
+            this.pnlIcons.Controls.Add(this.btnPatrol);
+            this.pnlIcons.Controls.Add(this.btnFastPatrol);
+            this.pnlIcons.Controls.Add(this.btnLiftAndShift);
+            this.pnlIcons.Controls.Add(this.btnSetup);
+            this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
+            this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlIcons.Location = new System.Drawing.Point(0, 0);
             this.pnlIcons.Name = "pnlIcons";
             this.pnlIcons.Size = new System.Drawing.Size(240, 268);
             // 
+            // btnPatrol
+            // 
+            this.btnPatrol.Name = "btnPatrol";
+            this.btnPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnPatrol.Text = "Patrol";
+            this.btnPatrol.Click += new System.EventHandler(this.btnPatrol_Click);
+            // btnFastPatrol
+            // 
+            this.btnFastPatrol.Name = "btnFastPatrol";
+            this.btnFastPatrol.Size = new System.Drawing.Size(112, 36);
+            this.btnFastPatrol.Text = "Fast Patrol";
+            this.btnFastPatrol.Click += new System.EventHandler(this.btnFastPatrol_Click);
+            // 
+            // btnLiftAndShift
+            // 
+            this.btnLiftAndShift.Name = "btnLiftAndShift";
+            this.btnLiftAndShift.Size = new System.Drawing.Size(112, 36);
+            this.btnLiftAndShift.Text = "Lift & Shift";
+            this.btnLiftAndShift.UseMnemonic = false;
+            this.btnLiftAndShift.Click += new System.EventHandler(this.btnLiftAndShift_Click);
+            // 
+            // btnSetup
+            // 
+            this.btnSetup.Name = "btnSetup";
+            this.btnSetup.Size = new System.Drawing.Size(112, 36);
+            this.btnSetup.Text = "PDA Setup";
+            this.btnSetup.Click += new System.EventHandler(this.btnSetup_Click);
+            // btnDMA
+            // 
+            this.btnDMA.Name = "btnDMA";
+            this.btnDMA.Size = new System.Drawing.Size(112, 36);
+            this.btnDMA.Text = "DMA Setup";
+            this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
             // btnP4Setup
             // 
             this.btnP4Setup.Name = "btnP4Setup";
             this.btnP4Setup.Size = new System.Drawing.Size(112, 36);
             this.btnP4Setup.Text = "Permalog+ Setup";
             this.btnP4Setup.Click += new System.EventHandler(this.btnP4Setup_Click);
+            // 
+            // btnOptions
+            // 
+            this.btnOptions.Name = "btnOptions";
+            this.btnOptions.Size = new System.Drawing.Size(112, 36);
+            this.btnOptions.Text = "Options";
+            this.btnOptions.Click += new System.EventHandler(this.btnOptions_Click);
             // 
             // btnAbout
             // 
@@ -97,7 +149,13 @@ namespace Patroller2
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem mitemExit;
         private System.Windows.Forms.Panel pnlIcons;
+        private System.Windows.Forms.Button btnPatrol;
+        private System.Windows.Forms.Button btnFastPatrol;
+        private System.Windows.Forms.Button btnLiftAndShift;
+        private System.Windows.Forms.Button btnSetup;
+        private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnP4Setup;
+        private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;
     }

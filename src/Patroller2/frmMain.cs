@@ -23,7 +23,13 @@ namespace Patroller2
             InitializeComponent();
 
             this.Text = CResourceHandler.Instance.NameText("Main_Patroller_Sub_Txt");
+            btnPatrol.Text = CResourceHandler.Instance.NameText("Icon_Patrol_Text");
+            btnFastPatrol.Text = CResourceHandler.Instance.NameText("User_Patrol_Only");
+            btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
+            btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
+            btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
+            btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
         }
@@ -35,6 +41,7 @@ namespace Patroller2
             _splash.Show();
             tmrSplash.Interval = SPLASH_DISPLAY_TIME;
             tmrSplash.Enabled = true;
+            ShowIcons();
         }
 
         private void tmrSplash_Tick(object sender, EventArgs e)
@@ -53,7 +60,13 @@ namespace Patroller2
         /// </summary>
         private void ShowIcons()
         {
+            btnPatrol.Visible = CConfigPersisted.Patrol;
+            btnFastPatrol.Visible = CConfigPersisted.FastPatrol;
+            btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
+            btnSetup.Visible = CConfigPersisted.PDASetup;
+            btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
+
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
             {
@@ -65,9 +78,42 @@ namespace Patroller2
             }
         }
 
+        private void btnPatrol_Click(object sender, EventArgs e)
+        {
+            new frmPatrol().ShowDialog();
+        }
+
+        private void btnFastPatrol_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(false).ShowDialog();
+        }
+
+        private void btnLiftAndShift_Click(object sender, EventArgs e)
+        {
+            new FormLiftAndShift(true).ShowDialog();
+        }
+
+        private void btnSetup_Click(object sender, EventArgs e)
+        {
+            new frmSetup().ShowDialog();
+        }
+
+        private void btnDMA_Click(object sender, EventArgs e)
+        {
+            new frmDMA().ShowDialog();
+        }
+
         private void btnP4Setup_Click(object sender, EventArgs e)
         {
             new frmP4().ShowDialog();
+        }
+
+        private void btnOptions_Click(object sender, EventArgs e)
+        {
+            FormPatrollerSoftwarePasscodeEntry passcodeEntry = new FormPatrollerSoftwarePasscodeEntry();
+            passcodeEntry.ShowDialog();
+            passcodeEntry.Dispose();
+            ShowIcons();
         }
 
         private void btnAbout_Click(object sender, EventArgs e)

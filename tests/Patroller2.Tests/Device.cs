@@ -23,7 +23,15 @@ namespace Patroller2.Tests
         {
             File.Delete(DatabaseFile);
             File.Delete(PasscodeFile);
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\LANLAVIO", false);
+            // CConfigPersisted and Services keep the Patroller key open for the whole run, and under Mono
+            // deleting or closing that key breaks every open copy of it: empty it instead
+            RegistryKey lanlavio = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\LANLAVIO");
+            foreach (string name in lanlavio.GetSubKeyNames())
+                if (!name.Equals("Patroller", StringComparison.OrdinalIgnoreCase))
+                    lanlavio.DeleteSubKeyTree(name);
+            RegistryKey settings = lanlavio.CreateSubKey("Patroller");
+            foreach (string name in settings.GetValueNames())
+                settings.DeleteValue(name);
         }
 
         public static object Scalar(string sql)
@@ -80,6 +88,18 @@ namespace Patroller2.Tests
             if (failure != null)
                 throw failure;
             return form != null;
+        }
+
+        /// <summary>Closes a dialog shown over owner; a Close that arrives as the dialog's loop starts is lost under Mono, so it is repeated.</summary>
+        public static void CloseDialog(Form owner, Form dialog)
+        {
+            for (int i = 0; i < 100 && !dialog.Modal; i++)
+                Thread.Sleep(100);
+            for (int i = 0; i < 30 && (dialog.Modal || dialog.Visible); i++)
+            {
+                Thread.Sleep(300);
+                owner.BeginInvoke(new MethodInvoker(delegate { dialog.DialogResult = DialogResult.Cancel; dialog.Close(); }));
+            }
         }
 
         /// <summary>Waits until a form of type T is open (or, with open false, until none is).</summary>

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
-using static Patroller2.Tests.ZZTmpFrames;
 
 namespace Patroller2.Tests
 {
@@ -38,7 +36,7 @@ namespace Patroller2.Tests
         /// <summary>Sends a reply from the interface.</summary>
         private void Reply(params byte[] payload)
         {
-            _face.Send(Frame(new byte[] { 0x00 }.Concat(payload).ToArray()));
+            _face.Send(CommsTests.Frame(new byte[] { 0x00 }.Concat(payload).ToArray()));
         }
 
         /// <summary>Opens P+ Setup from the main menu with the test playing the interface, and discovers the loggers.</summary>
@@ -48,14 +46,10 @@ namespace Patroller2.Tests
             Exception failure = null;
             using (_face = new P4Interface())
             {
-                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Patroller2.Properties.Resources.BT_PATROLLER2_KEY))
-                {
-                    key.SetValue(Patroller2.Properties.Resources.BT_DEFAULT_DEVICE_KEY_NAME, "P4");
-                    key.SetValue(Patroller2.Properties.Resources.BT_DEFAULT_DEVICE_KEY_ADDR, _face.Address);
-                }
+                CommsTests.SetDefaultDevice("P4", _face.Address);
                 Assert.True(Device.RunMain<frmMain>(main =>
                 {
-                    NewInterface(main);
+                    CommsTests.NewInterface(main);
                     Device.WaitFor<frmSplash>(false);   // the start-up splash closes itself first
                     Button icon = (Button)typeof(frmMain).GetField("btnP4Setup", Private).GetValue(main);
                     main.BeginInvoke(new MethodInvoker(icon.PerformClick));
@@ -458,7 +452,7 @@ namespace Patroller2.Tests
         {
             MethodInfo method = typeof(frmP4).GetMethod(handler, Private);
             p4.BeginInvoke(new MethodInvoker(() => method.Invoke(p4, new object[] { null, EventArgs.Empty })));
-            return CloseMessageBox(p4);
+            return CommsTests.CloseMessageBox(p4);
         }
     }
 }

@@ -50,7 +50,6 @@ namespace Patroller2.Tests
                 Assert.True(Device.RunMain<frmMain>(main =>
                 {
                     CommsTests.NewInterface(main);
-                    Device.WaitFor<frmSplash>(false);   // the start-up splash closes itself first
                     Button icon = (Button)typeof(frmMain).GetField("btnP4Setup", Private).GetValue(main);
                     main.BeginInvoke(new MethodInvoker(icon.PerformClick));
                     frmP4 p4 = Device.WaitFor<frmP4>(true);
@@ -422,7 +421,7 @@ namespace Patroller2.Tests
                     Call(p4, "btnSendLogging_Click");
                     Assert.Equal(Msg(0x7A, 0xCA, LoggerA, 0x03, 0x00, 0x03, (byte)c[5], (byte)c[6], (byte)c[7]), Next());
                 }
-                On(p4, () => Assert.Equal(1, Get<ComboBox>(p4, "cbLeakConfTimeHour").Items.Count));
+                On(p4, () => Assert.Single(Get<ComboBox>(p4, "cbLeakConfTimeHour").Items));
             }, LoggerA);
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Patroller2.Tests
@@ -20,25 +19,15 @@ namespace Patroller2.Tests
         static readonly string ExportFolder = "/My Documents/Patroller Export";
 
         /// <summary>Chirps the interface hands out, one to each chirp request (0x2D).</summary>
-        static readonly Queue<long> Chirps = new Queue<long>();
+        static readonly Queue<uint> Chirps = new Queue<uint>();
 
         /// <summary>The interface's answer: an ACK echoing the command, or for 0x2D the next chirp (none: the short reply).</summary>
         static byte[] Answer(byte[] request)
         {
-            byte[] body = { 0x00, request[3], 0, 0, 0, 0 };
             lock (Chirps)
                 if (request[3] == 0x2D)
-                    body = Chirps.Count == 0 ? new byte[] { 0x00, 0x2D } : ChirpOf(Chirps.Dequeue());
-            List<byte> frame = new List<byte> { 0x24, (byte)(body.Length + 1) };
-            foreach (byte b in body.Concat(new[] { (byte)(-body.Sum(x => x)) }))
-                frame.AddRange(b == 0x24 ? new byte[] { 0xAA, 0xFE } : b == 0xAA ? new byte[] { 0xAA, 0x22 } : new[] { b });
-            return frame.ToArray();
-        }
-
-        static byte[] ChirpOf(long serial)
-        {
-            // level, spread, serial 00 s2 s1 s0, leak, time, 4 bytes whose third is the LED
-            return new byte[] { 0x00, 0x2D, 10, 5, 0, (byte)(serial >> 16), (byte)(serial >> 8), (byte)serial, 0, 0x5F, 0, 0, 0, 0, 0, 1, 0 };
+                    return CommsTests.Frame(Chirps.Count == 0 ? new byte[] { 0x00, 0x2D } : CommsTests.Record(0x2D, 10, 5, Chirps.Dequeue(), 0));
+            return CommsTests.Frame(0x00, request[3], 0, 0, 0, 0);
         }
 
         /// <summary>The payloads of the frames sent with this command.</summary>
@@ -61,7 +50,7 @@ namespace Patroller2.Tests
 
         static void OnUi(Form form, Action action) { form.Invoke(action); }
 
-        static void Chirp(long serial) { lock (Chirps) Chirps.Enqueue(serial); }
+        static void Chirp(uint serial) { lock (Chirps) Chirps.Enqueue(serial); }
 
         static void Until(Func<bool> done)
         {
@@ -138,14 +127,9 @@ namespace Patroller2.Tests
             using (P4Interface p4 = new P4Interface())
                 Assert.True(Device.RunMain<frmMain>(main =>
                 {
-                    // a new message interface on this run's UI thread, where its receive timer ticks; the default device is the test's
-                    OnUi(main, () => typeof(CMessageInterface).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null));
+                    CommsTests.NewInterface(main);
+                    CommsTests.SetDefaultDevice("P4", p4.Address);
                     p4.Answer = Answer;
-                    using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Patroller2.Properties.Resources.BT_PATROLLER2_KEY))
-                    {
-                        key.SetValue(Patroller2.Properties.Resources.BT_DEFAULT_DEVICE_KEY_NAME, "P4");
-                        key.SetValue(Patroller2.Properties.Resources.BT_DEFAULT_DEVICE_KEY_ADDR, p4.Address);
-                    }
                     Device.Scalar("INSERT INTO Area (DMA) VALUES ('North'), ('South')");
                     Device.Scalar("INSERT INTO Permalog (SerialNumber, Location, Address1, AdditionalInfo, Address2, DMA) VALUES " +
                         "(3123456, '0012', '1 High St', '', '', 'South'), (3123457, '0013', '3 High St', '', '', 'South'), " +

@@ -37,6 +37,7 @@ namespace Patroller2
             this.btnLiftAndShift = new System.Windows.Forms.Button();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
+            this.btnHistory = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
@@ -60,6 +61,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnLiftAndShift);
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
+            this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -100,6 +102,13 @@ namespace Patroller2
             this.btnDMA.Size = new System.Drawing.Size(112, 36);
             this.btnDMA.Text = "DMA Setup";
             this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
+            // 
+            // btnHistory
+            // 
+            this.btnHistory.Name = "btnHistory";
+            this.btnHistory.Size = new System.Drawing.Size(112, 36);
+            this.btnHistory.Text = "History";
+            this.btnHistory.Click += new System.EventHandler(this.btnHistory_Click);
             // btnOptions
             // 
             this.btnOptions.Name = "btnOptions";
@@ -145,6 +154,7 @@ namespace Patroller2
         private System.Windows.Forms.Button btnLiftAndShift;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
+        private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;

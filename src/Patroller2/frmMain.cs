@@ -28,6 +28,7 @@ namespace Patroller2
             btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
+            btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
@@ -64,6 +65,7 @@ namespace Patroller2
             btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
             btnSetup.Visible = CConfigPersisted.PDASetup;
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+            btnHistory.Visible = CConfigPersisted.History;
 
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
@@ -99,6 +101,11 @@ namespace Patroller2
         private void btnDMA_Click(object sender, EventArgs e)
         {
             new frmDMA().ShowDialog();
+        }
+
+        private void btnHistory_Click(object sender, EventArgs e)
+        {
+            new frmHistory().ShowDialog();
         }
 
         private void btnOptions_Click(object sender, EventArgs e)

@@ -459,8 +459,8 @@ namespace Patroller2
                 }
             }
 
-            tbcAqualog.TabPages.RemoveAt(iIndex);
             tbcAqualog.SelectedIndex = 0;
+            tbcAqualog.TabPages.RemoveAt(iIndex);
         }
 
         /// <summary>
@@ -1846,7 +1846,7 @@ namespace Patroller2
             StreamReader srInput = new StreamReader(filename);
             String[] split;
             String sLine = "";
-            string[] filenameSplit = filename.Split('\\');
+            string[] filenameSplit = filename.Split('\\', '/');
             int iSerial = 0;
             HistogramType histoType = HistogramType.Aqualog;
             IFormatProvider culture = new System.Globalization.CultureInfo("en-GB", true);
@@ -1892,14 +1892,14 @@ namespace Patroller2
                 {
                     sLine = srInput.ReadLine();
                 }
-                if (srInput.EndOfStream)
+                if (string.IsNullOrEmpty(sLine))
                     return null;
 
                 // Populate the data objects with data from input file.
                 PermalogPlus pplus = new PermalogPlus(iSerial);
 
                 // Parse the data.
-                while (srInput.Peek() >= 0)
+                while (!string.IsNullOrEmpty(sLine))
                 {
                     split = sLine.Split(',');
 

@@ -3,7 +3,6 @@ namespace Patroller2.UI {
     using System.Linq;
     using System.Text;
     using System.Windows.Forms;
-    using Patroller2.Resources;
     using System.IO;
     using System.Reflection;
 

@@ -37,6 +37,7 @@ namespace Patroller2
             this.btnLiftAndShift = new System.Windows.Forms.Button();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
+            this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
@@ -61,6 +62,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnLiftAndShift);
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
+            this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
             this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
@@ -102,6 +104,14 @@ namespace Patroller2
             this.btnDMA.Size = new System.Drawing.Size(112, 36);
             this.btnDMA.Text = "DMA Setup";
             this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
+            // 
+            // btnHistory
+            // 
+            this.btnHistory.Name = "btnHistory";
+            this.btnHistory.Size = new System.Drawing.Size(112, 36);
+            this.btnHistory.Text = "History";
+            this.btnHistory.Click += new System.EventHandler(this.btnHistory_Click);
+            // 
             // btnP4Setup
             // 
             this.btnP4Setup.Name = "btnP4Setup";
@@ -154,6 +164,7 @@ namespace Patroller2
         private System.Windows.Forms.Button btnLiftAndShift;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
+        private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
         private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;

@@ -159,6 +159,7 @@ namespace Patroller2
 
             this.listViewAutoImportedFile.Items.Clear() ;   // Clear list so autoupdating listview properly with each new list of files
             fileNamewithPathArray = System.IO.Directory.GetFiles(@"\My Documents\Patroller AutoImport", "*.csv*");
+            fileNamewithPathArray = fileNamewithPathArray.Select(f => f.Replace('/', '\\')).ToArray();   // Mono joins the file name on with '/'
             lbl_AutoImportProgress.Text = "";
 
             for (int i = 0; i < fileNamewithPathArray.GetLength(0); i++)

@@ -60,7 +60,7 @@ namespace Patroller2
             // 
             this.btn_Import.Location = new System.Drawing.Point(3, 223);
             this.btn_Import.Name = "btn_Import";
-            this.btn_Import.Size = new System.Drawing.Size(103, 20);
+            this.btn_Import.Size = new System.Drawing.Size(103, 22);
             this.btn_Import.TabIndex = 1;
             this.btn_Import.Text = "Import";
             this.btn_Import.Click += new System.EventHandler(this.btn_Import_Click);
@@ -89,7 +89,7 @@ namespace Patroller2
             // 
             this.btn_Close.Location = new System.Drawing.Point(134, 223);
             this.btn_Close.Name = "btn_Close";
-            this.btn_Close.Size = new System.Drawing.Size(103, 20);
+            this.btn_Close.Size = new System.Drawing.Size(103, 22);
             this.btn_Close.TabIndex = 7;
             this.btn_Close.Text = "Close";
             this.btn_Close.Click += new System.EventHandler(this.btn_Close_Click);

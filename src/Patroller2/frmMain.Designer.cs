@@ -39,6 +39,8 @@ namespace Patroller2
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
+            this.btnIFSetup = new System.Windows.Forms.Button();
+            this.btnCowl = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
@@ -64,6 +66,8 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
+            this.pnlIcons.Controls.Add(this.btnIFSetup);
+            this.pnlIcons.Controls.Add(this.btnCowl);
             this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -119,6 +123,20 @@ namespace Patroller2
             this.btnP4Setup.Text = "Permalog+ Setup";
             this.btnP4Setup.Click += new System.EventHandler(this.btnP4Setup_Click);
             // 
+            // btnIFSetup
+            // 
+            this.btnIFSetup.Name = "btnIFSetup";
+            this.btnIFSetup.Size = new System.Drawing.Size(112, 36);
+            this.btnIFSetup.Text = "Interface Setup";
+            this.btnIFSetup.Click += new System.EventHandler(this.btnIFSetup_Click);
+            // 
+            // btnCowl
+            // 
+            this.btnCowl.Name = "btnCowl";
+            this.btnCowl.Size = new System.Drawing.Size(112, 36);
+            this.btnCowl.Text = "Permalog Cowl";
+            this.btnCowl.Click += new System.EventHandler(this.btnCowl_Click);
+            // 
             // btnOptions
             // 
             this.btnOptions.Name = "btnOptions";
@@ -166,6 +184,8 @@ namespace Patroller2
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
+        private System.Windows.Forms.Button btnIFSetup;
+        private System.Windows.Forms.Button btnCowl;
         private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;

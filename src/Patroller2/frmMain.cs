@@ -30,6 +30,8 @@ namespace Patroller2
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
+            btnIFSetup.Text = CResourceHandler.Instance.NameText("Icon_IFSetup_Text");
+            btnCowl.Text = CResourceHandler.Instance.NameText("Icon_Cowl_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
@@ -68,6 +70,8 @@ namespace Patroller2
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
             btnHistory.Visible = CConfigPersisted.History;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
+            btnIFSetup.Visible = CConfigPersisted.InterfaceSetup;
+            btnCowl.Visible = CConfigPersisted.PermalogCowl;
 
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
@@ -113,6 +117,16 @@ namespace Patroller2
         private void btnP4Setup_Click(object sender, EventArgs e)
         {
             new frmP4().ShowDialog();
+        }
+
+        private void btnIFSetup_Click(object sender, EventArgs e)
+        {
+            new frmEngineering().ShowDialog();
+        }
+
+        private void btnCowl_Click(object sender, EventArgs e)
+        {
+            new frmCowl().ShowDialog();
         }
 
         private void btnOptions_Click(object sender, EventArgs e)

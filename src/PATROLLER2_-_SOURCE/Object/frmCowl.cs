@@ -294,7 +294,7 @@ namespace Patroller2
          // 
          this.btnSend.Location = new System.Drawing.Point(12, 56);
          this.btnSend.Name = "btnSend";
-         this.btnSend.Size = new System.Drawing.Size(72, 20);
+         this.btnSend.Size = new System.Drawing.Size(72, 22);
          this.btnSend.TabIndex = 1;
          this.btnSend.Text = "Send";
          this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
@@ -387,7 +387,7 @@ namespace Patroller2
          // 
          this.btnRead.Location = new System.Drawing.Point(158, 200);
          this.btnRead.Name = "btnRead";
-         this.btnRead.Size = new System.Drawing.Size(72, 20);
+         this.btnRead.Size = new System.Drawing.Size(72, 22);
          this.btnRead.TabIndex = 62;
          this.btnRead.Text = "Read";
          this.btnRead.Click += new System.EventHandler(this.btnRead_Click);
@@ -419,7 +419,7 @@ namespace Patroller2
          // 
          this.btnChgLogDays.Location = new System.Drawing.Point(191, 175);
          this.btnChgLogDays.Name = "btnChgLogDays";
-         this.btnChgLogDays.Size = new System.Drawing.Size(39, 20);
+         this.btnChgLogDays.Size = new System.Drawing.Size(39, 22);
          this.btnChgLogDays.TabIndex = 36;
          this.btnChgLogDays.Text = "»";
          this.btnChgLogDays.Click += new System.EventHandler(this.btnChgLogDays_Click);
@@ -428,7 +428,7 @@ namespace Patroller2
          // 
          this.lblSat.Location = new System.Drawing.Point(159, 159);
          this.lblSat.Name = "lblSat";
-         this.lblSat.Size = new System.Drawing.Size(31, 13);
+         this.lblSat.Size = new System.Drawing.Size(31, 16);
          this.lblSat.Text = "S";
          this.lblSat.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -443,7 +443,7 @@ namespace Patroller2
          // 
          this.lblFri.Location = new System.Drawing.Point(132, 159);
          this.lblFri.Name = "lblFri";
-         this.lblFri.Size = new System.Drawing.Size(29, 13);
+         this.lblFri.Size = new System.Drawing.Size(29, 16);
          this.lblFri.Text = "F";
          this.lblFri.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -458,7 +458,7 @@ namespace Patroller2
          // 
          this.lblThu.Location = new System.Drawing.Point(107, 159);
          this.lblThu.Name = "lblThu";
-         this.lblThu.Size = new System.Drawing.Size(26, 13);
+         this.lblThu.Size = new System.Drawing.Size(26, 16);
          this.lblThu.Text = "T";
          this.lblThu.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -473,7 +473,7 @@ namespace Patroller2
          // 
          this.lblWed.Location = new System.Drawing.Point(81, 159);
          this.lblWed.Name = "lblWed";
-         this.lblWed.Size = new System.Drawing.Size(26, 13);
+         this.lblWed.Size = new System.Drawing.Size(26, 16);
          this.lblWed.Text = "W";
          this.lblWed.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -488,7 +488,7 @@ namespace Patroller2
          // 
          this.lblTue.Location = new System.Drawing.Point(56, 159);
          this.lblTue.Name = "lblTue";
-         this.lblTue.Size = new System.Drawing.Size(26, 13);
+         this.lblTue.Size = new System.Drawing.Size(26, 16);
          this.lblTue.Text = "T";
          this.lblTue.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -503,7 +503,7 @@ namespace Patroller2
          // 
          this.lblMon.Location = new System.Drawing.Point(31, 159);
          this.lblMon.Name = "lblMon";
-         this.lblMon.Size = new System.Drawing.Size(26, 13);
+         this.lblMon.Size = new System.Drawing.Size(26, 16);
          this.lblMon.Text = "M";
          this.lblMon.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -518,7 +518,7 @@ namespace Patroller2
          // 
          this.lblSun.Location = new System.Drawing.Point(5, 159);
          this.lblSun.Name = "lblSun";
-         this.lblSun.Size = new System.Drawing.Size(26, 13);
+         this.lblSun.Size = new System.Drawing.Size(26, 16);
          this.lblSun.Text = "S";
          this.lblSun.TextAlign = System.Drawing.ContentAlignment.TopCenter;
          // 
@@ -540,7 +540,7 @@ namespace Patroller2
          // 
          this.btnChangeTxRate.Location = new System.Drawing.Point(191, 112);
          this.btnChangeTxRate.Name = "btnChangeTxRate";
-         this.btnChangeTxRate.Size = new System.Drawing.Size(39, 20);
+         this.btnChangeTxRate.Size = new System.Drawing.Size(39, 22);
          this.btnChangeTxRate.TabIndex = 12;
          this.btnChangeTxRate.Text = "»";
          this.btnChangeTxRate.Click += new System.EventHandler(this.btnChangeTxRate_Click);
@@ -563,7 +563,7 @@ namespace Patroller2
          // 
          this.btnChangeDate.Location = new System.Drawing.Point(191, 53);
          this.btnChangeDate.Name = "btnChangeDate";
-         this.btnChangeDate.Size = new System.Drawing.Size(39, 20);
+         this.btnChangeDate.Size = new System.Drawing.Size(39, 22);
          this.btnChangeDate.TabIndex = 6;
          this.btnChangeDate.Text = "»";
          this.btnChangeDate.Click += new System.EventHandler(this.btnChangeDate_Click);
@@ -581,7 +581,7 @@ namespace Patroller2
          // 
          this.btnChangeSerial.Location = new System.Drawing.Point(191, 7);
          this.btnChangeSerial.Name = "btnChangeSerial";
-         this.btnChangeSerial.Size = new System.Drawing.Size(39, 20);
+         this.btnChangeSerial.Size = new System.Drawing.Size(39, 22);
          this.btnChangeSerial.TabIndex = 4;
          this.btnChangeSerial.Text = "»";
          this.btnChangeSerial.Click += new System.EventHandler(this.btnChangeSerial_Click);
@@ -629,7 +629,7 @@ namespace Patroller2
          // 
          this.btnReadHistory.Location = new System.Drawing.Point(165, 78);
          this.btnReadHistory.Name = "btnReadHistory";
-         this.btnReadHistory.Size = new System.Drawing.Size(72, 20);
+         this.btnReadHistory.Size = new System.Drawing.Size(72, 22);
          this.btnReadHistory.TabIndex = 1;
          this.btnReadHistory.Text = "Read";
          this.btnReadHistory.Click += new System.EventHandler(this.btnReadHistory_Click);
@@ -709,6 +709,9 @@ namespace Patroller2
             _chart.DrawString(this, _graphicsText);
             return;
          }
+
+         // CChart disposes the Graphics it draws on: take a new one for this message
+         _g = Graphics.FromImage(_bmp);
 
          // Extract data elements from the message and add them to the main window.
          switch (args.messageType)
@@ -1108,8 +1111,8 @@ namespace Patroller2
 
          // Threshold values read from cowl
          pipeMessage[2] = _thresholdVariance;
-         pipeMessage[3] = _thresholdNoLeakTxInt;
-         pipeMessage[4] = _thresholdLeakTxInt;
+         pipeMessage[3] = (byte)(_thresholdNoLeakTxInt / 5);   // held in seconds, sent in 5 sec units
+         pipeMessage[4] = (byte)(_thresholdLeakTxInt / 5);
          pipeMessage[5] = 0;
          pipeMessage[6] = 0;
 
@@ -1136,8 +1139,8 @@ namespace Patroller2
          serialMsg[1] = (byte)((serial >> (serialSize * 8)) & 0xFF);
          serialMsg[2] = (byte)((serial >> ((serialSize - 1) * 8)) & 0xFF);
          serialMsg[3] = (byte)((serial >> ((serialSize - 2) * 8)) & 0xFF);
+         serialMsg[4] = (byte)(serial & 0xFF);
          // Send dummy data as this message needs to be 6 bytes in size!
-         serialMsg[4] = 0x00;
          serialMsg[5] = 0x00;
 
          if (CMessageInterface.Instance.ConnectionStatus)

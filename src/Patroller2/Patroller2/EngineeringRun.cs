@@ -93,6 +93,12 @@ namespace Patroller2
 
             //User's Permitted Access	        
             _sUserPermittedAccess = new string[Enum2.GetValues(typeof(eUserPermittedAccess)).Length];
+            _sUserPermittedAccess[(int)eUserPermittedAccess.SetTime] = CConfigPersisted.IFSetupSetIFRTC ? "1" : "0";
+            _sUserPermittedAccess[(int)eUserPermittedAccess.RadioPower] = CConfigPersisted.IFSetupRadioPower ? "1" : "0";
+            _sUserPermittedAccess[(int)eUserPermittedAccess.RadioRegion] = CConfigPersisted.IFSetupRadioRegion ? "1" : "0";
+            _sUserPermittedAccess[(int)eUserPermittedAccess.PplusLEDStatus] = CConfigPersisted.IFSetupPplusLEDStatus ? "1" : "0";
+            _sUserPermittedAccess[(int)eUserPermittedAccess.DistProductionTab] = CConfigPersisted.InterfaceSetupProductionTab ? "1" : "0";
+            _sUserPermittedAccess[(int)eUserPermittedAccess.DistCustomTab] = CConfigPersisted.InterfaceSetupCustomTab ? "1" : "0";
             //END
 
             mitemConnect.Text = CResourceHandler.Instance.NameText("Eng_Mnu_Connect");
@@ -173,6 +179,7 @@ namespace Patroller2
                 Connect();
                 sbEng.Text = CResourceHandler.Instance.NameText("Msg_Not_Connected") + CMessageInterface.Instance.ConnectedDevice;
             }
+            frmEngineering_Activated(sender, e); // Mono raises no Activated without a window manager
         }
 
         private void frmEngineering_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -559,6 +566,7 @@ namespace Patroller2
 
                 if (args.completeBytes.Length > 4)
                 {
+                    _graphicsText = str; // kept for OnPaintBackground to draw again
                     _chart.DrawString(this, str);
                 }
 

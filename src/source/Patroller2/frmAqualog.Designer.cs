@@ -188,7 +188,7 @@ namespace Patroller2
           // 
           this.btnDiscoverAq.Location = new System.Drawing.Point(18, 182);
           this.btnDiscoverAq.Name = "btnDiscoverAq";
-          this.btnDiscoverAq.Size = new System.Drawing.Size(108, 20);
+          this.btnDiscoverAq.Size = new System.Drawing.Size(108, 22);
           this.btnDiscoverAq.TabIndex = 13;
           this.btnDiscoverAq.Text = "Discover Aq";
           this.btnDiscoverAq.Click += new System.EventHandler(this.btnDiscover_Click);
@@ -208,7 +208,7 @@ namespace Patroller2
           this.btnDownload.Enabled = false;
           this.btnDownload.Location = new System.Drawing.Point(151, 156);
           this.btnDownload.Name = "btnDownload";
-          this.btnDownload.Size = new System.Drawing.Size(72, 20);
+          this.btnDownload.Size = new System.Drawing.Size(72, 22);
           this.btnDownload.TabIndex = 2;
           this.btnDownload.Text = "Download";
           this.btnDownload.Click += new System.EventHandler(this.btnDownload_Click);
@@ -217,7 +217,7 @@ namespace Patroller2
           // 
           this.btnDiscover.Location = new System.Drawing.Point(18, 156);
           this.btnDiscover.Name = "btnDiscover";
-          this.btnDiscover.Size = new System.Drawing.Size(108, 20);
+          this.btnDiscover.Size = new System.Drawing.Size(108, 22);
           this.btnDiscover.TabIndex = 0;
           this.btnDiscover.Text = "Discover";
           this.btnDiscover.Click += new System.EventHandler(this.btnDiscover_Click);
@@ -227,7 +227,7 @@ namespace Patroller2
           this.btnGraph.Enabled = false;
           this.btnGraph.Location = new System.Drawing.Point(151, 182);
           this.btnGraph.Name = "btnGraph";
-          this.btnGraph.Size = new System.Drawing.Size(72, 20);
+          this.btnGraph.Size = new System.Drawing.Size(72, 22);
           this.btnGraph.TabIndex = 4;
           this.btnGraph.Text = "Graph";
           this.btnGraph.Click += new System.EventHandler(this.btnGraph_Click);
@@ -370,7 +370,7 @@ namespace Patroller2
           // 
           this.btnAqDefault.Location = new System.Drawing.Point(78, 184);
           this.btnAqDefault.Name = "btnAqDefault";
-          this.btnAqDefault.Size = new System.Drawing.Size(84, 20);
+          this.btnAqDefault.Size = new System.Drawing.Size(84, 22);
           this.btnAqDefault.TabIndex = 120;
           this.btnAqDefault.Text = "Default";
           this.btnAqDefault.Click += new System.EventHandler(this.btnAqDefault_Click);
@@ -402,7 +402,7 @@ namespace Patroller2
           this.btnStopAqualog.Enabled = false;
           this.btnStopAqualog.Location = new System.Drawing.Point(3, 184);
           this.btnStopAqualog.Name = "btnStopAqualog";
-          this.btnStopAqualog.Size = new System.Drawing.Size(72, 20);
+          this.btnStopAqualog.Size = new System.Drawing.Size(72, 22);
           this.btnStopAqualog.TabIndex = 113;
           this.btnStopAqualog.Text = "Stop Aq";
           this.btnStopAqualog.Click += new System.EventHandler(this.btnStopAqualog_Click);
@@ -448,7 +448,7 @@ namespace Patroller2
           this.btnSendAqualogSetup.Enabled = false;
           this.btnSendAqualogSetup.Location = new System.Drawing.Point(165, 184);
           this.btnSendAqualogSetup.Name = "btnSendAqualogSetup";
-          this.btnSendAqualogSetup.Size = new System.Drawing.Size(72, 20);
+          this.btnSendAqualogSetup.Size = new System.Drawing.Size(72, 22);
           this.btnSendAqualogSetup.TabIndex = 98;
           this.btnSendAqualogSetup.Text = "Program";
           this.btnSendAqualogSetup.Click += new System.EventHandler(this.btnSendAqualogSetup_Click);
@@ -872,7 +872,8 @@ namespace Patroller2
          if (this.cbLogDuration.SelectedIndex >= 0 && this.cbLogDuration.SelectedIndex <= 5)
          {
             _logDuration = int.Parse(this.cbLogDuration.SelectedValue.ToString());
-            CalculateEndTime();
+            if (this.cbnudLogInterval.SelectedValue != null)   // not yet bound while the constructor binds this list
+               CalculateEndTime();
          }
       }
 
@@ -2507,7 +2508,7 @@ namespace Patroller2
          System.IO.StreamReader textIn = new System.IO.StreamReader(filename); // The StreamReader assumes UTF8
          string[] temp;
          string line = "";
-         string[] subStrings = filename.Split(new char[]{'\\'});
+         string[] subStrings = filename.Split(new char[]{'\\', '/'});
          int serial = 0;
          HistogramType type = HistogramType.Aqualog;
          System.IFormatProvider culture = new System.Globalization.CultureInfo("en-GB", true);
@@ -2555,13 +2556,13 @@ namespace Patroller2
                {
                   line = textIn.ReadLine();
                }
-               if (textIn.EndOfStream) // end of stream reached
+               if (string.IsNullOrEmpty(line)) // end of stream reached
                {
                   return null;
                }
                PermalogPlus p = new PermalogPlus(serial);
 
-               while (textIn.Peek() >= 0)
+               while (!string.IsNullOrEmpty(line))
                {
                   temp = line.Split(new char[]{','});
                   System.DateTime value = new System.DateTime();

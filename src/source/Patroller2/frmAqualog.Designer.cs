@@ -1105,8 +1105,8 @@ namespace Patroller2
                }
             }
          }
-         tbcAqualog.TabPages.RemoveAt(index);
          tbcAqualog.SelectedIndex = 0;
+         tbcAqualog.TabPages.RemoveAt(index);
       }
 
       private void btnDeleteAqGrph_Click(object sender, System.EventArgs e)

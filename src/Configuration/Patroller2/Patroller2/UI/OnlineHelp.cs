@@ -70,7 +70,13 @@ namespace Patroller2.UI {
         private void OnlineHelpScreen_Load(object sender, EventArgs e) {
             try {
                 using (TextReader reader = new StreamReader(this._fileName)) {
-                    this.webBrowser.DocumentText = reader.ReadToEnd();
+                    string page = reader.ReadToEnd();
+                    this.webBrowser.DocumentText = page;
+                    //Without a browser engine (Mono) the browser holds no document: show the page's text instead.
+                    if (this.webBrowser.Document == null) {
+                        this.webBrowser.Visible = false;
+                        this.helpContentTextBox.Text = System.Text.RegularExpressions.Regex.Replace(page, "<[^>]*>", "").Trim();
+                    }
                 }
             } catch (Exception) {
             }

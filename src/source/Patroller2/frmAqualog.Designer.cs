@@ -200,7 +200,7 @@ namespace Patroller2
           this.linkHelp.Size = new System.Drawing.Size(89, 20);
           this.linkHelp.TabIndex = 8;
           this.linkHelp.Text = "Help";
-          this.linkHelp.TextAlign = System.Drawing.ContentAlignment.TopRight;
+          this.linkHelp.TextAlign = System.Drawing.ContentAlignment.TopLeft;
           this.linkHelp.Click += new System.EventHandler(this.linkHelp_Click);
           // 
           // btnDownload
@@ -363,7 +363,7 @@ namespace Patroller2
           this.linkLabelSetup.Size = new System.Drawing.Size(83, 20);
           this.linkLabelSetup.TabIndex = 130;
           this.linkLabelSetup.Text = "Help";
-          this.linkLabelSetup.TextAlign = System.Drawing.ContentAlignment.TopRight;
+          this.linkLabelSetup.TextAlign = System.Drawing.ContentAlignment.TopLeft;
           this.linkLabelSetup.Click += new System.EventHandler(this.linkHelp_Click);
           // 
           // btnAqDefault

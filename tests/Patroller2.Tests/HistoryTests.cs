@@ -62,7 +62,7 @@ namespace Patroller2.Tests
                 return p4.Requests.Skip(1).Select(r => BitConverter.ToString(r, 3, r.Length - 4).Replace("-", "")).ToArray();
         }
 
-        private static object Field(object o, string name)
+        internal static object Field(object o, string name)
         {
             for (Type t = o.GetType(); ; t = t.BaseType)
             {
@@ -72,7 +72,7 @@ namespace Patroller2.Tests
             }
         }
 
-        private static void WaitUntil(Form form, Func<bool> done)
+        internal static void WaitUntil(Form form, Func<bool> done)
         {
             DateTime end = DateTime.Now.AddSeconds(20);
             bool result = false;
@@ -85,7 +85,7 @@ namespace Patroller2.Tests
         }
 
         /// <summary>The dialog (a MessageBox or the file dialog) that the form shows, once its loop runs.</summary>
-        private static Form Dialog(Form form, string typeName)
+        internal static Form Dialog(Form form, string typeName)
         {
             Form dialog = null;
             for (int i = 0; i < 100 && (dialog == null || !dialog.Modal); i++)

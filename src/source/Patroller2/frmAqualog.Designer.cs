@@ -982,6 +982,7 @@ namespace Patroller2
             Connect();
             sbAqualog.Text = CResourceHandler.Instance.NameText("Msg_Not_Connected") + CMessageInterface.Instance.ConnectedDevice;
          }
+         frmAqualog_Activated(sender, e);   // not raised without a window manager (Mono, Xvfb)
       }
 
       private void tmrInterfaceTimeout_Tick(object sender, System.EventArgs e)
@@ -2556,13 +2557,13 @@ namespace Patroller2
                {
                   line = textIn.ReadLine();
                }
-               if (string.IsNullOrEmpty(line)) // end of stream reached
+               if (textIn.EndOfStream) // end of stream reached
                {
                   return null;
                }
                PermalogPlus p = new PermalogPlus(serial);
 
-               while (!string.IsNullOrEmpty(line))
+               while (textIn.Peek() >= 0)
                {
                   temp = line.Split(new char[]{','});
                   System.DateTime value = new System.DateTime();

@@ -38,6 +38,7 @@ namespace Patroller2
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnImport = new System.Windows.Forms.Button();
+            this.btnAqualog = new System.Windows.Forms.Button();
             this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
             this.btnIFSetup = new System.Windows.Forms.Button();
@@ -66,6 +67,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnImport);
+            this.pnlIcons.Controls.Add(this.btnAqualog);
             this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
             this.pnlIcons.Controls.Add(this.btnIFSetup);
@@ -117,6 +119,13 @@ namespace Patroller2
             this.btnImport.Size = new System.Drawing.Size(112, 36);
             this.btnImport.Text = "Import DMA";
             this.btnImport.Click += new System.EventHandler(this.btnImport_Click);
+            // 
+            // btnAqualog
+            // 
+            this.btnAqualog.Name = "btnAqualog";
+            this.btnAqualog.Size = new System.Drawing.Size(112, 36);
+            this.btnAqualog.Text = "Aqualog";
+            this.btnAqualog.Click += new System.EventHandler(this.btnAqualog_Click);
             // 
             // btnHistory
             // 
@@ -192,6 +201,7 @@ namespace Patroller2
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnImport;
+        private System.Windows.Forms.Button btnAqualog;
         private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
         private System.Windows.Forms.Button btnIFSetup;

@@ -29,6 +29,7 @@ namespace Patroller2
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnImport.Text = CResourceHandler.Instance.NameText("Icon_Import_Text");
+            btnAqualog.Text = CResourceHandler.Instance.NameText("Aq_Form_Hdr");
             btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
             btnIFSetup.Text = CResourceHandler.Instance.NameText("Icon_IFSetup_Text");
@@ -70,6 +71,7 @@ namespace Patroller2
             btnSetup.Visible = CConfigPersisted.PDASetup;
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
             btnImport.Visible = CConfigPersisted.DMAManagementImportDMA;
+            btnAqualog.Visible = CConfigPersisted.Aqualog;
             btnHistory.Visible = CConfigPersisted.History;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
             btnIFSetup.Visible = CConfigPersisted.InterfaceSetup;
@@ -114,6 +116,11 @@ namespace Patroller2
         private void btnImport_Click(object sender, EventArgs e)
         {
             new FormAutoImportCSVFile().ShowDialog();
+        }
+
+        private void btnAqualog_Click(object sender, EventArgs e)
+        {
+            new frmAqualog().ShowDialog();
         }
 
         private void btnHistory_Click(object sender, EventArgs e)

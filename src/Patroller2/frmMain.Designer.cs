@@ -37,6 +37,7 @@ namespace Patroller2
             this.btnLiftAndShift = new System.Windows.Forms.Button();
             this.btnSetup = new System.Windows.Forms.Button();
             this.btnDMA = new System.Windows.Forms.Button();
+            this.btnDeploy = new System.Windows.Forms.Button();
             this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
@@ -62,6 +63,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnLiftAndShift);
             this.pnlIcons.Controls.Add(this.btnSetup);
             this.pnlIcons.Controls.Add(this.btnDMA);
+            this.pnlIcons.Controls.Add(this.btnDeploy);
             this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
             this.pnlIcons.Controls.Add(this.btnOptions);
@@ -104,6 +106,13 @@ namespace Patroller2
             this.btnDMA.Size = new System.Drawing.Size(112, 36);
             this.btnDMA.Text = "DMA Setup";
             this.btnDMA.Click += new System.EventHandler(this.btnDMA_Click);
+            // 
+            // btnDeploy
+            // 
+            this.btnDeploy.Name = "btnDeploy";
+            this.btnDeploy.Size = new System.Drawing.Size(112, 36);
+            this.btnDeploy.Text = "Deploy";
+            this.btnDeploy.Click += new System.EventHandler(this.btnDeploy_Click);
             // 
             // btnHistory
             // 
@@ -164,6 +173,7 @@ namespace Patroller2
         private System.Windows.Forms.Button btnLiftAndShift;
         private System.Windows.Forms.Button btnSetup;
         private System.Windows.Forms.Button btnDMA;
+        private System.Windows.Forms.Button btnDeploy;
         private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
         private System.Windows.Forms.Button btnOptions;

@@ -28,6 +28,7 @@ namespace Patroller2
             btnLiftAndShift.Text = CResourceHandler.Instance.NameText("LS_Form_Hdr");
             btnSetup.Text = CResourceHandler.Instance.NameText("Icon_PDASetup_Data");
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
+            btnDeploy.Text = CResourceHandler.Instance.NameText("Icon_Deploy_Text");
             btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
@@ -66,6 +67,7 @@ namespace Patroller2
             btnLiftAndShift.Visible = CConfigPersisted.LiftAndShift;
             btnSetup.Visible = CConfigPersisted.PDASetup;
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
+            btnDeploy.Visible = CConfigPersisted.Deploy;
             btnHistory.Visible = CConfigPersisted.History;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
 
@@ -103,6 +105,11 @@ namespace Patroller2
         private void btnDMA_Click(object sender, EventArgs e)
         {
             new frmDMA().ShowDialog();
+        }
+
+        private void btnDeploy_Click(object sender, EventArgs e)
+        {
+            new frmDeploy().ShowDialog();
         }
 
         private void btnHistory_Click(object sender, EventArgs e)

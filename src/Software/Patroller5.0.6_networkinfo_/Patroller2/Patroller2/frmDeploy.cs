@@ -45,6 +45,7 @@ namespace Patroller2
 
         private void frmDeploy_Load(object sender, EventArgs e)
         {
+            this.BeginInvoke(new EventHandler(this.frmDeploy_Activated), sender, e); // Mono raises no Activated without a window manager
             if (CConfigPersisted.GPSDeploy == true)
             {
                 GPSInterface.GPSSingleton.StartGPS(false);
@@ -84,7 +85,7 @@ namespace Patroller2
 
         private void newMenuItemMenuItem_Click(object sender, EventArgs e)
         {
-            permalogBindingSource.AddNew();
+            permalogBindingSource.Position = permalogBindingSource.IndexOf(permalogBindingSource.AddNew()); // Mono's AddNew does not move to the new row
 
             PermalogEditViewDialog editDialog = PermalogEditViewDialog.Instance(permalogBindingSource);
             editDialog.SetStatusFlagForNewDeployEntry(true);
@@ -106,7 +107,7 @@ namespace Patroller2
             finally
             {
                 CMessageInterface.Instance.connectionEvent -= ConnectionEvent;
-                if (GPSInterface.GPSSingleton.GpsState == ExecutionState.Starting)
+                if (GPSInterface.GPSSingleton.GpsState != ExecutionState.Stopped)
                 {
                     GPSInterface.GPSSingleton.StopGPS();
                 }

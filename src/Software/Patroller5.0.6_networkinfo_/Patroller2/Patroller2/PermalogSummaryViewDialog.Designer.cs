@@ -76,7 +76,7 @@ namespace Patroller2
             // 
             // lblSerialValue
             // 
-            this.lblSerialValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "SerialNumber", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "00000000"));
+            this.lblSerialValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "SerialNumber", true));
             this.lblSerialValue.Location = new System.Drawing.Point(90, 8);
             this.lblSerialValue.Name = "lblSerialValue";
             this.lblSerialValue.Size = new System.Drawing.Size(147, 20);

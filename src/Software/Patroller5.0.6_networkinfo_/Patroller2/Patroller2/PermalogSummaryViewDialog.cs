@@ -24,6 +24,7 @@ namespace Patroller2
             this.lblLocation.Text = CResourceHandler.Instance.NameText("PermViewDlg_Loc");
             this.lblAdditionalInfo.Text = CResourceHandler.Instance.NameText("Dep_Grid_Col_5_Header");
             this.lblTimeDate.Text = CResourceHandler.Instance.NameText("Dep_Grid_Col_6_Header");
+            this.lblSerialValue.DataBindings["Text"].Format += new ConvertEventHandler(this.lblSerialValue_Format);
         }
 
         /// <summary>
@@ -40,6 +41,15 @@ namespace Patroller2
             defaultInstance.permalogBindingSource.DataSource = bindingSource.List;
             defaultInstance.permalogBindingSource.Position = bindingSource.Position;
             return defaultInstance;
+        }
+
+        private void lblSerialValue_Format(object sender, ConvertEventArgs e)
+        {
+            // the serial shows with its leading zero, as in the grid
+            if (e.Value is long)
+            {
+                e.Value = ((long)e.Value).ToString("00000000");
+            }
         }
 
         private void mitemOK_Click(object sender, EventArgs e)

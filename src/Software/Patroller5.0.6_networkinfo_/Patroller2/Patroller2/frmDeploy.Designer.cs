@@ -179,7 +179,7 @@ namespace Patroller2
             // 
             this.btnShowAll.Location = new System.Drawing.Point(212, 21);
             this.btnShowAll.Name = "btnShowAll";
-            this.btnShowAll.Size = new System.Drawing.Size(20, 20);
+            this.btnShowAll.Size = new System.Drawing.Size(20, 22);
             this.btnShowAll.TabIndex = 21;
             this.btnShowAll.Text = ">";
             this.btnShowAll.Visible = false;

@@ -23,6 +23,7 @@ namespace Patroller2
             this.mItemConnect.Text = CResourceHandler.Instance.NameText("Deploy_Connect_Str");
 
             // grid headers
+            this.permalogTableStyleDataGridTableStyle.MappingName = ((System.ComponentModel.ITypedList)this.permalogBindingSource).GetListName(null); // Mono names a BindingSource's list by its item type
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[0].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_0_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[1].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_1_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[2].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_2_Header");
@@ -41,6 +42,7 @@ namespace Patroller2
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[3].Width = 50;
 
             CMessageInterface.Instance.connectionEvent += ConnectionEvent;
+            this.permalogBindingSource.ListChanged += delegate { this.permalogDataGrid.Invalidate(); }; // Mono's DataGrid does not repaint when a filter brings rows back
         }
 
         private void frmDeploy_Load(object sender, EventArgs e)

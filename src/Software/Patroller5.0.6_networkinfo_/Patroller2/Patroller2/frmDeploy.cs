@@ -42,12 +42,11 @@ namespace Patroller2
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[3].Width = 50;
 
             CMessageInterface.Instance.connectionEvent += ConnectionEvent;
-            this.permalogBindingSource.ListChanged += delegate { this.permalogDataGrid.Invalidate(); }; // Mono's DataGrid does not repaint when a filter brings rows back
         }
 
         private void frmDeploy_Load(object sender, EventArgs e)
         {
-            this.BeginInvoke(new EventHandler(this.frmDeploy_Activated), sender, e); // Mono raises no Activated without a window manager
+            this.frmDeploy_Activated(sender, e); // Mono raises no Activated without a window manager (and its grid keeps the columns it first bound)
             if (CConfigPersisted.GPSDeploy == true)
             {
                 GPSInterface.GPSSingleton.StartGPS(false);
@@ -132,11 +131,13 @@ namespace Patroller2
 
 
             lblLoggerCount.Text = permalogBindingSource.Count.ToString("d");
+            permalogDataGrid.Invalidate(); // Mono's DataGrid does not repaint when a filter brings rows back
         }
 
         private void btnShowAll_Click(object sender, EventArgs e)
         {
             RadioButtonFilterFunction();
+            permalogDataGrid.Invalidate();
 
         }
 
@@ -184,6 +185,7 @@ namespace Patroller2
         private void rbDMA_CheckedChanged(object sender, System.EventArgs e)
         {
             DeployScreenRadioButtonCheckStateFunction();
+            permalogDataGrid.Invalidate();
         }
 
         private void RadioButtonFilterFunction()

@@ -71,14 +71,14 @@ namespace Patroller2
             this.lblSerial.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblSerial.Location = new System.Drawing.Point(3, 8);
             this.lblSerial.Name = "lblSerial";
-            this.lblSerial.Size = new System.Drawing.Size(84, 20);
+            this.lblSerial.Size = new System.Drawing.Size(100, 20);
             this.lblSerial.Text = "Serial";
             // 
             // tbSerial
             // 
-            this.tbSerial.Location = new System.Drawing.Point(90, 6);
+            this.tbSerial.Location = new System.Drawing.Point(104, 6);
             this.tbSerial.Name = "tbSerial";
-            this.tbSerial.Size = new System.Drawing.Size(147, 21);
+            this.tbSerial.Size = new System.Drawing.Size(133, 21);
             this.tbSerial.TabIndex = 0;
             // 
             // lblDMA
@@ -86,15 +86,15 @@ namespace Patroller2
             this.lblDMA.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblDMA.Location = new System.Drawing.Point(3, 34);
             this.lblDMA.Name = "lblDMA";
-            this.lblDMA.Size = new System.Drawing.Size(84, 20);
+            this.lblDMA.Size = new System.Drawing.Size(100, 20);
             this.lblDMA.Text = "DMA";
             // 
             // cbDMA
             // 
             this.cbDMA.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbDMA.Location = new System.Drawing.Point(90, 32);
+            this.cbDMA.Location = new System.Drawing.Point(104, 32);
             this.cbDMA.Name = "cbDMA";
-            this.cbDMA.Size = new System.Drawing.Size(147, 22);
+            this.cbDMA.Size = new System.Drawing.Size(133, 22);
             this.cbDMA.TabIndex = 1;
             // 
             // lblAddress1
@@ -102,15 +102,15 @@ namespace Patroller2
             this.lblAddress1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAddress1.Location = new System.Drawing.Point(3, 60);
             this.lblAddress1.Name = "lblAddress1";
-            this.lblAddress1.Size = new System.Drawing.Size(84, 20);
+            this.lblAddress1.Size = new System.Drawing.Size(100, 20);
             this.lblAddress1.Text = "Address1";
             // 
             // tbAddress1
             // 
             this.tbAddress1.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Address1", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.tbAddress1.Location = new System.Drawing.Point(90, 58);
+            this.tbAddress1.Location = new System.Drawing.Point(104, 58);
             this.tbAddress1.Name = "tbAddress1";
-            this.tbAddress1.Size = new System.Drawing.Size(147, 21);
+            this.tbAddress1.Size = new System.Drawing.Size(133, 21);
             this.tbAddress1.TabIndex = 2;
             // 
             // lblAddress2
@@ -118,15 +118,15 @@ namespace Patroller2
             this.lblAddress2.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAddress2.Location = new System.Drawing.Point(3, 86);
             this.lblAddress2.Name = "lblAddress2";
-            this.lblAddress2.Size = new System.Drawing.Size(84, 20);
+            this.lblAddress2.Size = new System.Drawing.Size(100, 20);
             this.lblAddress2.Text = "Address2";
             // 
             // tbAddress2
             // 
             this.tbAddress2.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Address2", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.tbAddress2.Location = new System.Drawing.Point(90, 84);
+            this.tbAddress2.Location = new System.Drawing.Point(104, 84);
             this.tbAddress2.Name = "tbAddress2";
-            this.tbAddress2.Size = new System.Drawing.Size(147, 21);
+            this.tbAddress2.Size = new System.Drawing.Size(133, 21);
             this.tbAddress2.TabIndex = 3;
             // 
             // lblLocation
@@ -134,15 +134,15 @@ namespace Patroller2
             this.lblLocation.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblLocation.Location = new System.Drawing.Point(3, 112);
             this.lblLocation.Name = "lblLocation";
-            this.lblLocation.Size = new System.Drawing.Size(84, 20);
+            this.lblLocation.Size = new System.Drawing.Size(100, 20);
             this.lblLocation.Text = "Location";
             // 
             // tbLocation
             // 
             this.tbLocation.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Location", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.tbLocation.Location = new System.Drawing.Point(90, 110);
+            this.tbLocation.Location = new System.Drawing.Point(104, 110);
             this.tbLocation.Name = "tbLocation";
-            this.tbLocation.Size = new System.Drawing.Size(147, 21);
+            this.tbLocation.Size = new System.Drawing.Size(133, 21);
             this.tbLocation.TabIndex = 4;
             // 
             // lblAdditionalInfo
@@ -150,15 +150,15 @@ namespace Patroller2
             this.lblAdditionalInfo.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAdditionalInfo.Location = new System.Drawing.Point(3, 138);
             this.lblAdditionalInfo.Name = "lblAdditionalInfo";
-            this.lblAdditionalInfo.Size = new System.Drawing.Size(84, 20);
+            this.lblAdditionalInfo.Size = new System.Drawing.Size(100, 20);
             this.lblAdditionalInfo.Text = "AdditionalInfo";
             // 
             // tbAdditionalInfo
             // 
             this.tbAdditionalInfo.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "AdditionalInfo", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.tbAdditionalInfo.Location = new System.Drawing.Point(90, 136);
+            this.tbAdditionalInfo.Location = new System.Drawing.Point(104, 136);
             this.tbAdditionalInfo.Name = "tbAdditionalInfo";
-            this.tbAdditionalInfo.Size = new System.Drawing.Size(147, 21);
+            this.tbAdditionalInfo.Size = new System.Drawing.Size(133, 21);
             this.tbAdditionalInfo.TabIndex = 5;
             // 
             // lblTimeDate
@@ -166,15 +166,15 @@ namespace Patroller2
             this.lblTimeDate.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblTimeDate.Location = new System.Drawing.Point(3, 164);
             this.lblTimeDate.Name = "lblTimeDate";
-            this.lblTimeDate.Size = new System.Drawing.Size(84, 20);
+            this.lblTimeDate.Size = new System.Drawing.Size(100, 20);
             this.lblTimeDate.Text = "TimeDate";
             // 
             // lblTimeDateValue
             // 
             this.lblTimeDateValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "TimeDate", true));
-            this.lblTimeDateValue.Location = new System.Drawing.Point(90, 164);
+            this.lblTimeDateValue.Location = new System.Drawing.Point(104, 164);
             this.lblTimeDateValue.Name = "lblTimeDateValue";
-            this.lblTimeDateValue.Size = new System.Drawing.Size(147, 20);
+            this.lblTimeDateValue.Size = new System.Drawing.Size(133, 20);
             // 
             // PermalogEditViewDialog
             // 

@@ -87,6 +87,7 @@ namespace Patroller2
             }
             if (CConfigPersisted.GPSDeploy == true)
             {
+                GPSInterface.GPSSingleton.gpsEvent -= new GPSEventHandler(this.GPSSingleton_gpsEvent); // once, however often it is set
                 GPSInterface.GPSSingleton.gpsEvent += new GPSEventHandler(this.GPSSingleton_gpsEvent);
             }
         }

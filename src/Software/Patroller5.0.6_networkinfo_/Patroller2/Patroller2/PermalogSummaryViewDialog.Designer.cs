@@ -71,105 +71,105 @@ namespace Patroller2
             this.lblSerial.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblSerial.Location = new System.Drawing.Point(3, 8);
             this.lblSerial.Name = "lblSerial";
-            this.lblSerial.Size = new System.Drawing.Size(84, 20);
+            this.lblSerial.Size = new System.Drawing.Size(100, 20);
             this.lblSerial.Text = "Serial";
             // 
             // lblSerialValue
             // 
             this.lblSerialValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "SerialNumber", true));
-            this.lblSerialValue.Location = new System.Drawing.Point(90, 8);
+            this.lblSerialValue.Location = new System.Drawing.Point(104, 8);
             this.lblSerialValue.Name = "lblSerialValue";
-            this.lblSerialValue.Size = new System.Drawing.Size(147, 20);
+            this.lblSerialValue.Size = new System.Drawing.Size(133, 20);
             // 
             // lblDMA
             // 
             this.lblDMA.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblDMA.Location = new System.Drawing.Point(3, 34);
             this.lblDMA.Name = "lblDMA";
-            this.lblDMA.Size = new System.Drawing.Size(84, 20);
+            this.lblDMA.Size = new System.Drawing.Size(100, 20);
             this.lblDMA.Text = "DMA";
             // 
             // lblDMAValue
             // 
             this.lblDMAValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "DMA", true));
-            this.lblDMAValue.Location = new System.Drawing.Point(90, 34);
+            this.lblDMAValue.Location = new System.Drawing.Point(104, 34);
             this.lblDMAValue.Name = "lblDMAValue";
-            this.lblDMAValue.Size = new System.Drawing.Size(147, 20);
+            this.lblDMAValue.Size = new System.Drawing.Size(133, 20);
             // 
             // lblAddress1
             // 
             this.lblAddress1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAddress1.Location = new System.Drawing.Point(3, 60);
             this.lblAddress1.Name = "lblAddress1";
-            this.lblAddress1.Size = new System.Drawing.Size(84, 20);
+            this.lblAddress1.Size = new System.Drawing.Size(100, 20);
             this.lblAddress1.Text = "Address1";
             // 
             // lblAddress1Value
             // 
             this.lblAddress1Value.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Address1", true));
-            this.lblAddress1Value.Location = new System.Drawing.Point(90, 60);
+            this.lblAddress1Value.Location = new System.Drawing.Point(104, 60);
             this.lblAddress1Value.Name = "lblAddress1Value";
-            this.lblAddress1Value.Size = new System.Drawing.Size(147, 20);
+            this.lblAddress1Value.Size = new System.Drawing.Size(133, 20);
             // 
             // lblAddress2
             // 
             this.lblAddress2.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAddress2.Location = new System.Drawing.Point(3, 86);
             this.lblAddress2.Name = "lblAddress2";
-            this.lblAddress2.Size = new System.Drawing.Size(84, 20);
+            this.lblAddress2.Size = new System.Drawing.Size(100, 20);
             this.lblAddress2.Text = "Address2";
             // 
             // lblAddress2Value
             // 
             this.lblAddress2Value.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Address2", true));
-            this.lblAddress2Value.Location = new System.Drawing.Point(90, 86);
+            this.lblAddress2Value.Location = new System.Drawing.Point(104, 86);
             this.lblAddress2Value.Name = "lblAddress2Value";
-            this.lblAddress2Value.Size = new System.Drawing.Size(147, 20);
+            this.lblAddress2Value.Size = new System.Drawing.Size(133, 20);
             // 
             // lblLocation
             // 
             this.lblLocation.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblLocation.Location = new System.Drawing.Point(3, 112);
             this.lblLocation.Name = "lblLocation";
-            this.lblLocation.Size = new System.Drawing.Size(84, 20);
+            this.lblLocation.Size = new System.Drawing.Size(100, 20);
             this.lblLocation.Text = "Location";
             // 
             // lblLocationValue
             // 
             this.lblLocationValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "Location", true));
-            this.lblLocationValue.Location = new System.Drawing.Point(90, 112);
+            this.lblLocationValue.Location = new System.Drawing.Point(104, 112);
             this.lblLocationValue.Name = "lblLocationValue";
-            this.lblLocationValue.Size = new System.Drawing.Size(147, 20);
+            this.lblLocationValue.Size = new System.Drawing.Size(133, 20);
             // 
             // lblAdditionalInfo
             // 
             this.lblAdditionalInfo.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblAdditionalInfo.Location = new System.Drawing.Point(3, 138);
             this.lblAdditionalInfo.Name = "lblAdditionalInfo";
-            this.lblAdditionalInfo.Size = new System.Drawing.Size(84, 20);
+            this.lblAdditionalInfo.Size = new System.Drawing.Size(100, 20);
             this.lblAdditionalInfo.Text = "AdditionalInfo";
             // 
             // lblAdditionalInfoValue
             // 
             this.lblAdditionalInfoValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "AdditionalInfo", true));
-            this.lblAdditionalInfoValue.Location = new System.Drawing.Point(90, 138);
+            this.lblAdditionalInfoValue.Location = new System.Drawing.Point(104, 138);
             this.lblAdditionalInfoValue.Name = "lblAdditionalInfoValue";
-            this.lblAdditionalInfoValue.Size = new System.Drawing.Size(147, 20);
+            this.lblAdditionalInfoValue.Size = new System.Drawing.Size(133, 20);
             // 
             // lblTimeDate
             // 
             this.lblTimeDate.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
             this.lblTimeDate.Location = new System.Drawing.Point(3, 164);
             this.lblTimeDate.Name = "lblTimeDate";
-            this.lblTimeDate.Size = new System.Drawing.Size(84, 20);
+            this.lblTimeDate.Size = new System.Drawing.Size(100, 20);
             this.lblTimeDate.Text = "TimeDate";
             // 
             // lblTimeDateValue
             // 
             this.lblTimeDateValue.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.permalogBindingSource, "TimeDate", true));
-            this.lblTimeDateValue.Location = new System.Drawing.Point(90, 164);
+            this.lblTimeDateValue.Location = new System.Drawing.Point(104, 164);
             this.lblTimeDateValue.Name = "lblTimeDateValue";
-            this.lblTimeDateValue.Size = new System.Drawing.Size(147, 20);
+            this.lblTimeDateValue.Size = new System.Drawing.Size(133, 20);
             // 
             // PermalogSummaryViewDialog
             // 

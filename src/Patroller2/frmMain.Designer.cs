@@ -39,6 +39,7 @@ namespace Patroller2
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnImport = new System.Windows.Forms.Button();
             this.btnAqualog = new System.Windows.Forms.Button();
+            this.btnDeploy = new System.Windows.Forms.Button();
             this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
             this.btnIFSetup = new System.Windows.Forms.Button();
@@ -68,6 +69,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnImport);
             this.pnlIcons.Controls.Add(this.btnAqualog);
+            this.pnlIcons.Controls.Add(this.btnDeploy);
             this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
             this.pnlIcons.Controls.Add(this.btnIFSetup);
@@ -126,6 +128,13 @@ namespace Patroller2
             this.btnAqualog.Size = new System.Drawing.Size(112, 36);
             this.btnAqualog.Text = "Aqualog";
             this.btnAqualog.Click += new System.EventHandler(this.btnAqualog_Click);
+            // 
+            // btnDeploy
+            // 
+            this.btnDeploy.Name = "btnDeploy";
+            this.btnDeploy.Size = new System.Drawing.Size(112, 36);
+            this.btnDeploy.Text = "Deploy";
+            this.btnDeploy.Click += new System.EventHandler(this.btnDeploy_Click);
             // 
             // btnHistory
             // 
@@ -202,6 +211,7 @@ namespace Patroller2
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnImport;
         private System.Windows.Forms.Button btnAqualog;
+        private System.Windows.Forms.Button btnDeploy;
         private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
         private System.Windows.Forms.Button btnIFSetup;

@@ -30,6 +30,7 @@ namespace Patroller2
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnImport.Text = CResourceHandler.Instance.NameText("Icon_Import_Text");
             btnAqualog.Text = CResourceHandler.Instance.NameText("Aq_Form_Hdr");
+            btnDeploy.Text = CResourceHandler.Instance.NameText("Icon_Deploy_Text");
             btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
             btnIFSetup.Text = CResourceHandler.Instance.NameText("Icon_IFSetup_Text");
@@ -72,6 +73,7 @@ namespace Patroller2
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
             btnImport.Visible = CConfigPersisted.DMAManagementImportDMA;
             btnAqualog.Visible = CConfigPersisted.Aqualog;
+            btnDeploy.Visible = CConfigPersisted.Deploy;
             btnHistory.Visible = CConfigPersisted.History;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
             btnIFSetup.Visible = CConfigPersisted.InterfaceSetup;
@@ -121,6 +123,11 @@ namespace Patroller2
         private void btnAqualog_Click(object sender, EventArgs e)
         {
             new frmAqualog().ShowDialog();
+        }
+
+        private void btnDeploy_Click(object sender, EventArgs e)
+        {
+            new frmDeploy().ShowDialog();
         }
 
         private void btnHistory_Click(object sender, EventArgs e)

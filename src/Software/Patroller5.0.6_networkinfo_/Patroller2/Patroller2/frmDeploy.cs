@@ -23,6 +23,7 @@ namespace Patroller2
             this.mItemConnect.Text = CResourceHandler.Instance.NameText("Deploy_Connect_Str");
 
             // grid headers
+            this.permalogTableStyleDataGridTableStyle.MappingName = ((System.ComponentModel.ITypedList)this.permalogBindingSource).GetListName(null); // Mono names a BindingSource's list by its item type
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[0].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_0_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[1].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_1_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[2].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_2_Header");
@@ -45,6 +46,7 @@ namespace Patroller2
 
         private void frmDeploy_Load(object sender, EventArgs e)
         {
+            this.frmDeploy_Activated(sender, e); // Mono raises no Activated without a window manager (and its grid keeps the columns it first bound)
             if (CConfigPersisted.GPSDeploy == true)
             {
                 GPSInterface.GPSSingleton.StartGPS(false);
@@ -84,7 +86,7 @@ namespace Patroller2
 
         private void newMenuItemMenuItem_Click(object sender, EventArgs e)
         {
-            permalogBindingSource.AddNew();
+            permalogBindingSource.Position = permalogBindingSource.IndexOf(permalogBindingSource.AddNew()); // Mono's AddNew does not move to the new row
 
             PermalogEditViewDialog editDialog = PermalogEditViewDialog.Instance(permalogBindingSource);
             editDialog.SetStatusFlagForNewDeployEntry(true);
@@ -106,7 +108,7 @@ namespace Patroller2
             finally
             {
                 CMessageInterface.Instance.connectionEvent -= ConnectionEvent;
-                if (GPSInterface.GPSSingleton.GpsState == ExecutionState.Starting)
+                if (GPSInterface.GPSSingleton.GpsState != ExecutionState.Stopped)
                 {
                     GPSInterface.GPSSingleton.StopGPS();
                 }
@@ -129,11 +131,13 @@ namespace Patroller2
 
 
             lblLoggerCount.Text = permalogBindingSource.Count.ToString("d");
+            permalogDataGrid.Invalidate(); // Mono's DataGrid does not repaint when a filter brings rows back
         }
 
         private void btnShowAll_Click(object sender, EventArgs e)
         {
             RadioButtonFilterFunction();
+            permalogDataGrid.Invalidate();
 
         }
 
@@ -181,6 +185,7 @@ namespace Patroller2
         private void rbDMA_CheckedChanged(object sender, System.EventArgs e)
         {
             DeployScreenRadioButtonCheckStateFunction();
+            permalogDataGrid.Invalidate();
         }
 
         private void RadioButtonFilterFunction()

@@ -31,6 +31,7 @@ namespace Patroller2
             this.components = new System.ComponentModel.Container();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
+            this.mitemDataExport = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnPatrol = new System.Windows.Forms.Button();
             this.btnFastPatrol = new System.Windows.Forms.Button();
@@ -39,6 +40,7 @@ namespace Patroller2
             this.btnDMA = new System.Windows.Forms.Button();
             this.btnHistory = new System.Windows.Forms.Button();
             this.btnP4Setup = new System.Windows.Forms.Button();
+            this.btnDatabase = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
@@ -48,11 +50,17 @@ namespace Patroller2
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.Add(this.mitemExit);
+            this.mainMenu1.MenuItems.Add(this.mitemDataExport);
             // 
             // mitemExit
             // 
             this.mitemExit.Text = "Exit";
             this.mitemExit.Click += new System.EventHandler(this.mitemExit_Click);
+            // 
+            // mitemDataExport
+            // 
+            this.mitemDataExport.Text = "Export Data";
+            this.mitemDataExport.Click += new System.EventHandler(this.mitemDataExport_Click);
             // 
             // pnlIcons
             // 
@@ -64,6 +72,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnDMA);
             this.pnlIcons.Controls.Add(this.btnHistory);
             this.pnlIcons.Controls.Add(this.btnP4Setup);
+            this.pnlIcons.Controls.Add(this.btnDatabase);
             this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -119,6 +128,13 @@ namespace Patroller2
             this.btnP4Setup.Text = "Permalog+ Setup";
             this.btnP4Setup.Click += new System.EventHandler(this.btnP4Setup_Click);
             // 
+            // btnDatabase
+            // 
+            this.btnDatabase.Name = "btnDatabase";
+            this.btnDatabase.Size = new System.Drawing.Size(112, 36);
+            this.btnDatabase.Text = "Log Data";
+            this.btnDatabase.Click += new System.EventHandler(this.btnDatabase_Click);
+            // 
             // btnOptions
             // 
             this.btnOptions.Name = "btnOptions";
@@ -166,6 +182,8 @@ namespace Patroller2
         private System.Windows.Forms.Button btnDMA;
         private System.Windows.Forms.Button btnHistory;
         private System.Windows.Forms.Button btnP4Setup;
+        private System.Windows.Forms.Button btnDatabase;
+        private System.Windows.Forms.MenuItem mitemDataExport;
         private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;

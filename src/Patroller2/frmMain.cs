@@ -30,9 +30,11 @@ namespace Patroller2
             btnDMA.Text = CResourceHandler.Instance.NameText("DMASetup_Icon_Text");
             btnHistory.Text = CResourceHandler.Instance.NameText("Hist_Frm_Hdr");
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
+            btnDatabase.Text = CResourceHandler.Instance.NameText("Icon_LogData_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
+            mitemDataExport.Text = CResourceHandler.Instance.NameText("L_S_Menu_ExportData_Str");
         }
 
         private void frmMain_Load(object sender, EventArgs e)
@@ -68,6 +70,8 @@ namespace Patroller2
             btnDMA.Visible = CConfigPersisted.DMAManagementDMA;
             btnHistory.Visible = CConfigPersisted.History;
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
+            btnDatabase.Visible = CConfigPersisted.DataAnalysis;
+            mitemDataExport.Visible = CConfigPersisted.MenuDatabaseDMATransfer;
 
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
@@ -113,6 +117,16 @@ namespace Patroller2
         private void btnP4Setup_Click(object sender, EventArgs e)
         {
             new frmP4().ShowDialog();
+        }
+
+        private void btnDatabase_Click(object sender, EventArgs e)
+        {
+            new frmDatabase().ShowDialog();
+        }
+
+        private void mitemDataExport_Click(object sender, EventArgs e)
+        {
+            new FormDataExport().ShowDialog();
         }
 
         private void btnOptions_Click(object sender, EventArgs e)

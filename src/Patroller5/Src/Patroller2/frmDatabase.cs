@@ -888,7 +888,7 @@ namespace Patroller2
             this.lblMessage = new System.Windows.Forms.Label();
             this.lblFilter = new System.Windows.Forms.Label();
             this.patroller2DataSet = new Patroller2DataSet();
-            this.logBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.logBindingSource = new TableBindingSource(this.components);
             this.logTableAdapter = new Patroller2.Patroller2DataSetTableAdapters.LogTableAdapter();
             this.logDataGrid = new System.Windows.Forms.DataGrid();
             this.cmDataAnalysis = new System.Windows.Forms.ContextMenu();
@@ -1104,10 +1104,6 @@ namespace Patroller2
             this.logDataGrid.RowHeadersVisible = false;
             this.logDataGrid.Size = new System.Drawing.Size(240, 132);
             this.logDataGrid.TabIndex = 8;
-            this.logDataGrid.TableStyles.Add(this.logTableStyleDataGridTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridFilterTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridTempTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridMissedTableStyle);
             this.logDataGrid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.logDataGrid_MouseUp);
             // 
             // cmDataAnalysis
@@ -1238,6 +1234,11 @@ namespace Patroller2
             this.dataGridMissedTableStyle.GridColumnStyles.Add(this.dataGridMissedAddress2Column);
             this.dataGridMissedTableStyle.GridColumnStyles.Add(this.dataGridMissedAddInfoColumn);
             this.dataGridMissedTableStyle.MappingName = "Missed";
+            // added once named: Mono refuses a second table style with the same (empty) mapping name
+            this.logDataGrid.TableStyles.Add(this.logTableStyleDataGridTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridFilterTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridTempTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridMissedTableStyle);
             // 
             // dataGridMissedSerialColumn
             // 
@@ -1400,6 +1401,7 @@ namespace Patroller2
             this.Text = "Database";
             this.Deactivate += new System.EventHandler(this.frmDatabase_Deactivate);
             this.Activated += new System.EventHandler(this.frmDatabase_Activated);
+            this.Load += new System.EventHandler(this.frmDatabase_Activated); // Mono raises no Activated without a window manager
             ((System.ComponentModel.ISupportInitialize)(this.patroller2DataSet)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.logBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.areaBindingSource)).EndInit();

@@ -219,6 +219,7 @@ namespace Patroller2
             rbShowAllDMA.Visible = false;
             dtpSearchTime.Value = DateTime.Now;
             mitemCreateCSV.Enabled = true;
+            cbDMAFilterSelection.SelectedIndex = areaBindingSource.Position; // under Mono the combo box loses its row when the form shows
 
             switch ((DataFilterOptions)index)
             {
@@ -497,6 +498,7 @@ namespace Patroller2
                 else
                     dv.Sort = sortedColumn;
                 _CurrentSortedColumn = sortedColumn;
+                dg.Invalidate(); // Mono's grid repaints a reset list only when its row count changes
             }
         }
 
@@ -1102,6 +1104,7 @@ namespace Patroller2
             this.logDataGrid.Location = new System.Drawing.Point(0, 107);
             this.logDataGrid.Name = "logDataGrid";
             this.logDataGrid.RowHeadersVisible = false;
+            this.logDataGrid.AllowSorting = false; // as on the handheld, whose grid does not sort: a header tap sorts in logDataGrid_MouseUp
             this.logDataGrid.Size = new System.Drawing.Size(240, 132);
             this.logDataGrid.TabIndex = 8;
             this.logDataGrid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.logDataGrid_MouseUp);

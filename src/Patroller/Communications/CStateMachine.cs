@@ -106,7 +106,7 @@ namespace Patroller2
 
             _replyEvent = new AutoResetEvent(false);
             CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(this.NewMessage);
-            CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(CDatabase.Instance.NewMessage);
+            CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(this.StoreMessage);
 
             Thread thread = new Thread(new ParameterizedThreadStart(this.Run));
             thread.IsBackground = true;
@@ -124,7 +124,7 @@ namespace Patroller2
             _thread = null;
             _replyEvent.Set();
             CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(this.NewMessage);
-            CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(CDatabase.Instance.NewMessage);
+            CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(this.StoreMessage);
         }
         #endregion
 
@@ -260,6 +260,17 @@ namespace Patroller2
         {
             _reply = args;
             _replyEvent.Set();
+        }
+
+        /// <summary>
+        /// Stores the records and chirps in the database; the download's end marker (level byte 0xFF) is no record.
+        /// </summary>
+        private void StoreMessage(object sender, ReadEventArgs args)
+        {
+            if (args.messageType != (int)CMessageInterface.BTMessage.DB_GET_NEXT_RECORD || args.completeBytes[4] != 0xFF)
+            {
+                CDatabase.Instance.NewMessage(sender, args);
+            }
         }
 
         /// <summary>

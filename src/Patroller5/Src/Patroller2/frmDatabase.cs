@@ -619,7 +619,7 @@ namespace Patroller2
                 sb.Append(CResourceHandler.Instance.NameText("PermViewDlg_Addr1")).Append(((Patroller2DataSet.PermalogRow)myPermalogRow[0])["Address1"].ToString()).Append("\n");
                 sb.Append(CResourceHandler.Instance.NameText("PermViewDlg_Addr2")).Append(((Patroller2DataSet.PermalogRow)myPermalogRow[0])["Address2"].ToString()).Append("\n");
                 permInfoString = sb.ToString();                
-                MessageBox.Show(permInfoString, CResourceHandler.Instance.NameText("DB_Deploy_Info_Str") +" : "+ rowView["SerialNumber"].ToString()); 
+                MessageBox.Show(permInfoString, CResourceHandler.Instance.NameText("DB_Deploy_Info_Str") +" : "+ longSerial.ToString()); // the row is gone: GetPatrollerData refilled the shared Log table
             }
             else
             {

@@ -100,7 +100,7 @@ namespace Patroller2.Tests
                 "('6f0c1d2e-0000-0000-0000-000000000003', 3123457, 30, 16, 'N', GETDATE()), ('6f0c1d2e-0000-0000-0000-000000000004', 4200001, 50, 10, 'L', GETDATE())");
         }
 
-        /// <summary>Runs a step of the program; should it fail, the program ends (its thread would keep the test run alive).</summary>
+        /// <summary>Runs a step of the program; should it fail, its dialogs and forms are closed (the program's thread would keep the test run alive).</summary>
         static void Guard(frmMain main, Action step)
         {
             try
@@ -109,7 +109,12 @@ namespace Patroller2.Tests
             }
             catch
             {
-                main.BeginInvoke(new MethodInvoker(Application.Exit));
+                for (int i = 0; i < 40 && Device.Find<frmMain>() != null; i++)
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                        open.BeginInvoke(new MethodInvoker(() => { open.DialogResult = DialogResult.Cancel; open.Close(); }));
+                    Thread.Sleep(500);
+                }
                 throw;
             }
         }
@@ -124,6 +129,7 @@ namespace Patroller2.Tests
             Assert.True(Device.RunMain<frmMain>(main => Guard(main, () =>
             {
                 Seed();
+                Device.WaitFor<frmSplash>(false); // its closing would activate the form opened over it
                 Button button = Get<Button>(main, "btnDatabase");
                 Assert.True(button.Visible);
                 Assert.Equal(T("Icon_LogData_Text"), button.Text);
@@ -245,6 +251,7 @@ namespace Patroller2.Tests
             Assert.True(Device.RunMain<frmMain>(main => Guard(main, () =>
             {
                 Seed();
+                Device.WaitFor<frmSplash>(false);
                 MenuItem item = Get<MenuItem>(main, "mitemDataExport");
                 Assert.True(item.Visible);
                 main.BeginInvoke(new MethodInvoker(item.PerformClick));

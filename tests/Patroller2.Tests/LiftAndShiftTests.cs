@@ -202,7 +202,7 @@ namespace Patroller2.Tests
                 Chirp(3123456);
                 Until(() => list.Items.Count == 1);
                 Assert.Equal("T", Text("SELECT LiftedStatus FROM LiftAndShift WHERE SerialNumber = 3123456"));
-                Assert.Contains(" Lift:" + DateTime.Now.ToString("dd-MMM-yy"), Text("SELECT AdditionalInfo FROM Permalog WHERE SerialNumber = 3123456"));
+                Until(() => Text("SELECT AdditionalInfo FROM Permalog WHERE SerialNumber = 3123456").Contains(" Lift:" + DateTime.Now.ToString("dd-MMM-yy"))); // the list shows the lift before the note is written
                 Until(() => Sent(p4, 0x92).Count == 1);
                 Assert.Equal(new byte[] { 0x0A, 0x0B, 0x0C, 0x0D, 0x09 }, Sent(p4, 0x7A).Select(p => p[5]));
                 Assert.All(Sent(p4, 0x7A), p => Assert.Equal(new byte[] { 0x7A, 0xCA, 0x2F, 0xA9, 0x00 }, p.Take(5)));

@@ -42,6 +42,7 @@ namespace Patroller2.Tests
         /// <summary>Opens P+ Setup from the main menu with the test playing the interface, and discovers the loggers.</summary>
         private void WithP4(Action<frmP4> test, params int[] loggers)
         {
+            Device.Clean(); // not the handheld an earlier test left
             CConfigPersisted.PplusSetup = true;
             Exception failure = null;
             using (_face = new P4Interface())

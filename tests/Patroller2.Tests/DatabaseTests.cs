@@ -123,6 +123,8 @@ namespace Patroller2.Tests
         static void Run(Action<frmMain, frmDatabase> job, Action flags = null)
         {
             Device.Clean();
+            // as a new start of the program: the tables GetPatrollerData shares may hold an earlier test's unsaved rows
+            typeof(Patroller2DataSet).GetField("_patrollerData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             CConfigPersisted.DataAnalysis = true;
             if (flags != null)
                 flags();

@@ -31,6 +31,7 @@ namespace Patroller2
             this.components = new System.ComponentModel.Container();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.mitemExit = new System.Windows.Forms.MenuItem();
+            this.mitemDataExport = new System.Windows.Forms.MenuItem();
             this.pnlIcons = new System.Windows.Forms.Panel();
             this.btnPatrol = new System.Windows.Forms.Button();
             this.btnFastPatrol = new System.Windows.Forms.Button();
@@ -44,6 +45,7 @@ namespace Patroller2
             this.btnP4Setup = new System.Windows.Forms.Button();
             this.btnIFSetup = new System.Windows.Forms.Button();
             this.btnCowl = new System.Windows.Forms.Button();
+            this.btnDatabase = new System.Windows.Forms.Button();
             this.btnOptions = new System.Windows.Forms.Button();
             this.btnAbout = new System.Windows.Forms.Button();
             this.tmrSplash = new System.Windows.Forms.Timer(this.components);
@@ -53,11 +55,17 @@ namespace Patroller2
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.Add(this.mitemExit);
+            this.mainMenu1.MenuItems.Add(this.mitemDataExport);
             // 
             // mitemExit
             // 
             this.mitemExit.Text = "Exit";
             this.mitemExit.Click += new System.EventHandler(this.mitemExit_Click);
+            // 
+            // mitemDataExport
+            // 
+            this.mitemDataExport.Text = "Export Data";
+            this.mitemDataExport.Click += new System.EventHandler(this.mitemDataExport_Click);
             // 
             // pnlIcons
             // 
@@ -74,6 +82,7 @@ namespace Patroller2
             this.pnlIcons.Controls.Add(this.btnP4Setup);
             this.pnlIcons.Controls.Add(this.btnIFSetup);
             this.pnlIcons.Controls.Add(this.btnCowl);
+            this.pnlIcons.Controls.Add(this.btnDatabase);
             this.pnlIcons.Controls.Add(this.btnOptions);
             this.pnlIcons.Controls.Add(this.btnAbout);
             this.pnlIcons.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -164,6 +173,13 @@ namespace Patroller2
             this.btnCowl.Text = "Permalog Cowl";
             this.btnCowl.Click += new System.EventHandler(this.btnCowl_Click);
             // 
+            // btnDatabase
+            // 
+            this.btnDatabase.Name = "btnDatabase";
+            this.btnDatabase.Size = new System.Drawing.Size(112, 36);
+            this.btnDatabase.Text = "Log Data";
+            this.btnDatabase.Click += new System.EventHandler(this.btnDatabase_Click);
+            // 
             // btnOptions
             // 
             this.btnOptions.Name = "btnOptions";
@@ -216,6 +232,8 @@ namespace Patroller2
         private System.Windows.Forms.Button btnP4Setup;
         private System.Windows.Forms.Button btnIFSetup;
         private System.Windows.Forms.Button btnCowl;
+        private System.Windows.Forms.Button btnDatabase;
+        private System.Windows.Forms.MenuItem mitemDataExport;
         private System.Windows.Forms.Button btnOptions;
         private System.Windows.Forms.Button btnAbout;
         private System.Windows.Forms.Timer tmrSplash;

@@ -35,9 +35,11 @@ namespace Patroller2
             btnP4Setup.Text = CResourceHandler.Instance.NameText("Icon_P4Setup_Text");
             btnIFSetup.Text = CResourceHandler.Instance.NameText("Icon_IFSetup_Text");
             btnCowl.Text = CResourceHandler.Instance.NameText("Icon_Cowl_Text");
+            btnDatabase.Text = CResourceHandler.Instance.NameText("Icon_LogData_Text");
             btnOptions.Text = CResourceHandler.Instance.NameText("Main_Options_Btn");
             btnAbout.Text = CResourceHandler.Instance.NameText("Icon_About_Text");
             mitemExit.Text = CResourceHandler.Instance.NameText("Main_Exit_Btn");
+            mitemDataExport.Text = CResourceHandler.Instance.NameText("L_S_Menu_ExportData_Str");
         }
 
         private void frmMain_Load(object sender, EventArgs e)
@@ -78,6 +80,8 @@ namespace Patroller2
             btnP4Setup.Visible = CConfigPersisted.PplusSetup;
             btnIFSetup.Visible = CConfigPersisted.InterfaceSetup;
             btnCowl.Visible = CConfigPersisted.PermalogCowl;
+            btnDatabase.Visible = CConfigPersisted.DataAnalysis;
+            mitemDataExport.Visible = CConfigPersisted.MenuDatabaseDMATransfer;
 
             int index = 0;
             foreach (Control icon in pnlIcons.Controls)
@@ -148,6 +152,16 @@ namespace Patroller2
         private void btnCowl_Click(object sender, EventArgs e)
         {
             new frmCowl().ShowDialog();
+        }
+
+        private void btnDatabase_Click(object sender, EventArgs e)
+        {
+            new frmDatabase().ShowDialog();
+        }
+
+        private void mitemDataExport_Click(object sender, EventArgs e)
+        {
+            new FormDataExport().ShowDialog();
         }
 
         private void btnOptions_Click(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -78,10 +79,22 @@ namespace Patroller2.Tests
             }
             if (form != null)
             {
-                whileShown(form);
-                // a Close that arrives while a dialog's loop is ending is lost under Mono: repeat it
-                for (int i = 0; i < 40 && !main.Join(500); i++)
-                    form.BeginInvoke(new MethodInvoker(form.Close));
+                try
+                {
+                    whileShown(form);
+                }
+                finally
+                {
+                    // a Close that arrives while a dialog's loop is ending is lost under Mono: repeat it, and close
+                    // what a failed step left open over the form (a dialog or a message box), so Main ends
+                    for (int i = 0; i < 40 && !main.Join(500); i++)
+                    {
+                        if (i > 0)
+                            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).Reverse().ToList())
+                                form.BeginInvoke(new MethodInvoker(delegate { open.DialogResult = DialogResult.Cancel; open.Close(); }));
+                        form.BeginInvoke(new MethodInvoker(form.Close));
+                    }
+                }
             }
             if (!main.Join(TimeSpan.FromSeconds(20)))
                 throw new TimeoutException("Program.Main did not end");

@@ -219,6 +219,7 @@ namespace Patroller2
             rbShowAllDMA.Visible = false;
             dtpSearchTime.Value = DateTime.Now;
             mitemCreateCSV.Enabled = true;
+            cbDMAFilterSelection.SelectedIndex = areaBindingSource.Position; // under Mono the combo box loses its row when the form shows
 
             switch ((DataFilterOptions)index)
             {
@@ -497,6 +498,7 @@ namespace Patroller2
                 else
                     dv.Sort = sortedColumn;
                 _CurrentSortedColumn = sortedColumn;
+                dg.Invalidate(); // Mono's grid repaints a reset list only when its row count changes
             }
         }
 
@@ -617,7 +619,7 @@ namespace Patroller2
                 sb.Append(CResourceHandler.Instance.NameText("PermViewDlg_Addr1")).Append(((Patroller2DataSet.PermalogRow)myPermalogRow[0])["Address1"].ToString()).Append("\n");
                 sb.Append(CResourceHandler.Instance.NameText("PermViewDlg_Addr2")).Append(((Patroller2DataSet.PermalogRow)myPermalogRow[0])["Address2"].ToString()).Append("\n");
                 permInfoString = sb.ToString();                
-                MessageBox.Show(permInfoString, CResourceHandler.Instance.NameText("DB_Deploy_Info_Str") +" : "+ rowView["SerialNumber"].ToString()); 
+                MessageBox.Show(permInfoString, CResourceHandler.Instance.NameText("DB_Deploy_Info_Str") +" : "+ longSerial.ToString()); // the row is gone: GetPatrollerData refilled the shared Log table
             }
             else
             {
@@ -888,7 +890,7 @@ namespace Patroller2
             this.lblMessage = new System.Windows.Forms.Label();
             this.lblFilter = new System.Windows.Forms.Label();
             this.patroller2DataSet = new Patroller2DataSet();
-            this.logBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.logBindingSource = new TableBindingSource(this.components);
             this.logTableAdapter = new Patroller2.Patroller2DataSetTableAdapters.LogTableAdapter();
             this.logDataGrid = new System.Windows.Forms.DataGrid();
             this.cmDataAnalysis = new System.Windows.Forms.ContextMenu();
@@ -1102,12 +1104,9 @@ namespace Patroller2
             this.logDataGrid.Location = new System.Drawing.Point(0, 107);
             this.logDataGrid.Name = "logDataGrid";
             this.logDataGrid.RowHeadersVisible = false;
+            this.logDataGrid.AllowSorting = false; // as on the handheld, whose grid does not sort: a header tap sorts in logDataGrid_MouseUp
             this.logDataGrid.Size = new System.Drawing.Size(240, 132);
             this.logDataGrid.TabIndex = 8;
-            this.logDataGrid.TableStyles.Add(this.logTableStyleDataGridTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridFilterTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridTempTableStyle);
-            this.logDataGrid.TableStyles.Add(this.dataGridMissedTableStyle);
             this.logDataGrid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.logDataGrid_MouseUp);
             // 
             // cmDataAnalysis
@@ -1238,6 +1237,11 @@ namespace Patroller2
             this.dataGridMissedTableStyle.GridColumnStyles.Add(this.dataGridMissedAddress2Column);
             this.dataGridMissedTableStyle.GridColumnStyles.Add(this.dataGridMissedAddInfoColumn);
             this.dataGridMissedTableStyle.MappingName = "Missed";
+            // added once named: Mono refuses a second table style with the same (empty) mapping name
+            this.logDataGrid.TableStyles.Add(this.logTableStyleDataGridTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridFilterTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridTempTableStyle);
+            this.logDataGrid.TableStyles.Add(this.dataGridMissedTableStyle);
             // 
             // dataGridMissedSerialColumn
             // 
@@ -1400,6 +1404,7 @@ namespace Patroller2
             this.Text = "Database";
             this.Deactivate += new System.EventHandler(this.frmDatabase_Deactivate);
             this.Activated += new System.EventHandler(this.frmDatabase_Activated);
+            this.Load += new System.EventHandler(this.frmDatabase_Activated); // Mono raises no Activated without a window manager
             ((System.ComponentModel.ISupportInitialize)(this.patroller2DataSet)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.logBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.areaBindingSource)).EndInit();

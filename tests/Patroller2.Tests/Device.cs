@@ -89,10 +89,17 @@ namespace Patroller2.Tests
                     // what a failed step left open over the form (a dialog or a message box), so Main ends
                     for (int i = 0; i < 40 && !main.Join(500); i++)
                     {
-                        if (i > 0)
-                            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).Reverse().ToList())
-                                form.BeginInvoke(new MethodInvoker(delegate { open.DialogResult = DialogResult.Cancel; open.Close(); }));
-                        form.BeginInvoke(new MethodInvoker(form.Close));
+                        bool closeAll = i > 0;
+                        form.BeginInvoke(new MethodInvoker(delegate
+                        {
+                            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !f.InvokeRequired).Reverse().ToList())
+                                if (closeAll)
+                                {
+                                    open.DialogResult = DialogResult.Cancel;
+                                    open.Close();
+                                }
+                            form.Close();
+                        }));
                     }
                 }
             }

@@ -92,8 +92,8 @@ namespace Patroller2.Tests
                         bool closeAll = i > 0;
                         form.BeginInvoke(new MethodInvoker(delegate
                         {
-                            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !f.InvokeRequired).Reverse().ToList())
-                                if (closeAll)
+                            if (closeAll)
+                                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !f.InvokeRequired).Reverse().ToList())
                                 {
                                     open.DialogResult = DialogResult.Cancel;
                                     open.Close();

@@ -86,21 +86,19 @@ namespace Patroller2.Tests
                 finally
                 {
                     // a Close that arrives while a dialog's loop is ending is lost under Mono: repeat it, and close
-                    // what a failed step left open over the form (a dialog or a message box), so Main ends
+                    // what a failed step left open over the form (a dialog or a message box), the last first, so Main ends
                     for (int i = 0; i < 40 && !main.Join(500); i++)
-                    {
-                        bool closeAll = i > 0;
-                        form.BeginInvoke(new MethodInvoker(delegate
-                        {
-                            if (closeAll)
-                                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !f.InvokeRequired).Reverse().ToList())
+                        foreach (Form open in OpenForms().Where(f => f.IsHandleCreated && !f.IsDisposed).Reverse())
+                            try
+                            {
+                                open.BeginInvoke(new MethodInvoker(delegate
                                 {
-                                    open.DialogResult = DialogResult.Cancel;
+                                    if (open != form)
+                                        open.DialogResult = DialogResult.Cancel;
                                     open.Close();
-                                }
-                            form.Close();
-                        }));
-                    }
+                                }));
+                            }
+                            catch (InvalidOperationException) { }    // closed meanwhile
                 }
             }
             if (!main.Join(TimeSpan.FromSeconds(20)))
@@ -108,6 +106,18 @@ namespace Patroller2.Tests
             if (failure != null)
                 throw failure;
             return form != null;
+        }
+
+        static Form[] OpenForms()
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                return new Form[0];
+            }
         }
 
         /// <summary>Closes a dialog shown over owner; a Close that arrives as the dialog's loop starts is lost under Mono, so it is repeated.</summary>

@@ -44,7 +44,7 @@ namespace Patroller2
             this.areaBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.cbArea = new System.Windows.Forms.ComboBox();
             this.lblArea = new System.Windows.Forms.Label();
-            this.permalogBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.permalogBindingSource = new TableBindingSource(this.components);
             this.permalogTableAdapter = new Patroller2.Patroller2DataSetTableAdapters.PermalogTableAdapter();
             this.areaTableAdapter = new Patroller2.Patroller2DataSetTableAdapters.AreaTableAdapter();
             this.btnShowAll = new System.Windows.Forms.Button();

@@ -23,7 +23,6 @@ namespace Patroller2
             this.mItemConnect.Text = CResourceHandler.Instance.NameText("Deploy_Connect_Str");
 
             // grid headers
-            this.permalogTableStyleDataGridTableStyle.MappingName = ((System.ComponentModel.ITypedList)this.permalogBindingSource).GetListName(null); // Mono names a BindingSource's list by its item type
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[0].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_0_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[1].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_1_Header");
             this.permalogDataGrid.TableStyles[0].GridColumnStyles[2].HeaderText = CResourceHandler.Instance.NameText("Dep_Grid_Col_2_Header");

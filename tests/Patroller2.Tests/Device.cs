@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
@@ -77,11 +78,28 @@ namespace Patroller2.Tests
                 Thread.Sleep(200);
                 form = Find<T>();
             }
+            string unexpected = null;
+            Exception stepFailure = null;
             if (form != null)
             {
+                // a message box that no step closes holds the Invoke that opened it for ever: close it after a while, and fail with its text
+                Dictionary<Form, DateTime> boxes = new Dictionary<Form, DateTime>();
+                System.Threading.Timer watchdog = new System.Threading.Timer(state =>
+                {
+                    lock (boxes)
+                    {
+                        string text = CloseForgottenBox(boxes);
+                        if (unexpected == null)
+                            unexpected = text;
+                    }
+                }, null, 1000, 1000);
                 try
                 {
                     whileShown(form);
+                }
+                catch (Exception e)
+                {
+                    stepFailure = e;
                 }
                 finally
                 {
@@ -99,13 +117,40 @@ namespace Patroller2.Tests
                                 }));
                             }
                             catch (InvalidOperationException) { }    // closed meanwhile
+                    watchdog.Dispose();
                 }
             }
+            if (unexpected != null)
+                throw new InvalidOperationException("Unexpected message box: " + unexpected, stepFailure);
+            if (stepFailure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(stepFailure).Throw();
             if (!main.Join(TimeSpan.FromSeconds(20)))
                 throw new TimeoutException("Program.Main did not end");
             if (failure != null)
                 throw failure;
             return form != null;
+        }
+
+        /// <summary>Closes a message box open for 20 s (longer than any step waits for one) and returns its text, else null.</summary>
+        static string CloseForgottenBox(Dictionary<Form, DateTime> boxes)
+        {
+            string text = null;
+            foreach (Form box in OpenForms().Where(f => f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated && !f.IsDisposed))
+            {
+                DateTime since;
+                if (!boxes.TryGetValue(box, out since))
+                    boxes[box] = DateTime.Now;
+                else if (DateTime.Now - since > TimeSpan.FromSeconds(20))
+                {
+                    text = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                    try
+                    {
+                        box.BeginInvoke(new MethodInvoker(box.Close));
+                    }
+                    catch (InvalidOperationException) { }    // closed meanwhile
+                }
+            }
+            return text;
         }
 
         static Form[] OpenForms()
@@ -141,13 +186,15 @@ namespace Patroller2.Tests
             return Find<T>();
         }
 
-        /// <summary>The open form of type T that shows, or null.</summary>
+        /// <summary>The open form of type T that shows, its Load done, or null.</summary>
         public static T Find<T>() where T : Form
         {
             try
             {
+                // under Mono a form shows and has its handle while its Load still runs, but until Load ends its
+                // Invoke runs on the caller's thread: such a form is not open yet
                 foreach (Form form in Application.OpenForms)
-                    if (form is T && form.IsHandleCreated && form.Visible)
+                    if (form is T && form.IsHandleCreated && form.Visible && form.InvokeRequired)
                         return (T)form;
             }
             catch (InvalidOperationException) { }

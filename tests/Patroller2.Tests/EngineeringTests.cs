@@ -37,6 +37,7 @@ namespace Patroller2.Tests
                 case 75: reply = new byte[] { 75, 0x22 }.Concat(Encoding.ASCII.GetBytes("P4 V2.05")).Concat(new byte[] { 0, 0 }).ToArray(); break;
                 case 51: case 2: reply = new[] { p[0] }.Concat(Time(Seconds)).ToArray(); break;
                 case 58: reply = p[1] == 1 ? new byte[] { 58, 1, 0x80, 0x00 } : new byte[] { 58, p[1], 0x1E, 0x78 }; break;
+                case 57: reply = new byte[] { 57, 2, 0x0B, 0xB8 }; break;
                 case 100: case 164: case 70: reply = new byte[] { p[0], p[1], 3 }; break;
                 case 110: reply = new byte[] { 110, (byte)(p[1] == '1' ? 1 : 0) }; break;
                 case 0: reply = new byte[] { 0, 0, 2, 7, 0x01, 0xE2, 0x40, 15, 3, 24, 13, 45, 30 }; break;
@@ -188,7 +189,7 @@ namespace Patroller2.Tests
         }
 
         [Fact]
-        public void InterfaceSetup_ProductionAndCustomTabs_SendTheirBytes_AMalformedByteIsRefused()
+        public void InterfaceSetup_ProductionAndCustomTabs_SendTheirBytes_BackupBatteryShown_AMalformedByteIsRefused()
         {
             With<frmEngineering>("btnIFSetup", form =>
             {
@@ -202,6 +203,13 @@ namespace Patroller2.Tests
                 });
                 Sends("46 14");
                 Until(form, () => Get<string>(form, "_graphicsText").StartsWith("0x24 0x05 0x00 0x46 0x14 0x03 "));
+                On(form, () =>
+                {
+                    Get<ComboBox>(form, "cbProdCmds").SelectedItem = Text("Sys_Cmd_RdBackBatt");
+                    Get<MenuItem>(form, "itemSend").PerformClick();
+                });
+                Sends("39");
+                Until(form, () => Get<string>(form, "_graphicsText") == "3.00 V");
                 On(form, () =>
                 {
                     tabs.SelectedIndex = 2;

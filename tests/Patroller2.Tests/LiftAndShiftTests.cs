@@ -189,11 +189,12 @@ namespace Patroller2.Tests
         }
 
         [Fact]
-        public void Lift_ChirpMarksLiftedAddsNoteClearsAndSleeps_LastOneExports()
+        public void Lift_ChirpMarksLiftedAddsNoteClearsAndSleeps_LastOneExportsEachWithItsReading()
         {
             Run(true, (form, p4) =>
             {
                 Device.Scalar("INSERT INTO LiftAndShift VALUES (3123456, 'South', 'F', 'T', GETDATE()), (3123457, 'South', 'F', 'N', GETDATE()), (3123458, 'South', 'F', 'T', GETDATE())");
+                Device.Scalar("UPDATE Permalog SET Address2 = '51.507400/-0.127800' WHERE SerialNumber IN (3123456, 3123458)");   // shifted with a position
                 OnUi(form, () => Get<TabControl>(form, "tbcLiftAndShift").SelectedIndex = 0);
                 ChooseDma(form, "cbDMA", "South");
                 ListView list = Get<ListView>(form, "lstDMAData");
@@ -210,8 +211,11 @@ namespace Patroller2.Tests
 
                 Chirp(3123458);
                 string file = AcceptExport();
+                string[] lines = File.ReadAllLines(file);
                 File.Delete(file);
                 Assert.StartsWith(ExportFolder + "/DMA_South_", file);
+                Assert.Equal(new[] { "03123456", "03123458" }, lines.Skip(2).Select(l => l.Substring(0, 8)).OrderBy(l => l));
+                Assert.All(lines.Skip(2), l => Assert.Contains(",\"N\",10,5,", l));
             }, () => CConfigPersisted.LSSleep = true);
         }
 

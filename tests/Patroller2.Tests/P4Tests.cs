@@ -42,7 +42,6 @@ namespace Patroller2.Tests
         /// <summary>Opens P+ Setup from the main menu with the test playing the interface, and discovers the loggers.</summary>
         private void WithP4(Action<frmP4> test, params int[] loggers)
         {
-            Device.Clean(); // not the handheld an earlier test left
             CConfigPersisted.PplusSetup = true;
             Exception failure = null;
             using (_face = new P4Interface())
@@ -342,6 +341,33 @@ namespace Patroller2.Tests
                 Reply(Msg(0x7B, 0xC9, LoggerA, 0x05, 0x00, 0xFF, 0x0A, 0x02));
                 Until(p4, () => Get<Label>(p4, "lblUtilityMessage").Text == "00074565: " + Text("P4_InFixedNetworkMode_Str"));
             }, LoggerA);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void Utility_OffersTheSensorChecksOnlyWhenNotDisabled(bool disabled)
+        {
+            Device.Clean();
+            CConfigPersisted.PplusSetupDisableSensorCheck = disabled;
+            WithP4(p4 => On(p4, () =>
+            {
+                string[] modes = { "P4_PatrolMode_Str", "P4_FixedNetwork_Str", "P4_ReadOperationalMode_Str" };
+                string[] sensor = { "P4_SensorCheck_Str", "P4_SensorBarChart_Str", "P4_StopSensorCheck_Str" };
+                Assert.Equal((disabled ? modes : sensor.Concat(modes)).Select(Text), Get<ComboBox>(p4, "cbP4Commands").Items.Cast<string>());
+            }));
+        }
+
+        [Fact]
+        public void LoggingDaysAndTime_SentBeforeAnyLoggerIsChosen_SayNoneIsSelected()
+        {
+            Device.Clean();
+            WithP4(p4 =>
+            {
+                foreach (string send in new[] { "btnSendLogging_Click", "btnSendTime_Click", "btnSetTimeNow_Click" })
+                    Assert.Equal(Text("P4_NotSelected_Msg"), MessageAfter(p4, send));
+                On(p4, () => Assert.True(p4.Visible));
+            });
         }
 
         [Fact]

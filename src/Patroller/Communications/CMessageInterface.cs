@@ -711,6 +711,9 @@ namespace Patroller2
             // connect to the message decoder
             _ccComms.newMessage += new MessageEventHandler(this.NewMessage);
 
+            // the state machine stores each reading before the forms hear of it
+            completeMessage += new CompleteMessageEventHandler(CStateMachine.Instance.StoreMessage);
+
             //Set up the base.
             _timeBase = new DateTime(1970, 1, 1, 0, 0, 0);
 

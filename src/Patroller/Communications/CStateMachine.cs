@@ -106,7 +106,6 @@ namespace Patroller2
 
             _replyEvent = new AutoResetEvent(false);
             CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(this.NewMessage);
-            CMessageInterface.Instance.completeMessage += new CompleteMessageEventHandler(this.StoreMessage);
 
             Thread thread = new Thread(new ParameterizedThreadStart(this.Run));
             thread.IsBackground = true;
@@ -124,7 +123,6 @@ namespace Patroller2
             _thread = null;
             _replyEvent.Set();
             CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(this.NewMessage);
-            CMessageInterface.Instance.completeMessage -= new CompleteMessageEventHandler(this.StoreMessage);
         }
         #endregion
 
@@ -263,11 +261,12 @@ namespace Patroller2
         }
 
         /// <summary>
-        /// Stores the records and chirps in the database; the download's end marker (level byte 0xFF) is no record.
+        /// Stores the records and chirps in the database while a state runs; the download's end marker (level byte 0xFF) is no record.
+        /// CMessageInterface joins it before any form, so a reading is stored before the forms act on it.
         /// </summary>
-        private void StoreMessage(object sender, ReadEventArgs args)
+        internal void StoreMessage(object sender, ReadEventArgs args)
         {
-            if (args.messageType != (int)CMessageInterface.BTMessage.DB_GET_NEXT_RECORD || args.completeBytes[4] != 0xFF)
+            if (_thread != null && (args.messageType != (int)CMessageInterface.BTMessage.DB_GET_NEXT_RECORD || args.completeBytes[4] != 0xFF))
             {
                 CDatabase.Instance.NewMessage(sender, args);
             }

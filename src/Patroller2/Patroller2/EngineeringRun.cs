@@ -31,7 +31,8 @@ namespace Patroller2
             TEST_SOUNDER_OFF,
             TEST_LED_ON,
             TEST_LED_OFF,
-            TEST_SWITCH
+            TEST_SWITCH,
+            READ_BACKUP_BATT
         };
 
         public enum SystemCommand : uint
@@ -430,6 +431,7 @@ namespace Patroller2
             {
                 switch (args.completeBytes[3]) //Switch case based on the command
                 {
+                    case 57:
                     case 58:
                         {
                             int ipad;
@@ -680,6 +682,10 @@ namespace Patroller2
 
                             case (int)ProductionCommand.TEST_SWITCH:
                                 TestSwitch();
+                                break;
+
+                            case (int)ProductionCommand.READ_BACKUP_BATT:
+                                ReadBackupBatt();
                                 break;
                         }
                     }

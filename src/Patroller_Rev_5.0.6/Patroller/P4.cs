@@ -218,6 +218,7 @@ namespace Patroller2
                 sbP4.Text = CResourceHandler.Instance.NameText("Msg_Not_Connected") +
                             CMessageInterface.Instance.ConnectedDevice;
             }
+            frmP4_Activated(sender, e); // Mono raises no Activated without a window manager
         }
 
         /// <summary>

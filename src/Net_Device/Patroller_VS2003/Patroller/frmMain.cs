@@ -26,7 +26,7 @@ namespace Patroller2
         const int HISTO3_INDEX = 50;
         const int HISTO4_INDEX = 75;
 
-        private string _loggerToSetup = "";
+        private string _loggerToSetup = null;
 
         private int _timeoutCount = 0;
         private int _timeoutInterfaceCount = 0;

@@ -37,6 +37,13 @@ namespace Patroller2.Tests
                 .Select(r => Convert.ToInt64(r["SerialNumber"]) + (r.DataView.Table.Columns.Contains("LeakStatus") ? (string)r["LeakStatus"] : "")))));
         }
 
+        /// <summary>Taps a row of the grid (its serial) and waits for the program to make it the current one.</summary>
+        static void TapRow(frmDatabase form, int row)
+        {
+            Device.TapCell(Get<DataGrid>(form, "logDataGrid"), row, 0);
+            CommsTests.Until(() => (int)form.Invoke(new Func<int>(() => Get<BindingSource>(form, "logBindingSource").Position)) == row);
+        }
+
         static string Filter(frmDatabase form, int option)
         {
             OnUi(form, () => Get<ComboBox>(form, "cbSelectRecords").SelectedIndex = option);
@@ -195,19 +202,23 @@ namespace Patroller2.Tests
         }
 
         [Fact]
-        public void ShowInfo_ShowsTheLoggersPlace_DeletesRemoveTheirLogs()
+        public void ShowInfoAndDeleteBySerial_ActOnTheTappedRow_AfterAFilter()
         {
             Run((main, form) =>
             {
-                OnUi(form, () => Get<BindingSource>(form, "logBindingSource").Position = 0); // the user taps the first row: 03123456
-                Click(form, "cmitemDeleteSerial");
-                CloseMessageBox();
-                Assert.True(CommsTests.Until(() => Rows(form) == "3123457N 4200001L"));
-                Assert.Equal(2L, Device.Scalar("SELECT COUNT(*) FROM Log"));
-
-                OnUi(form, () => Get<BindingSource>(form, "logBindingSource").Position = 0); // now 03123457
+                Filter(form, 4); // by DMA: South
+                OnUi(form, () => Get<ComboBox>(form, "cbDMAFilterSelection").SelectedIndex = 1);
+                Assert.Equal("3123456L 3123456N 3123457N", Rows(form));
+                TapRow(form, 2);
                 Click(form, "mitemShowInfo");
                 Assert.Equal(T("PermViewDlg_DMA") + "South\n" + T("PermViewDlg_Loc") + "0013\n" + T("PermViewDlg_Addr1") + "3 High St\n" + T("PermViewDlg_Addr2") + "\n", CloseMessageBox());
+
+                Filter(form, 3);
+                TapRow(form, 3);
+                Click(form, "cmitemDeleteSerial");
+                CloseMessageBox();
+                Assert.True(CommsTests.Until(() => Rows(form) == "3123456L 3123456N 3123457N"));
+                Assert.Equal(3L, Device.Scalar("SELECT COUNT(*) FROM Log"));
 
                 Click(form, "subDeleteLogs");
                 CloseMessageBox();
@@ -228,6 +239,7 @@ namespace Patroller2.Tests
                 Assert.Equal("03123456,\"AA 0012 ____\",\"1 High St\",\"51.5/-0.1\",\"2026/11/01\",,\"" + Today + "\",\"L\",40,8,\"" + Yesterday + "\",\"N\",21,10," +
                     string.Concat(Enumerable.Repeat("\"\",\"\",0,0,", 48)) + "by the gate", lines[2]);
 
+                Filter(form, 4); // by DMA, then leak only
                 Filter(form, 0);
                 Click(form, "mitemExportFiltered");
                 lines = SaveExport("Filtered", 2, false);

@@ -178,13 +178,13 @@ namespace Patroller2.Tests
         }
 
         [Fact]
-        public void TappingARow_ShowsItsSummary_EditChangesIt()
+        public void TappingTheThirdRow_ShowsItsSummary_EditChangesIt()
         {
             Enable(false);
             string shown = null, changed = null;
-            WithDeploy("(1234567, 'North', 'Kerb')", deploy =>
+            WithDeploy("(1111111, 'North', 'Gate'), (2222222, 'North', 'Lane'), (1234567, 'North', 'Kerb')", deploy =>
             {
-                Handler(deploy, "permalogDataGrid_Click", true);
+                Device.TapCell(Field<DataGrid>(deploy, "permalogDataGrid"), 2, 0);   // the third row's serial
                 PermalogSummaryViewDialog summary = Device.WaitFor<PermalogSummaryViewDialog>(true);
                 shown = (string)summary.Invoke(new Func<string>(() => Field<Label>(summary, "lblSerialValue").Text + " " + Field<Label>(summary, "lblLocationValue").Text));
                 Handler(summary, "mitemEdit_Click", true);

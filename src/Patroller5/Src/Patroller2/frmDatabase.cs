@@ -56,6 +56,7 @@ namespace Patroller2
         public frmDatabase()
         {
             InitializeComponent();
+            ((TableBindingSource)logBindingSource).Grid = logDataGrid;
 
             _filterDMALeakByDate = false;
             _filterDMALeakDateTime = DateTime.Now;

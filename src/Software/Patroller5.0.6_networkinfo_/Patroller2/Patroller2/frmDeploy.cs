@@ -14,6 +14,7 @@ namespace Patroller2
         public frmDeploy()
         {
             InitializeComponent();
+            ((TableBindingSource)permalogBindingSource).Grid = permalogDataGrid;
 
             this.lblArea.Text = CResourceHandler.Instance.NameText("Dep_Lbl_Area");
             this.lblCount.Text = CResourceHandler.Instance.NameText("Deploy_Count_lbl_Str");

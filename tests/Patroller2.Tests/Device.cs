@@ -177,22 +177,18 @@ namespace Patroller2.Tests
             }
         }
 
-        /// <summary>Taps a point of the control through the display (a real click, by xdotool), as a user's pen would.</summary>
-        public static void Tap(Control control, System.Drawing.Point point, int button = 1)
-        {
-            System.Drawing.Point screen = System.Drawing.Point.Empty;
-            control.Invoke(new MethodInvoker(() => screen = control.PointToScreen(point)));
-            using (System.Diagnostics.Process xdotool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool",
-                string.Format("mousemove {0} {1} click {2}", screen.X, screen.Y, button)) { UseShellExecute = false }))
-                xdotool.WaitForExit();
-        }
-
-        /// <summary>Taps a cell of the grid (row, column as shown).</summary>
+        /// <summary>Taps a cell of the grid (row, column as shown) through the display: a real click, by xdotool, as a user's pen would.</summary>
         public static void TapCell(DataGrid grid, int row, int column)
         {
-            System.Drawing.Rectangle cell = System.Drawing.Rectangle.Empty;
-            grid.Invoke(new MethodInvoker(() => cell = grid.GetCellBounds(row, column)));
-            Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+            System.Drawing.Point screen = System.Drawing.Point.Empty;
+            grid.Invoke(new MethodInvoker(delegate
+            {
+                System.Drawing.Rectangle cell = grid.GetCellBounds(row, column);
+                screen = grid.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+            }));
+            using (System.Diagnostics.Process xdotool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool",
+                string.Format("mousemove {0} {1} click 1", screen.X, screen.Y)) { UseShellExecute = false }))
+                xdotool.WaitForExit();
         }
 
         /// <summary>Waits until a form of type T is open (or, with open false, until none is).</summary>

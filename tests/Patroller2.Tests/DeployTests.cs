@@ -107,6 +107,7 @@ namespace Patroller2.Tests
                 });
                 Handler(edit, "mitemOK_Click");
                 WaitEnded(edit);
+                OnUi(deploy, delegate { Assert.Equal("1", Field<Label>(deploy, "lblLoggerCount").Text); });
             });
             Assert.Equal("South", Device.Scalar("SELECT DMA FROM Permalog WHERE SerialNumber = 1234567"));
             Assert.Equal("12 High Street", Device.Scalar("SELECT Address1 FROM Permalog WHERE SerialNumber = 1234567"));
@@ -144,6 +145,7 @@ namespace Patroller2.Tests
                 Assert.True(edit.Modal);
                 Handler(edit, "mitemCancel_Click");
                 WaitEnded(edit);
+                OnUi(deploy, delegate { Assert.Equal("1", Field<Label>(deploy, "lblLoggerCount").Text); });
             });
             Assert.Equal(1L, Convert.ToInt64(Device.Scalar("SELECT COUNT(*) FROM Permalog")));
         }

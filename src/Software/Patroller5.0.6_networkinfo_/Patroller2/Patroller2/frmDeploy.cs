@@ -92,6 +92,7 @@ namespace Patroller2
             editDialog.SetStatusFlagForNewDeployEntry(true);
             editDialog.Text = CResourceHandler.Instance.NameText("Deploy_NewPermalog");
             editDialog.ShowDialog();
+            DeployScreenRadioButtonCheckStateFunction(); // Mono raises no Activated when the dialog closes
         }
 
         private void frmDeploy_Closing(object sender, System.ComponentModel.CancelEventArgs e)

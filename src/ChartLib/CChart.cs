@@ -403,7 +403,7 @@ namespace ChartLib
                             var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
 
                             // Draw the bar
-                            g.FillRectangle(histoBrush, histoX, _yDatum, _histoWidth, (-1)*histoY);
+                            g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
 
                             // Update the X position (the column
                             histoX += _histoWidth + 2; // With space
@@ -422,7 +422,7 @@ namespace ChartLib
                             var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
 
                             // Draw the bar
-                            g.FillRectangle(histoBrush, histoX, _yDatum, _histoWidth, (-1)*histoY);
+                            g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
 
                             // Update the X position (the column
                             histoX += _histoWidth; // Without space

@@ -138,7 +138,11 @@ namespace CommunicationsLibrary
         {
             Dictionary<string, string> devices = new Dictionary<string, string>();
 
-            CloseStream();
+            if (Connected)
+            {
+                CloseStream();
+                _btClient = null;
+            }
 
             if (_btClient == null) {
 			    _btClient = new InTheHand.Net.Sockets.BluetoothClient();
@@ -422,6 +426,9 @@ namespace CommunicationsLibrary
             {
             }
             catch (NullReferenceException)
+            {
+            }
+            catch (System.IO.IOException)
             {
             }
 

@@ -73,7 +73,7 @@ namespace Patroller2.UI {
                     string page = reader.ReadToEnd();
                     this.webBrowser.DocumentText = page;
                     //Without a browser engine (Mono) the browser holds no document: show the page's text instead.
-                    if (this.webBrowser.Document == null) {
+                    if (this.webBrowser.Document == null && this.webBrowser.ReadyState == WebBrowserReadyState.Uninitialized) {
                         this.webBrowser.Visible = false;
                         this.helpContentTextBox.Text = System.Text.RegularExpressions.Regex.Replace(page, "<[^>]*>", "").Trim();
                     }

@@ -363,6 +363,11 @@ namespace Patroller2
 								{
 									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
 								}
+								catch (IndexOutOfRangeException)
+								{
+									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
+									break;
+								}
 							}
 						}
 						else if (args.completeBytes[8] == 0x0f)
@@ -381,6 +386,11 @@ namespace Patroller2
 								catch (ArgumentOutOfRangeException)
 								{
 									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
+								}
+								catch (IndexOutOfRangeException)
+								{
+									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
+									break;
 								}
 							}
 						}
@@ -401,6 +411,11 @@ namespace Patroller2
 								{
 									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
 								}
+								catch (IndexOutOfRangeException)
+								{
+									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
+									break;
+								}
 							}
 						}
 						else if (args.completeBytes[8] == 0x11)
@@ -417,6 +432,11 @@ namespace Patroller2
 									arrayPos += 2;
 								}
 								catch (ArgumentOutOfRangeException)
+								{
+									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
+									break;
+								}
+								catch (IndexOutOfRangeException)
 								{
 									MessageBox.Show(Patroller2.CResourceHandler.Instance.NameText("P4_IncompleteHistogram_Str"));
 									break;

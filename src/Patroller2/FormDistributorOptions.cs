@@ -188,7 +188,7 @@ namespace Patroller2
                 if (txboxNewDistPassword.Text == txboxNewDistPasswordReEnter.Text)
                 {   // the new password is confirmed. next is to validate the two passwords
                     string zNewDistPwdModified = txboxNewDistPassword.Text.Replace(" ", "");
-                    string zChk_MD5 = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.Guid] + zNewDistPwdModified);
+                    string zChk_MD5 = distPw.MD5_Encryption_HashText(distPw._spasscodeArray[(int)CPassword.ePasscode.Guid] + txboxNewDistPassword.Text);
 
                     for (int i = 0; i < OpenNETCF.Enum2.GetValues(typeof(CPassword.ePasscode)).Length; i++)
                     {
@@ -205,7 +205,7 @@ namespace Patroller2
                     }
 
                     //write to xml
-                    if (!distPw.UpdateModifiedPasswordToXml((int)CPassword.ePasscode.Distributor, zNewDistPwdModified))
+                    if (!distPw.UpdateModifiedPasswordToXml((int)CPassword.ePasscode.Distributor, txboxNewDistPassword.Text))
                     {
                         MessageBox.Show(CResourceHandler.Instance.NameText("GaltenixAdminFailureToUpdatePwd_str"),
                                         CResourceHandler.Instance.NameText("DistOpts_ChangeDistPwd_hdr"),

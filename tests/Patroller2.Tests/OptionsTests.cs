@@ -131,7 +131,7 @@ namespace Patroller2.Tests
         {
             Device.Clean();
             string saved = null, oldRefused = null;
-            FormAdministratorOptions reopened = null;
+            FormAdministratorOptions reopened = null, spaced = null;
             Assert.True(Device.RunMain<frmMain>(main =>
             {
                 FormAdministratorOptions admin = OpenOptions<FormAdministratorOptions>(main, "admin");
@@ -143,12 +143,19 @@ namespace Patroller2.Tests
                 EnterPasscode(main, "admin");
                 oldRefused = Answer(DialogResult.OK);
                 reopened = OpenOptions<FormAdministratorOptions>(main, "ward3n");
-                if (reopened != null)
-                    Close(reopened);
+                // a password with a space is kept as typed
+                SetTexts(reopened, "txboxOriginalPwd", "ward3n", "txboxNewAdminPassword", "ward 3n", "txboxNewAdminPasswordReEnter", "ward 3n");
+                Handle(reopened, "btnApplyNewAdminPwd_Click");
+                Answer(DialogResult.OK);
+                Close(reopened);
+                spaced = OpenOptions<FormAdministratorOptions>(main, "ward 3n");
+                if (spaced != null)
+                    Close(spaced);
             }));
             Assert.StartsWith(Text("User_Administrator"), saved);
             Assert.Equal(Text("InvalidPasscodeOrNullEntryStr"), oldRefused);
             Assert.NotNull(reopened);
+            Assert.NotNull(spaced);
         }
 
         [Fact]

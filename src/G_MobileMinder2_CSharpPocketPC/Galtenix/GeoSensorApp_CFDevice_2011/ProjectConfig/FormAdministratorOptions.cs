@@ -919,7 +919,7 @@ namespace Patroller2
                     string strAdmNewPwdWithoutSpaces = txboxNewAdminPassword.Text.Replace(" ", ""); // Removes spaces from the entered password
 
                     // For every passcode, check if new data is a duplication of former data                    
-                    string hashedCode1 = objClsPwdMan.MD5_Encryption_HashText(objClsPwdMan._spasscodeArray[0] + strAdmNewPwdWithoutSpaces);
+                    string hashedCode1 = objClsPwdMan.MD5_Encryption_HashText(objClsPwdMan._spasscodeArray[0] + txboxNewAdminPassword.Text);
                     for (int i = 0; i < Enum2.GetValues(typeof(CPassword.ePasscode)).Length; i++)
                     {
                         if (hashedCode1 == objClsPwdMan._spasscodeArray[i] || txboxNewAdminPassword.Text == "" || strAdmNewPwdWithoutSpaces == "")  // When user inputs uses the same old Administrator's password OR OR already exists, etc..
@@ -940,7 +940,7 @@ namespace Patroller2
 
                     // Update the hashed re-entered password in the administrator's password 
                     // configuration file
-                    if (objClsPwdMan.UpdateModifiedPasswordToXml(1, strAdmNewPwdWithoutSpaces) == false)
+                    if (objClsPwdMan.UpdateModifiedPasswordToXml(1, txboxNewAdminPassword.Text) == false)
                     {
                         MessageBox.Show(CResourceHandler.Instance.NameText("GaltenixAdminFailureToUpdatePwd_str"),
                                         CResourceHandler.Instance.NameText("AdminOpts_ChangeAdminPwd_hdr"),

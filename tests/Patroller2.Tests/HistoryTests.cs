@@ -329,7 +329,8 @@ namespace Patroller2.Tests
                     textDrawn = bitmap.GetPixel(x, y).GetBrightness() < 0.3f;
             Assert.True(textDrawn);
 
-            graph.setData(new List<int[]> { new int[100] });
+            data.Add(new int[100]);
+            graph.setData(data);
             Assert.Throws<DataExceedsMaximumException>(() => graph.drawGraph(g));
         }
     }

@@ -158,6 +158,7 @@ namespace GraphLib
             {
                 throw new NullDataException();
             }
+            this.data.Clear();
             this.data.AddRange(d);
         }
         /// <summary>
@@ -262,7 +263,7 @@ namespace GraphLib
                     if (d == 0 || d == 100) //Add extra values to data graph to create closed polygon shape
                         cart = new vec4(d, 0, -p, 1);
                     else
-                        cart = new vec4(d, (data[p][d] / range) * 48, -p, 1);
+                        cart = new vec4(d, range == 0 ? 0 : (data[p][d] / range) * 48, -p, 1);
 
                     screen = toScreen * cart;
 

@@ -444,6 +444,8 @@ namespace Patroller2
 
             set
             {
+                if (_binTotals == null || _binTotals.Length < value.Length)
+                    _binTotals = new int[value.Length];
                 Array.Copy(value, _binTotals, value.Length);
             }
         }

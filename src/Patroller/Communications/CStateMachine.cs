@@ -222,6 +222,10 @@ namespace Patroller2
         /// <returns>The reply, or null when none came within the transaction time.</returns>
         private ReadEventArgs Request(Thread me, AutoResetEvent replyEvent, byte[] request)
         {
+            if (me != _thread)
+            {
+                return null;
+            }
             _reply = null;
             replyEvent.Reset();
             if (request.Length == 1)

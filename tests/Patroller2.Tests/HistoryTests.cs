@@ -188,6 +188,29 @@ namespace Patroller2.Tests
         }
 
         [Fact]
+        public void ViewLatest_AHistogramReplyCutShort_IsReportedIncomplete_AndStillCounted()
+        {
+            WithHistory((form, p4) =>
+            {
+                // 20 of the 100 bins, and no time
+                p4.Answer = request => request[3] == 0x80
+                    ? CommsTests.Frame(new byte[] { 0 }.Concat(request.Skip(3).Take(6)).Concat(new byte[40]).ToArray())
+                    : Answer(request);
+                ListView loggers = (ListView)Field(form, "lvLoggers");
+                form.BeginInvoke(new MethodInvoker(delegate
+                {
+                    loggers.Items[1].Selected = true;
+                    ((Button)Field(form, "btnViewLatestGraph")).PerformClick();
+                }));
+                Form box = Dialog(form, "MessageBoxForm");
+                Assert.Equal(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"), Field(box, "msgbox_text"));
+                Device.CloseDialog(form, box);
+                WaitUntil(form, () => loggers.Items[1].SubItems[2].Text == "1");
+                Device.CloseDialog(form, Dialog(form, "MessageBoxForm"));    // the graph of 20 bins is not drawn
+            });
+        }
+
+        [Fact]
         public void SaveAsCsvAndAq_WriteTheFiles_OpenDrawsTheSavedGraph()
         {
             if (Directory.Exists(Folder))

@@ -1812,6 +1812,11 @@ namespace Patroller2
                      {
                         System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
                      }
+                     catch (System.IndexOutOfRangeException)
+                     {
+                        System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                        break;
+                     }
                   }
                   PermalogHistogram ph;
                   if (args.completeBytes[P4_DATA_START_INDEX - 2] == 0x01) //type of histogram
@@ -1850,6 +1855,10 @@ namespace Patroller2
                   catch (System.ArgumentOutOfRangeException ae)
                   {
                      System.Windows.Forms.MessageBox.Show(ae.Message);
+                  }
+                  catch (System.IndexOutOfRangeException)
+                  {
+                     ph.Time = System.DateTime.Now;
                   }
 
                   ph.SetData(values);
@@ -2070,6 +2079,11 @@ namespace Patroller2
                               catch (System.ArgumentOutOfRangeException)
                               {
                                  System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                              }
+                              catch (System.IndexOutOfRangeException)
+                              {
+                                 System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                                 break;
                               }
                            }
                            PermalogHistogram ph = new PermalogHistogram(HistogramType.Aqualog);

@@ -1001,10 +1001,12 @@ namespace Patroller2
                                         {
                                             sLogger = loggerSerial.ToString("00000000");
 
-                                            String[] sLoggerColumns = new String[3];
+                                            String[] sLoggerColumns = new String[5];
                                             sLoggerColumns[0] = sLogger;
                                             sLoggerColumns[1] = curLogger.NumberOfNormalHistograms.ToString("d");
                                             sLoggerColumns[2] = curLogger.NormHistogramCount.ToString("d");
+                                            sLoggerColumns[3] = "";
+                                            sLoggerColumns[4] = "";
 
                                             ListViewItem lvItem = new ListViewItem(sLoggerColumns);
                                             this.lvLoggers.Items.Add(lvItem);
@@ -1147,6 +1149,11 @@ namespace Patroller2
                                 {
                                     System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
                                 }
+                                catch (IndexOutOfRangeException)
+                                {
+                                    System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                                    break;
+                                }
                             }
                             PermalogHistogram iHisto;
                             if (args.completeBytes[P4_RTC_START_INDEX - 1] == 1)
@@ -1185,6 +1192,10 @@ namespace Patroller2
                             catch (ArgumentOutOfRangeException aore)
                             {
                                 System.Windows.Forms.MessageBox.Show(aore.Message);
+                            }
+                            catch (IndexOutOfRangeException)
+                            {
+                                iHisto.Time = DateTime.Now;
                             }
                             iHisto.SetData(histo);
 
@@ -1495,6 +1506,11 @@ namespace Patroller2
                                         catch (ArgumentOutOfRangeException)
                                         {
                                             System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                                        }
+                                        catch (IndexOutOfRangeException)
+                                        {
+                                            System.Windows.Forms.MessageBox.Show(CResourceHandler.Instance.NameText("Grph_HistIncomplete_Msg"));
+                                            break;
                                         }
                                     }
 

@@ -760,6 +760,7 @@ namespace Patroller2
         private void SetupProdTab()
         {
             lblProdCmd.Text = CResourceHandler.Instance.NameText("Eng_Cmd_Lbl");
+            cbProdCmds.Items.Clear();
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_ReadPCBRev"));
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_TestSoundOn"));
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_TestSoundOff"));

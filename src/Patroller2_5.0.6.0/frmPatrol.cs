@@ -623,6 +623,8 @@ namespace Patroller2
         {
             try
             {
+                lock (_syncRoot)
+                {
                 if (_ArgList.Count > 0)
                 {
                     ReadEventArgs[] pArgsL = new ReadEventArgs[_ArgList.Count];
@@ -644,6 +646,7 @@ namespace Patroller2
                 else
                 {
                     _chart.AddData(_graphArrayIndex, null);
+                }
                 }
 
                 _chart.DrawPatrolGraph(this);
@@ -813,6 +816,8 @@ namespace Patroller2
             if (fileInfo.Exists)
             {
                 Stream fs = new FileStream(str, FileMode.Open);
+                try
+                {
                 _stackPatrolLogs = (List<PatrolLog>)xs.Deserialize(fs);
 
                 foreach (PatrolLog item in _stackPatrolLogs)
@@ -828,7 +833,15 @@ namespace Patroller2
 
                     lvLogs.Items.Insert(0, Item);
                 }
-                fs.Close();
+                }
+                catch (InvalidOperationException err)
+                {
+                    MessageBox.Show(err.Message, CResourceHandler.Instance.NameText("Gen_Deserialize_err_Str"));
+                }
+                finally
+                {
+                    fs.Close();
+                }
             }
         }
 

@@ -164,6 +164,28 @@ namespace Patroller2.Tests
         }
 
         [Fact]
+        public void Patrol_ASavedLogCutShort_IsReported_ThePatrolOpensWithAnEmptyList()
+        {
+            Device.Clean();
+            File.WriteAllText(PatrolLogs, "<?xml version=\"1.0\"?><ArrayOfPatrolLog><PatrolLog><Serial>1234567</Serial>");
+            CConfigPersisted.Patrol = true;
+            Assert.True(Device.RunMain<frmMain>(form =>
+            {
+                CommsTests.NewInterface(form);
+                using (P4Interface p4 = new P4Interface())
+                {
+                    p4.Answer = Answer;
+                    CommsTests.SetDefaultDevice("P4", p4.Address);
+                    frmPatrol patrol = Open(form, 1);
+                    Assert.NotNull(patrol);
+                    Assert.Empty(Rows(patrol, 0));
+                    Device.CloseDialog(form, patrol);
+                    form.Invoke(new MethodInvoker(CMessageInterface.Instance.Close));
+                }
+            }));
+        }
+
+        [Fact]
         public void Patrol_ALoggerNotInThePermalogTable_ShowsWithEmptyAddresses()
         {
             Chirp(Known, 40, 1);

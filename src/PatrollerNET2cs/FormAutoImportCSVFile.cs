@@ -197,7 +197,7 @@ namespace Patroller2
 
             if ((bnewfilecreated == true) && (listViewAutoImportedFile.Enabled == true) )   // added listviewenabled: if form behind a new form then dont want to do all of the above - new files will be caught as listview repopulated when form reloaded
             {
-                    fileNamewithPathArray = newfilenamearray ; // reload filenamearray as it has a new value 
+                    fileNamewithPathArray = listViewAutoImportedFile.Items.Cast<ListViewItem>().Select(it => it.SubItems[1].Text).ToArray(); // reload filenamearray in listview row order
             }
         }
         #endregion

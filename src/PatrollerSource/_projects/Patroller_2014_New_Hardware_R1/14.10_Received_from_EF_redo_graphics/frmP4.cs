@@ -910,6 +910,8 @@ namespace Patroller2
                             rbAll.Checked = true;
                             SetPatrolWindowCheckBoxes(_bvAll);
                         }
+                        else
+                            found = false;
                     }
                     else
                     {

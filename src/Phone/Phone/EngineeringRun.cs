@@ -674,6 +674,10 @@ namespace Patroller2
                             case (int)ProductionCommand.TEST_SWITCH:
                                 TestSwitch();
                                 break;
+
+                            case 6:
+                                ReadBackupBatt();
+                                break;
                         }
                     }
                     break;
@@ -747,6 +751,7 @@ namespace Patroller2
         private void SetupProdTab()
         {
             lblProdCmd.Text = CResourceHandler.Instance.NameText("Eng_Cmd_Lbl");
+            cbProdCmds.Items.Clear();
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_ReadPCBRev"));
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_TestSoundOn"));
             cbProdCmds.Items.Add(CResourceHandler.Instance.NameText("Eng_ProdList_TestSoundOff"));

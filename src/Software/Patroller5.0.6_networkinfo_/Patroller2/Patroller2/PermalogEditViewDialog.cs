@@ -144,6 +144,10 @@ namespace Patroller2
 
         private void PermalogEditViewDialog_Closing(object sender, CancelEventArgs e)
         {
+            if (this.DialogResult != DialogResult.OK)
+            {
+                this.permalogBindingSource.CancelEdit();
+            }
             _bNewDeployEntry = false;
             GPSInterface.GPSSingleton.gpsEvent -= new GPSEventHandler(this.GPSSingleton_gpsEvent);
         }

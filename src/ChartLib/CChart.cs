@@ -262,7 +262,7 @@ namespace ChartLib
                             foreach(var num in data)
                             {
                                 // cast everything to floats
-                                histValue = ((float) num/(1.0f*histSum))*100.0f;
+                                histValue = ((float) num/histSum)*100.0f;
                                 _chartData[num2] = (int) histValue;
 
                                 // If the value is greater than max save to max
@@ -278,7 +278,7 @@ namespace ChartLib
 
                 // transform value of Y Axis to make sure it fits
                 var yInvMax = (float)_yDatum - _yMaxAxis;
-                _yTransform = yInvMax/((float) _yMaxValue*1.0f);
+                _yTransform = yInvMax/_yMaxValue;
             }
             catch(IndexOutOfRangeException e)
             {
@@ -400,7 +400,7 @@ namespace ChartLib
                             // Draw the rectangles here
                             // Calculate the Y height of the light counter
                             // Transformed to the max height of the Y-Axis
-                            var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
+                            var histoY = (int) Math.Ceiling(_yTransform*histoLength);
 
                             // Draw the bar
                             g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
@@ -419,7 +419,7 @@ namespace ChartLib
                         {
                             // Calculate the Y height of the light counter
                             // Transformed to the max height of the Y-Axis
-                            var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
+                            var histoY = (int) Math.Ceiling(_yTransform*histoLength);
 
                             // Draw the bar
                             g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
@@ -504,7 +504,7 @@ namespace ChartLib
                             // Draw the rectangles here
                             // Calculate the Y height of the light counter
                             // Transformed to the max height of the Y-Axis
-                            var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
+                            var histoY = (int) Math.Ceiling(_yTransform*histoLength);
 
                             // Draw the bar
                             g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
@@ -524,7 +524,7 @@ namespace ChartLib
                         {
                             // Calculate the Y height of the light counter
                             // Transformed to the max height of the Y-Axis
-                            var histoY = (int) Math.Ceiling(_yTransform*((float) histoLength*1.0f));
+                            var histoY = (int) Math.Ceiling(_yTransform*histoLength);
 
                             // Draw the bar
                             g.FillRectangle(histoBrush, histoX, _yDatum - histoY, _histoWidth, histoY);
